@@ -1,0 +1,14 @@
+using Assets.Scripts.Models.Items;
+using UnityEngine;
+
+/// <summary>
+/// Tags an object with its construction object type.
+/// </summary>
+public class ConstructionObjectController : MonoBehaviour
+{
+    #region Public Fields
+
+    public ConstructionObjectType ConstrObjType;
+
+    #endregion Public Fields
+}

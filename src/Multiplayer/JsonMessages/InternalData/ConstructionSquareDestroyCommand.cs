@@ -1,0 +1,6 @@
+namespace Assets.Scripts.Multiplayer.JsonMessages.InternalData {
+    public class ConstructionSquareDestroyCommand {
+        public int PosX;
+        public int PosZ;
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+using Assets.Scripts.Multiplayer.JsonMessages.InternalData;
+
+namespace Assets.Scripts.Multiplayer.JsonMessages {
+    public class JM_DestroyConstructionPart {
+        public List<ConstructionPartChangeCommand> ConstructionParts;
+        public string MessageType = "JM_DestroyConstructionPart";
+    }
+}

@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace Assets.Scripts.Multiplayer.JsonMessages {
+    public class JM_RemoveResourceSpawner {
+        public List<int> ItemIds;
+        public string MessageType = "JM_RemoveResourceSpawner";
+    }
+}
