@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Wanders around the spawn point at spawn height. It picks a new random target within maxDist

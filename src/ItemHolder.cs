@@ -1,5 +1,4 @@
 using Assets.Scripts.Controllers;
-using Assets.Scripts.Models.FactoryManager;
 using Assets.Scripts.Models.Items;
 using Assets.Scripts.Models.Items.Common;
 

@@ -1,13 +1,11 @@
 using System.Collections.Generic;
 using Assets.Scripts.Models;
-using Assets.Scripts.Models.FactoryManager;
 using Assets.Scripts.Models.Items;
 using Assets.Scripts.Models.Items.Construction;
 using Assets.Scripts.Models.MapConstructions;
 using Assets.Scripts.Multiplayer.JsonMessages;
 using Assets.Scripts.Multiplayer.JsonMessages.InternalData;
 using UnityEngine;
-using UnityEngine.Assertions;
 
 namespace Assets.Scripts.Controllers
 {
@@ -224,7 +222,7 @@ namespace Assets.Scripts.Controllers
             foreach (ConstructionSquare sq in ConstructionSquares)
             {
                 //search for prefabs in local depot, load otherwise
-                ConstructionItem itemFoundeation = ItemBaseFactory.GetItem(sq.FoundationItemId) as ConstructionItem;
+                ConstructionItem itemFoundeation = FactoryManager.ItemBaseFactory.GetItem(sq.FoundationItemId) as ConstructionItem;
                 // The foundation kind comes from the square's FoundationItemId, unlike
                 // CreateFoundation. This prefab is loaded on every pass, not cached.
                 string prefabName = itemFoundeation.ConstructionPrefab;
@@ -253,7 +251,7 @@ namespace Assets.Scripts.Controllers
                     if (!string.IsNullOrEmpty(dictOneStage[ConstructionSquare.Lwall]))
                     {
                         string itemNameL = dictOneStage[ConstructionSquare.Lwall];
-                        ConstructionItem itemL = ItemHolderFactory.GetItem(itemNameL).Item as ConstructionItem;
+                        ConstructionItem itemL = FactoryManager.ItemHolderFactory.GetItem(itemNameL).Item as ConstructionItem;
                         if (!ConstructionPrefabsDict.ContainsKey(itemNameL))
                         {
                             GameObject tempGameObject = Resources.Load<GameObject>(itemL.ConstructionPrefab);
@@ -278,7 +276,7 @@ namespace Assets.Scripts.Controllers
                     if (!string.IsNullOrEmpty(dictOneStage[ConstructionSquare.Rwall]))
                     {
                         string itemNameR = dictOneStage[ConstructionSquare.Rwall];
-                        ConstructionItem itemR = ItemHolderFactory.GetItem(itemNameR).Item as ConstructionItem;
+                        ConstructionItem itemR = FactoryManager.ItemHolderFactory.GetItem(itemNameR).Item as ConstructionItem;
                         if (!ConstructionPrefabsDict.ContainsKey(itemNameR))
                         {
                             GameObject tempGameObject = Resources.Load<GameObject>(itemR.ConstructionPrefab);
@@ -297,7 +295,7 @@ namespace Assets.Scripts.Controllers
                     if (!string.IsNullOrEmpty(dictOneStage[ConstructionSquare.Uwall]))
                     {
                         string itemNameU = dictOneStage[ConstructionSquare.Uwall];
-                        ConstructionItem itemU = ItemHolderFactory.GetItem(itemNameU).Item as ConstructionItem;
+                        ConstructionItem itemU = FactoryManager.ItemHolderFactory.GetItem(itemNameU).Item as ConstructionItem;
                         if (!ConstructionPrefabsDict.ContainsKey(itemNameU))
                         {
                             GameObject tempGameObject = Resources.Load<GameObject>(itemU.ConstructionPrefab);
@@ -316,7 +314,7 @@ namespace Assets.Scripts.Controllers
                     if (!string.IsNullOrEmpty(dictOneStage[ConstructionSquare.Dwall]))
                     {
                         string itemNameD = dictOneStage[ConstructionSquare.Dwall];
-                        ConstructionItem itemD = ItemHolderFactory.GetItem(itemNameD).Item as ConstructionItem;
+                        ConstructionItem itemD = FactoryManager.ItemHolderFactory.GetItem(itemNameD).Item as ConstructionItem;
                         if (!ConstructionPrefabsDict.ContainsKey(itemNameD))
                         {
                             GameObject tempGameObject = Resources.Load<GameObject>(itemD.ConstructionPrefab);
@@ -335,7 +333,7 @@ namespace Assets.Scripts.Controllers
                     if (!string.IsNullOrEmpty(dictOneStage[ConstructionSquare.Ceil]))
                     {
                         string itemNameCeil = dictOneStage[ConstructionSquare.Ceil];
-                        ConstructionItem itemCeil = ItemHolderFactory.GetItem(itemNameCeil).Item as ConstructionItem;
+                        ConstructionItem itemCeil = FactoryManager.ItemHolderFactory.GetItem(itemNameCeil).Item as ConstructionItem;
                         if (!ConstructionPrefabsDict.ContainsKey(itemNameCeil))
                         {
                             GameObject tempGameObject = Resources.Load<GameObject>(itemCeil.ConstructionPrefab);
@@ -354,7 +352,7 @@ namespace Assets.Scripts.Controllers
                     if (!string.IsNullOrEmpty(dictOneStage[ConstructionSquare.Stairs]))
                     {
                         string itemNameStairs = dictOneStage[ConstructionSquare.Stairs];
-                        ConstructionItem itemStairs = ItemHolderFactory.GetItem(itemNameStairs).Item as ConstructionItem;
+                        ConstructionItem itemStairs = FactoryManager.ItemHolderFactory.GetItem(itemNameStairs).Item as ConstructionItem;
                         if (!ConstructionPrefabsDict.ContainsKey(itemNameStairs))
                         {
                             GameObject tempGameObject = Resources.Load<GameObject>(itemStairs.ConstructionPrefab);
@@ -406,7 +404,7 @@ namespace Assets.Scripts.Controllers
         public void AddConstructionPart(ConstructionSquare constSquare, int stageId, string itemName, ConstructionPartType partType)
         {
             //search for prefabs in local depot, load otherwise
-            ConstructionItem itemConstr = ItemHolderFactory.GetItem(itemName).Item as ConstructionItem;
+            ConstructionItem itemConstr = FactoryManager.ItemHolderFactory.GetItem(itemName).Item as ConstructionItem;
             if (!ConstructionPrefabsDict.ContainsKey(itemName))
             {
                 GameObject tempGameObject = Resources.Load<GameObject>(itemConstr.ConstructionPrefab);

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using Assets.Scripts.Models;
-using Assets.Scripts.Models.Occurrences;
 using Assets.Scripts.UI;
-using Assets.Scripts.UI.Common;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Assets.Scripts.Controllers
 {

@@ -8,7 +8,6 @@ using Assets.Scripts.Controllers.World.Airplanes;
 using Assets.Scripts.Controllers.World.Farming;
 using Assets.Scripts.Controllers.World.Technics;
 using Assets.Scripts.Models;
-using Assets.Scripts.Models.FactoryManagers;
 using Assets.Scripts.Models.MultiplayerWorld;
 using Assets.Scripts.Multiplayer;
 using Assets.Scripts.UI;

@@ -10,13 +10,13 @@ namespace Assets.Scripts.Controllers
 	/// typed save models. A null top-level input yields an empty result and optional keys fall back
 	/// to defaults, but a missing required key throws KeyNotFoundException.
 	/// </summary>
-	public class ObjectToOthersConvertor
+	public static class ObjectToOthersConvertor
 	{
 		/// <summary>
 		/// Null input gives an empty list. A null element becomes 0, and a non-numeric string
 		/// element throws FormatException.
 		/// </summary>
-		public static List<float> ListObjToFloats(List<object> inputList)
+		public static List<float> ListObjToFloats(this List<object> inputList)
 		{
 			List<float> floats = new List<float>();
 			if (inputList == null) return floats;
@@ -27,7 +27,7 @@ namespace Assets.Scripts.Controllers
 			return floats;
 		}
 
-		public static Dictionary<string, float> DictObjToFloats(Dictionary<string, object> inputDict)
+		public static Dictionary<string, float> DictObjToFloats(this Dictionary<string, object> inputDict)
 		{
 			Dictionary<string, float> floats = new Dictionary<string, float>();
 			if (inputDict == null) return floats;
@@ -38,7 +38,7 @@ namespace Assets.Scripts.Controllers
 			return floats;
 		}
 
-		public static Dictionary<string, int> DictObjToInt(Dictionary<string, object> inputDict)
+		public static Dictionary<string, int> DictObjToInt(this Dictionary<string, object> inputDict)
 		{
 			Dictionary<string, int> values = new Dictionary<string, int>();
 			if (inputDict == null) return values;
@@ -64,7 +64,7 @@ namespace Assets.Scripts.Controllers
 			return values;
 		}
 
-		public static Dictionary<string, bool> DictObjToBool(Dictionary<string, object> inputDict)
+		public static Dictionary<string, bool> DictObjToBool(this Dictionary<string, object> inputDict)
 		{
 			Dictionary<string, bool> values = new Dictionary<string, bool>();
 			if (inputDict == null) return values;
@@ -82,7 +82,7 @@ namespace Assets.Scripts.Controllers
 		/// amount maps for normal, quick and equip slots are required keys. The durability, ammo,
 		/// fluid and condition maps are optional and default to empty.
 		/// </summary>
-		public static InventorySaveModel ObjToPlayerInventory(object inventoryObj)
+		public static InventorySaveModel ObjToPlayerInventory(this object inventoryObj)
 		{
 			var invetory = new InventorySaveModel();
 
@@ -166,7 +166,7 @@ namespace Assets.Scripts.Controllers
 		/// Each entry needs PosX, PosZ, Height and StagesList. FoundationItemId defaults to "Wood
 		/// Foundation" when its key is absent.
 		/// </summary>
-		public static List<ConstructionSquare> ListObjToConstructionSquares(List<object> inputList)
+		public static List<ConstructionSquare> ListObjToConstructionSquares(this List<object> inputList)
 		{
 			var squares = new List<ConstructionSquare>();
 
@@ -212,7 +212,7 @@ namespace Assets.Scripts.Controllers
 		/// required. PowerLineId, FuelAmount and IsWorking default to 0, 0 and false. InventoryList
 		/// is set only when its key is present and non-null.
 		/// </summary>
-		public static List<GroundItemSaveModel> ObjToGroundItems(List<object> groundItemsObjList)
+		public static List<GroundItemSaveModel> ObjToGroundItems(this List<object> groundItemsObjList)
 		{
 			var groundItems = new List<GroundItemSaveModel>();
 			if (groundItemsObjList == null) return groundItems;
@@ -308,7 +308,7 @@ namespace Assets.Scripts.Controllers
 		/// Each key is a scene name and each value must be a dictionary. ConstructionSquares is
 		/// required; ground items, garden beds and cars are optional and default to empty lists.
 		/// </summary>
-		public static Dictionary<string, SceneSaveModel> ObjDictToDictOfSavedScenes(Dictionary<string, object> objDictionary)
+		public static Dictionary<string, SceneSaveModel> ObjDictToDictOfSavedScenes(this Dictionary<string, object> objDictionary)
 		{
 			var savedScenesList = new Dictionary<string, SceneSaveModel>();
 			if (objDictionary == null) return savedScenesList;
@@ -408,7 +408,7 @@ namespace Assets.Scripts.Controllers
 		/// <summary>
 		/// Only ItemName is read; any other keys in an entry are ignored.
 		/// </summary>
-		public static List<ItemBaseSaveModel> ListObjToListItemBase(List<object> inputList)
+		public static List<ItemBaseSaveModel> ListObjToListItemBase(this List<object> inputList)
 		{
 			var list = new List<ItemBaseSaveModel>();
 			if (inputList == null) return list;
@@ -427,7 +427,7 @@ namespace Assets.Scripts.Controllers
 		/// strings, and the amount is above 0. Otherwise the model comes back with its default
 		/// values.
 		/// </summary>
-		public static SavedCraftSaveModel DictStringObjToSavedCraft(Dictionary<string, object> inputDict)
+		public static SavedCraftSaveModel DictStringObjToSavedCraft(this Dictionary<string, object> inputDict)
 		{
 			SavedCraftSaveModel savedCraft = new SavedCraftSaveModel();
 

@@ -1,5 +1,4 @@
 using Assets.Scripts.Models;
-using Assets.Scripts.Models.FactoryManager;
 using Assets.Scripts.Models.Items;
 using Assets.Scripts.Models.Items.Common;
 using Assets.Scripts.WorkWithFiles;
@@ -139,7 +138,7 @@ namespace Assets.Scripts.Controllers
                     if (CurrentProgress.PlayerInventory.ItemsInSlots.ContainsKey("Slot" + i))
                     {
                         player.Inventory.Slots[i] =
-                            ItemHolderFactory.GetItem(CurrentProgress.PlayerInventory.ItemsInSlots["Slot" + i],
+                            FactoryManager.ItemHolderFactory.GetItem(CurrentProgress.PlayerInventory.ItemsInSlots["Slot" + i],
                             CurrentProgress.PlayerInventory.ItemsAmountInSlots["Slot" + i],
                             CurrentProgress.PlayerInventory.ItemsCurrentDurabilityInSlots.ContainsKey("Slot" + i) ? 
                             CurrentProgress.PlayerInventory.ItemsCurrentDurabilityInSlots["Slot" + i] : -1);
@@ -170,7 +169,7 @@ namespace Assets.Scripts.Controllers
                     {
                         
                         player.Inventory.QuickSlots[i] =
-                            ItemHolderFactory.GetItem(CurrentProgress.PlayerInventory.ItemsInQuickSlots[i.ToString()],
+                            FactoryManager.ItemHolderFactory.GetItem(CurrentProgress.PlayerInventory.ItemsInQuickSlots[i.ToString()],
                             CurrentProgress.PlayerInventory.ItemsAmountInQuickSlots[i.ToString()],
                             CurrentProgress.PlayerInventory.ItemsCurrentDurabilityInQuickSlots.ContainsKey(i.ToString()) ? 
                             CurrentProgress.PlayerInventory.ItemsCurrentDurabilityInQuickSlots[i.ToString()] : -1);
@@ -198,7 +197,7 @@ namespace Assets.Scripts.Controllers
                     CurrentProgress.PlayerInventory.ItemsInEquipSlots.ContainsKey("hat"))
                 {
                     player.Inventory.HatSlot =
-                            ItemHolderFactory.GetItem(CurrentProgress.PlayerInventory.ItemsInEquipSlots["hat"],
+                            FactoryManager.ItemHolderFactory.GetItem(CurrentProgress.PlayerInventory.ItemsInEquipSlots["hat"],
                             CurrentProgress.PlayerInventory.ItemsAmountInEquipSlots["hat"],
                             CurrentProgress.PlayerInventory.ItemsCurrentDurabilityInEquipSlots.ContainsKey("hat") ? 
                             CurrentProgress.PlayerInventory.ItemsCurrentDurabilityInEquipSlots["hat"] : -1);
@@ -207,7 +206,7 @@ namespace Assets.Scripts.Controllers
                     CurrentProgress.PlayerInventory.ItemsInEquipSlots.ContainsKey("vest"))
                 {
                     player.Inventory.VestSlot =
-                            ItemHolderFactory.GetItem(CurrentProgress.PlayerInventory.ItemsInEquipSlots["vest"],
+                            FactoryManager.ItemHolderFactory.GetItem(CurrentProgress.PlayerInventory.ItemsInEquipSlots["vest"],
                             CurrentProgress.PlayerInventory.ItemsAmountInEquipSlots["vest"],
                             CurrentProgress.PlayerInventory.ItemsCurrentDurabilityInEquipSlots.ContainsKey("vest") ? 
                             CurrentProgress.PlayerInventory.ItemsCurrentDurabilityInEquipSlots["vest"] : -1);
@@ -216,7 +215,7 @@ namespace Assets.Scripts.Controllers
                     CurrentProgress.PlayerInventory.ItemsInEquipSlots.ContainsKey("pants"))
                 {
                     player.Inventory.PantsSlot =
-                            ItemHolderFactory.GetItem(CurrentProgress.PlayerInventory.ItemsInEquipSlots["pants"],
+                            FactoryManager.ItemHolderFactory.GetItem(CurrentProgress.PlayerInventory.ItemsInEquipSlots["pants"],
                             CurrentProgress.PlayerInventory.ItemsAmountInEquipSlots["pants"],
                             CurrentProgress.PlayerInventory.ItemsCurrentDurabilityInEquipSlots.ContainsKey("pants") ? 
                             CurrentProgress.PlayerInventory.ItemsCurrentDurabilityInEquipSlots["pants"] : -1);
@@ -225,7 +224,7 @@ namespace Assets.Scripts.Controllers
                     CurrentProgress.PlayerInventory.ItemsInEquipSlots.ContainsKey("boots"))
                 {
                     player.Inventory.BootsSlot =
-                            ItemHolderFactory.GetItem(CurrentProgress.PlayerInventory.ItemsInEquipSlots["boots"],
+                            FactoryManager.ItemHolderFactory.GetItem(CurrentProgress.PlayerInventory.ItemsInEquipSlots["boots"],
                             CurrentProgress.PlayerInventory.ItemsAmountInEquipSlots["boots"],
                             CurrentProgress.PlayerInventory.ItemsCurrentDurabilityInEquipSlots.ContainsKey("boots") ? 
                             CurrentProgress.PlayerInventory.ItemsCurrentDurabilityInEquipSlots["boots"] : -1);
@@ -293,8 +292,8 @@ namespace Assets.Scripts.Controllers
 
                 player.StartGameTime = DateTime.Now;
                 player.TotalSecondsPlayed = 0;
-                player.Inventory.Add(ItemHolderFactory.GetItem("Bayonet", 1, -1));
-                player.Inventory.Add(ItemHolderFactory.GetItem("CoffeePack", 3, -1));
+                player.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem("Bayonet", 1, -1));
+                player.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem("CoffeePack", 3, -1));
 
                 _gameManager.WorldController.SetCurrentCycleTime(360f);
                 player.PlayerConstructionController.EnableConstructionMode(false);

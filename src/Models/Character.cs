@@ -1,9 +1,7 @@
 using Assets.Scripts.Controllers;
-using Assets.Scripts.Controllers.Farm_System;
 using Assets.Scripts.Controllers.Mechanics;
 using Assets.Scripts.Models.Items;
 using Assets.Scripts.Models.PlayerStats;
-using Assets.Scripts.Views.Widgets;
 using System;
 using UnityEngine;
 

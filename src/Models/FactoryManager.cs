@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Scripts.Replicator;
 
 namespace Assets.Scripts.Models
 {

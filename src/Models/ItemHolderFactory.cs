@@ -12,7 +12,6 @@ using Assets.Scripts.Models.Items.Recipes.Rugs;
 using Assets.Scripts.Models.Items.Interior;
 using Assets.Scripts.Models.Items.Interior.Furniture;
 using Assets.Scripts.Models.Items.Recipes.Items;
-using Assets.Scripts.Models.Items.Recipes.Food;
 using Assets.Scripts.Models.Items.Farming.Seeds;
 using Assets.Scripts.Models.Items.Farming.Vegetables;
 using Assets.Scripts.Models.Items.Farming.GardenBeds;
@@ -32,7 +31,7 @@ namespace Assets.Scripts.Models {
 		/// negative counts reach ItemHolder as given. A null itemId throws nothing here: every
 		/// comparison is false and the not-found path runs.
 		/// </summary>
-		public ItemHolder GetItem(string itemId, int amount, int currentDurability = -1) {
+		public ItemHolder GetItem(string itemId, int amount = 1, int currentDurability = -1) {
 			// Stays null unless some branch matches; the check after the chain relies on this.
 			ItemHolder itemHolder = null;
 			// Only tools that take currentDurability receive it: both hatchets, Hammer,

@@ -299,7 +299,7 @@ namespace Assets.Scripts.Models
                     }
                 }
 
-                for (var i = 0; i < _pvc.NearResourceSpawners.Length; i++)
+                for (var i = 0; i < _pvc.NearResourceSpawners.Count; i++)
                 {
                     Collider col = _pvc.NearResourceSpawners[i].GetComponent<BoxCollider>();
                     if (col == null)

@@ -79,7 +79,7 @@ namespace Assets.Scripts.Models
                     // This is reached when no matching slot was hit or the stage refused the part.
                     // The busy check uses the template's position, not the hit point.
                     if ((_pvc.Interface.QuickslotsPanel.ActiveSlot.Item.Item as ConstructionItem).ConstructionType ==
-                        ConstructionItem.ConstructionTypeEnum.Foundation && !_pvc.GameManager.ConstructionManager.IsPlaceBusy(_pvc.ConstructionTemplate.transform.localPosition))
+                        ConstructionObjectType.Foundation && !_pvc.GameManager.ConstructionManager.IsPlaceBusy(_pvc.ConstructionTemplate.transform.localPosition))
                     {
                         var item = _pvc.Interface.QuickslotsPanel.ActiveSlot.Item.Item as ConstructionItem;
 

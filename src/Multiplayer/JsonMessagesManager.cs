@@ -1,5 +1,5 @@
 using Assets.Scripts.Controllers;
-using Assets.Scripts.Models.FactoryManager;
+using Assets.Scripts.Models;
 using Assets.Scripts.Multiplayer.JsonMessages;
 using fastJSON;
 using UnityEngine;
@@ -19,61 +19,61 @@ namespace Assets.Scripts.Multiplayer {
             var messageType = dict["MessageType"] as string;
 
             if (messageType == "JM_CreateWorldItem") {
-                JM_CreateWorldItem messageObj = JsonMessageFactory.BuildMessageFromJson(dict) as JM_CreateWorldItem;
+                JM_CreateWorldItem messageObj = FactoryManager.JsonMessageFactory.BuildMessageFromJson(dict) as JM_CreateWorldItem;
                 _gameManager.WorldObjectsCreator.CreateWorldItemIncoming(messageObj);
             }
             if (messageType == "JM_RemoveWorldItem") {
-                JM_RemoveWorldItem messageObj = JsonMessageFactory.BuildMessageFromJson(dict) as JM_RemoveWorldItem;
+                JM_RemoveWorldItem messageObj = FactoryManager.JsonMessageFactory.BuildMessageFromJson(dict) as JM_RemoveWorldItem;
                 _gameManager.WorldObjectsCreator.RemoveWorldItemIncoming(messageObj);
             }
             if (messageType == "JM_CreateInteractiveItem") {
                 JM_CreateInteractiveItem messageObj =
-                    JsonMessageFactory.BuildMessageFromJson(dict) as JM_CreateInteractiveItem;
+                    FactoryManager.JsonMessageFactory.BuildMessageFromJson(dict) as JM_CreateInteractiveItem;
                 _gameManager.WorldObjectsCreator.CreateGroundPlacementObjectIncoming(messageObj);
             }
             if (messageType == "JM_RemoveInteractiveItem") {
                 JM_RemoveInteractiveItem messageObj =
-                    JsonMessageFactory.BuildMessageFromJson(dict) as JM_RemoveInteractiveItem;
+                    FactoryManager.JsonMessageFactory.BuildMessageFromJson(dict) as JM_RemoveInteractiveItem;
                 _gameManager.WorldObjectsCreator.RemoveGroundPlacementObjectIncoming(messageObj);
             }
             if (messageType == "JM_CreateConstructions") {
                 JM_CreateConstructions messageObj =
-                    JsonMessageFactory.BuildMessageFromJson(dict) as JM_CreateConstructions;
+                    FactoryManager.JsonMessageFactory.BuildMessageFromJson(dict) as JM_CreateConstructions;
                 _gameManager.ConstructionManager.RebuildMapConstructions(messageObj);
             }
             if (messageType == "JM_DestroyConstructions") {
                 JM_DestroyConstructions messageObj =
-                    JsonMessageFactory.BuildMessageFromJson(dict) as JM_DestroyConstructions;
+                    FactoryManager.JsonMessageFactory.BuildMessageFromJson(dict) as JM_DestroyConstructions;
                 _gameManager.ConstructionManager.DestroyMapConstructions(messageObj);
             }
             if (messageType == "JM_CreateFoundation") {
                 JM_CreateFoundation messageObj =
-                    JsonMessageFactory.BuildMessageFromJson(dict) as JM_CreateFoundation;
+                    FactoryManager.JsonMessageFactory.BuildMessageFromJson(dict) as JM_CreateFoundation;
                 _gameManager.ConstructionManager.CreateFoundation(messageObj);
             }
             if (messageType == "JM_CreateConstructionPart") {
                 JM_CreateConstructionPart messageObj =
-                    JsonMessageFactory.BuildMessageFromJson(dict) as JM_CreateConstructionPart;
+                    FactoryManager.JsonMessageFactory.BuildMessageFromJson(dict) as JM_CreateConstructionPart;
                 _gameManager.ConstructionManager.AddConstructionPart(messageObj);
             }
             if (messageType == "JM_DestroyConstructionPart") {
                 JM_DestroyConstructionPart messageObj =
-                    JsonMessageFactory.BuildMessageFromJson(dict) as JM_DestroyConstructionPart;
+                    FactoryManager.JsonMessageFactory.BuildMessageFromJson(dict) as JM_DestroyConstructionPart;
                 _gameManager.ConstructionManager.DestroyConstructionPart(messageObj);
             }
             if (messageType == "JM_CreateResourceSpawner") {
                 JM_CreateResourceSpawner messageObj =
-                    JsonMessageFactory.BuildMessageFromJson(dict) as JM_CreateResourceSpawner;
+                    FactoryManager.JsonMessageFactory.BuildMessageFromJson(dict) as JM_CreateResourceSpawner;
                 _gameManager.WorldObjectsCreator.CreateResourceSpawnersIncoming(messageObj);
             }
             if (messageType == "JM_RemoveResourceSpawner") {
                 JM_RemoveResourceSpawner messageObj =
-                    JsonMessageFactory.BuildMessageFromJson(dict) as JM_RemoveResourceSpawner;
+                    FactoryManager.JsonMessageFactory.BuildMessageFromJson(dict) as JM_RemoveResourceSpawner;
                 _gameManager.WorldObjectsCreator.RemoveResourceSpawnerIncoming(messageObj);
             }
             if (messageType == "JM_CreateAnimals") {
                 JM_CreateAnimals messageObj =
-                    JsonMessageFactory.BuildMessageFromJson(dict) as JM_CreateAnimals;
+                    FactoryManager.JsonMessageFactory.BuildMessageFromJson(dict) as JM_CreateAnimals;
                 _gameManager.WorldObjectsCreator.CreateAnimalsIncoming(messageObj);
             }
         }

@@ -1,4 +1,4 @@
-using Assets.Scripts.Models.FactoryManager;
+using Assets.Scripts.Models;
 using Assets.Scripts.Models.Items.Common;
 using UnityEngine;
 
@@ -34,7 +34,7 @@ namespace Assets.Scripts.Controllers.CraftResources
 
         public ItemHolder Get()
         {
-            var item = ItemHolderFactory.GetItem(ItemType, Amount);
+            var item = FactoryManager.ItemHolderFactory.GetItem(ItemType, Amount);
             item.AmmoAmount = AmmoAmount;
             item.Item.CurrentDurability = CurrentDurability;
             if (item.Item is FluidCanItem)

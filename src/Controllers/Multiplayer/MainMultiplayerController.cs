@@ -2,15 +2,12 @@ using System.Collections.Generic;
 using Assets.Scripts.Controllers.CraftResources;
 using Assets.Scripts.Models;
 using Assets.Scripts.Models.Animals;
-using Assets.Scripts.Models.FactoryManager;
 using Assets.Scripts.Models.Interactive;
 using Assets.Scripts.Models.Items;
 using Assets.Scripts.Models.MapConstructions;
 using Assets.Scripts.Models.MultiplayerWorld;
 using Assets.Scripts.Multiplayer;
 using Assets.Scripts.Multiplayer.ForgeMultiplayer;
-using Assets.Scripts.Multiplayer.Utils;
-using Assets.Scripts.Singletone;
 using Assets.Scripts.UI;
 using BeardedManStudios.Network;
 using UnityEngine;
@@ -202,34 +199,34 @@ namespace Assets.Scripts.Controllers.Multiplayer
         {
             // Send world items
             var wildItems = new List<WorldItem>(WorldObjectsPool.WorldItemsPool.Values);
-            var jsonObjWild = JsonMessageFactory.BuildMessage("JM_CreateWorldItem", wildItems);
+            var jsonObjWild = FactoryManager.JsonMessageFactory.BuildMessage("JM_CreateWorldItem", wildItems);
             var jsonStrWild = fastJSON.JSON.Instance.ToJSON(jsonObjWild);
 
             // Send interactive items
             var interactiveItems = new Dictionary<IBaseInteractive, ItemBase>();
             foreach (var item in GameManager.GroundPlacedItemsController.PlacedItems)
             {
-                var itemBase = ItemBaseFactory.GetItem(item.Value);
+                var itemBase = FactoryManager.ItemBaseFactory.GetItem(item.Value);
                 var interactiveObj = item.Key.GetComponent<IBaseInteractive>();
                 // A placed item is skipped if it has no item data or no IBaseInteractive
                 // component.
                 if (itemBase != null && interactiveObj != null)
                     interactiveItems.Add(interactiveObj, itemBase);
             }
-            var jsonObjInteractive = JsonMessageFactory.BuildMessage("JM_CreateInteractiveItem", interactiveItems);
+            var jsonObjInteractive = FactoryManager.JsonMessageFactory.BuildMessage("JM_CreateInteractiveItem", interactiveItems);
             var jsonStrInteractive = fastJSON.JSON.Instance.ToJSON(jsonObjInteractive);
 
             // Send resources spawners
             var resourceSpawners = new List<CraftResourceSpawner>(WorldObjectsPool.ResourceSpawnersPool.Values);
-            var jsonSpawners = JsonMessageFactory.BuildMessage("JM_CreateResourceSpawner", resourceSpawners);
+            var jsonSpawners = FactoryManager.JsonMessageFactory.BuildMessage("JM_CreateResourceSpawner", resourceSpawners);
             var jsonStrSpawners = fastJSON.JSON.Instance.ToJSON(jsonSpawners);
 
             // Send construction foundations
-            var jsonConstructions = JsonMessageFactory.BuildMessage("JM_CreateConstructions", GameManager.ConstructionManager.ConstructionSquares);
+            var jsonConstructions = FactoryManager.JsonMessageFactory.BuildMessage("JM_CreateConstructions", GameManager.ConstructionManager.ConstructionSquares);
             var jsonConstructionsStr = fastJSON.JSON.Instance.ToJSON(jsonConstructions);
 
             // Send animals
-            var jsonAnimal = JsonMessageFactory.BuildMessage("JM_CreateAnimals", null);
+            var jsonAnimal = FactoryManager.JsonMessageFactory.BuildMessage("JM_CreateAnimals", null);
             var jsonAnimalStr = fastJSON.JSON.Instance.ToJSON(jsonAnimal);
 
             SendReliableJsonMessagePacked(new List<string> { jsonStrWild, jsonStrSpawners,

@@ -1,12 +1,9 @@
 using UnityEngine;
-using Assets.Scripts.Constants;
 using Assets.Scripts.Models;
 using Assets.Scripts.Models.Items;
 using Assets.Scripts.Models.Items.Common;
 using Assets.Scripts.Models.MultiplayerWorld;
 using Assets.Scripts.UI.HUD;
-using Assets.Scripts.UI.HUD.CardboardHUD;
-using Assets.Scripts.UI.InventoryUi.Parts;
 
 namespace Assets.Scripts.Controllers.World
 {

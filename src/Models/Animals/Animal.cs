@@ -5,9 +5,6 @@ using Assets.Scripts.Controllers;
 using Assets.Scripts.Pathfinding;
 using Assets.Scripts.Controllers.World;
 using Assets.Scripts.Models.Items;
-using Assets.Scripts.Controllers.Magic_Ponies;
-using Assets.Scripts.Controllers.Magic_Ponies.Message_Types;
-using Assets.Scripts.Controllers.Magic_Ponies.Node;
 using UnityEngine;
 
 namespace Assets.Scripts.Models.Animals

@@ -169,7 +169,7 @@ namespace Assets.Scripts.Models.Interactive
             {
                 var slot = SourceInventory.Slots[i];
 
-                if (slot != null && slot.Amount > 0 && slot.Item.CookingResult != null && slot.Item.ItemConverterType == ItemConverterType.Camp)
+                if (slot != null && slot.Amount > 0 && slot.Item.CookingResult != null && slot.Item.ItemConverterType == ItemConverterType.Campfire)
                 {
                     isCooked = true;
 

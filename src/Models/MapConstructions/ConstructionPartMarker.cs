@@ -34,7 +34,7 @@ namespace Assets.Scripts.Models.MapConstructions
 
         #region IDestructibleThing implementation
 
-        public void Hit(Models.ItemHolder item)
+        public void Hit(ItemHolder item)
         {
             if (item.Item.Name == "Crowbar")
             {

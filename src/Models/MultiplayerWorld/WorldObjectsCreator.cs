@@ -22,7 +22,7 @@ namespace Assets.Scripts.Models.MultiplayerWorld
             _gameManager = gameManager;
         }
 
-        public void CreateWorldItem(ItemHolder item, Vector3 position, Vector3 rotation, int itemId = -1)
+        public void CreateWorldItem(ItemHolder item, Vector3 position, Vector3 rotation = default(Vector3), int itemId = -1)
         {
             GameObject prefab = null;
             WorldItem newWorldItem = null;

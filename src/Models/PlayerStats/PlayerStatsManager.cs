@@ -1,8 +1,5 @@
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Models.Items;
-using Assets.Scripts.Models.Other;
-using Assets.Scripts.Utilities.Roman_Host;
-using Assets.Scripts.VisualComponents.Menu_Box;
 using System.Collections.Generic;
 
 namespace Assets.Scripts.Models.PlayerStats

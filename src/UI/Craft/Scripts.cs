@@ -4,7 +4,6 @@ using Assets.Scripts.Models.Items;
 using System.Xml.Serialization;
 using Assets.Scripts.UI;
 using Assets.Scripts.UI.Menu;
-using FullSerializer;
 using Assets.Scripts.Models.Interactive;
 using Assets.Scripts.Controllers;
 
@@ -72,9 +71,9 @@ namespace Assets.Scripts.UI.Craft
         private ItemBase _item;
         private PlayerViewController _playerVC;
         private UiIngameShopView _shopView;
-        private ShopItems.ShopItem _shopItem;
+        private Models.Items.ShopItems.ShopItem _shopItem;
 
-        public void Init(ItemBase item, PlayerViewController playerVC, UiIngameShopView shopView, ShopItems.ShopItem shopItem = null)
+        public void Init(ItemBase item, PlayerViewController playerVC, UiIngameShopView shopView, Models.Items.ShopItems.ShopItem shopItem = null)
         {
             _playerVC = playerVC;
             _item = item;

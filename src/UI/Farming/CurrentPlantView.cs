@@ -1,6 +1,6 @@
 using System;
 using Assets.Scripts.Controllers.World.Farming;
-using Assets.Scripts.Models.FactoryManager;
+using Assets.Scripts.Models;
 using Assets.Scripts.UI;
 using UnityEngine;
 
@@ -36,7 +36,7 @@ namespace Assets.Scripts.UI.Farming
         {
             if(_gardenBed.CurrentPlant != null)
             {
-                var finalItem = ItemBaseFactory.GetItem(_gardenBed.CurrentPlant.FinalItemName);
+                var finalItem = FactoryManager.ItemBaseFactory.GetItem(_gardenBed.CurrentPlant.FinalItemName);
                 PlantIcon.spriteName = finalItem.IconSprite;
                 PlantTitle.text = Localization.Get(finalItem.LocalizedName);
                 PlantDescription.text = string.Format(Localization.Get("you_will_get"), Localization.Get(finalItem.LocalizedName), _gardenBed.CurrentPlant.FinalItemAmount);

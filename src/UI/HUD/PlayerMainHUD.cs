@@ -3,13 +3,11 @@ using Assets.Scripts.Models;
 using Assets.Scripts.Models.Items;
 using Assets.Scripts.Models.PlayerStats;
 using Assets.Scripts.UI.Menu;
-using Assets.Scripts.UI.Trade;
 using System;
 using Assets.Scripts.Multiplayer;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.CraftResources;
 using Assets.Scripts.UI.Craft;
-using Assets.Scripts.Controllers.Builder;
 
 namespace Assets.Scripts.UI.HUD
 {

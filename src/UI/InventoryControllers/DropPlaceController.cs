@@ -1,6 +1,4 @@
 using Assets.Scripts.Controllers;
-using Assets.Scripts.Controllers.Builder;
-using Assets.Scripts.Controllers.CraftResources.Resources;
 using Assets.Scripts.Models.Items;
 using System.Collections.Generic;
 using UnityEngine;

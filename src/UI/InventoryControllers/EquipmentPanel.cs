@@ -31,7 +31,7 @@ namespace Assets.Scripts.UI.InventoryControllers
       // Each slot gets its type before UpdateView so the view matches that slot.
       HatSlot.Init(gameManager, gameManager.Player.Inventory, this);
       HatSlot.SlotName = "Helmet";
-      HatSlot.SlotType = EquipmentSlotType.Hat;
+      HatSlot.SlotType = EquipmentSlotType.Head;
       HatSlot.UpdateView();
 
       VestSlot.Init(gameManager, gameManager.Player.Inventory, this);

@@ -1,4 +1,4 @@
-using Assets.Scripts.Models.FactoryManager;
+using Assets.Scripts.Models;
 using Assets.Scripts.Models.Items;
 using UnityEngine;
 
@@ -87,13 +87,13 @@ namespace Assets.Scripts.UI.InventoryControllers
 						// destination inventory accepts it, and the source shrinks only if Add
 						// returns true.
 						if (_destSlot.Item == null) {
-							_destSlot.Item = ItemHolderFactory.GetItem(_sourceSlot.Item.Item.Name, movingValue);
+							_destSlot.Item = FactoryManager.ItemHolderFactory.GetItem(_sourceSlot.Item.Item.Name, movingValue);
 							_sourceSlot.Item.ChangeAmount(-movingValue);
 						} else if (_destSlot.Item.Item.Name == _sourceSlot.Item.Item.Name && _sourceSlot.Item.Item.IsStackable) {
 							_destSlot.Item.ChangeAmount (movingValue);
 							_sourceSlot.Item.ChangeAmount(-movingValue);
 						} else {
-							if (_destSlot.Inventory.Add(ItemHolderFactory.GetItem(_sourceSlot.Item.Item.Name, movingValue))) {
+							if (_destSlot.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem(_sourceSlot.Item.Item.Name, movingValue))) {
 								_sourceSlot.Item.ChangeAmount(-movingValue);
 							}
 						}

@@ -1,4 +1,3 @@
-using Assets.Scripts.UI.Multiplayer;
 using UnityEngine;
 
 namespace Assets.Scripts.UI.Menu

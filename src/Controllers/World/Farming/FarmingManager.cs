@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Assets.Scripts.Models;
-using Assets.Scripts.Models.FactoryManager;
 using Assets.Scripts.Models.Interactive;
 using Assets.Scripts.Models.Items.Farming;
 using Assets.Scripts.Models.MultiplayerWorld;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Assets.Scripts.Models;
-using Assets.Scripts.Models.FactoryManager;
 using Assets.Scripts.Models.Interactive;
 using UnityEngine;
 
@@ -140,7 +139,7 @@ namespace Assets.Scripts.Controllers.World.Farming
 				// On harvest, the farmed count and farming points are added and the plant objects
 				// are destroyed. CurrentPlant is cleared so further calls return null.
 				_gameManager.Player.PlayerFarmed += 1;
-				var itemHolder = ItemHolderFactory.GetItem(CurrentPlant.FinalItemName, CurrentPlant.FinalItemAmount);
+				var itemHolder = FactoryManager.ItemHolderFactory.GetItem(CurrentPlant.FinalItemName, CurrentPlant.FinalItemAmount);
 				if (itemHolder.Item.FarmingPointsToLearn > 0)
 				{
 					_gameManager.Player.PlayerStatsManager.UpgradableStats["Farming"].AddPoints(itemHolder.Item.FarmingPointsToLearn);

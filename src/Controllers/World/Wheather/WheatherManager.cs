@@ -1,4 +1,3 @@
-using Assets.Scripts.Player;
 using Assets.Scripts.Sound;
 using System.Collections;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Assets.Scripts.Models.Items.Resource;
-using Assets.Scripts.Models.Items.Weapons.Revolver;
 using UnityEngine;
 
 namespace Assets.Scripts.Models.Items.Common
