@@ -1,5 +1,9 @@
 using System.Collections.Generic;
+using System.Collections;
 using Assets.Scripts.Controllers;
+using Assets.Scripts.Controllers.ScriptedScenes;
+using Assets.Scripts.Controllers.World;
+using Assets.Scripts.Models;
 using Assets.Scripts.UI;
 using UnityEngine;
 
@@ -16,6 +20,11 @@ namespace Example
         {
             Engine.AddScene("Boot", BuildBoot);
             Engine.AddScene("MainMenuSceneNew", BuildMainMenu);
+            Engine.AddScene("GameIntroScene", BuildIntro);
+            foreach (string island in new[] { "HarborIsland", "SmallIsland", "LootIsland", "SkyWayIsland" })
+            {
+                Engine.AddScene(island, BuildIsland);
+            }
         }
 
         /// <summary>
@@ -52,9 +61,58 @@ namespace Example
             selector.Cameras[0].AddComponent<Camera>();
         }
 
-        private static GameObject Child(GameObject parent, string name)
+        /// <summary>
+        /// The intro's CameraFadeControl, and its animation, whose events the host plays.
+        /// </summary>
+        public static void BuildIntro()
         {
-            var child = new GameObject(name);
+            var intro = new GameObject("Intro");
+            intro.AddComponent<CameraFadeControl>();
+            intro.AddComponent<IntroAnimation>();
+        }
+
+        /// <summary>
+        /// The player, the water, the fish spawner, the terrain and the sky that every island holds.
+        /// </summary>
+        public static void BuildIsland()
+        {
+            new GameObject("Terrain").AddComponent<Terrain>();
+            Child(new GameObject("Sky", typeof(TOD_Sky)), "SkyCamera", typeof(Camera));
+            new GameObject("Water").AddComponent<WaterVolumeController>();
+            new GameObject("FishSpawnController").AddComponent<FishSpawnController>().FishPrefab =
+                Resources.Load<GameObject>("Prefabs/World/Fish");
+
+            var player = new GameObject("Player");
+            player.AddComponent<CharacterController>();
+            player.AddComponent<AudioSource>();
+            var pvc = player.AddComponent<PlayerViewController>();
+            pvc.BulletHitControllerPrefab = Resources.Load<GameObject>("Prefabs/Player/BulletHitController");
+            pvc.OpponentPrefab = Resources.Load<GameObject>("Prefabs/Player/Opponent");
+            var cameraPivot = Child(player, "CameraPivot");
+            cameraPivot.tag = "MainCamera";
+            cameraPivot.AddComponent<Camera>();
+            var head = cameraPivot.AddComponent<PlayerHeadObject>();
+            head.Player = pvc;
+            var dummyHead = Child(cameraPivot, "DummyHead").AddComponent<DummyPlayerHeadObject>();
+            dummyHead.PlayerRealHead = head;
+            head.DummyHeadObj = dummyHead.gameObject;
+            player.AddComponent<FpsControlsNew>().CameraPivot = cameraPivot.transform;
+            pvc.HandWeaponContactPoint = Child(cameraPivot, "HandWeaponContactPoint", typeof(BoxCollider), typeof(WeaponInteractionPoint)).GetComponent<BoxCollider>();
+            pvc.FishingRodPlacer = Child(cameraPivot, "FishingRodPlacer", typeof(FishingRodController), typeof(Animator));
+            var hands = Child(cameraPivot, "Hands");
+            var attack = player.AddComponent<PlayerAttackController>();
+            attack.HandsWithMelee = Child(hands, "HandsWithMelee", typeof(Animator));
+            attack.HandsWithRifle = Child(hands, "HandsWithRifle", typeof(Animator), typeof(AnimationEventResender));
+            attack.HandsWithPistol = Child(hands, "HandsWithPistol", typeof(Animator), typeof(AnimationEventResender));
+            attack.HandsWithRifle.GetComponent<AnimationEventResender>().Pvc = pvc;
+            attack.HandsWithPistol.GetComponent<AnimationEventResender>().Pvc = pvc;
+            pvc.HandsAnimator = attack.HandsWithMelee.GetComponent<Animator>();
+            player.AddComponent<PlayerConstructionController>();
+        }
+
+        private static GameObject Child(GameObject parent, string name, params System.Type[] components)
+        {
+            var child = new GameObject(name, components);
             child.transform.SetParent(parent.transform, false);
             return child;
         }

@@ -4,6 +4,7 @@
 //       Field = 12                         a number, flag, text or enum member
 //       Field = @Prefabs/UI/Other          another prefab (for a GameObject field, or its script)
 //       Field = +Prefabs/UI/Slot * 5       children built from another prefab (one, or a list of N)
+//       Field = +Prefabs/UI/Slot in Root   the same, placed under the object of another field
 //       + Prefabs/UI/Other                 a child built from another prefab
 // A path that the file lacks gives a blank object (missing art), and so does any other asset.
 using System;
@@ -130,19 +131,38 @@ namespace UnityEngine
 
         private static void SetField(GameObject root, string fieldName, string value)
         {
-            foreach (Component component in root._components)
+            Component component;
+            FieldInfo field = FindField(root, fieldName, out component);
+            field.SetValue(component, Parse(root, field.FieldType, value));
+        }
+
+        private static FieldInfo FindField(GameObject root, string fieldName, out Component owner)
+        {
+            foreach (Component component in root._components.OfType<MonoBehaviour>())
             {
-                FieldInfo field = component is MonoBehaviour
-                    ? Serialization.SerializedFields(component.GetType()).FirstOrDefault(f => f.Name == fieldName)
-                    : null;
-                if (field == null)
+                FieldInfo field = Serialization.SerializedFields(component.GetType()).FirstOrDefault(f => f.Name == fieldName);
+                if (field != null)
                 {
-                    continue;
+                    owner = component;
+                    return field;
                 }
-                field.SetValue(component, Parse(root, field.FieldType, value));
-                return;
             }
-            Debug.LogError("prefabs.txt: no field " + fieldName + " on the scripts of " + root.name);
+            throw new ArgumentException("prefabs.txt: no field " + fieldName + " on the scripts of " + root.name);
+        }
+
+        /// <summary>The GameObject of a field of the root's scripts, made a blank child when still empty.</summary>
+        private static GameObject FieldObject(GameObject root, string fieldName)
+        {
+            Component owner;
+            FieldInfo field = FindField(root, fieldName, out owner);
+            var value = (GameObject)field.GetValue(owner);
+            if (value == null)
+            {
+                value = new GameObject(fieldName);
+                value.transform.SetParent(root.transform, false);
+                field.SetValue(owner, value);
+            }
+            return value;
         }
 
         private static object Parse(GameObject root, Type type, string value)
@@ -166,14 +186,16 @@ namespace UnityEngine
         /// <summary>Children copied from a prefab, given as one object or as a list or array of N.</summary>
         private static object BuildChildren(GameObject root, string spec, Type type)
         {
-            string[] parts = spec.Split('*');
+            string[] placed = spec.Split(new[] { " in " }, StringSplitOptions.None);
+            Transform parent = placed.Length > 1 ? FieldObject(root, placed[1].Trim()).transform : root.transform;
+            string[] parts = placed[0].Split('*');
             int count = parts.Length > 1 ? int.Parse(parts[1].Trim(), CultureInfo.InvariantCulture) : 1;
             var prefab = (GameObject)Load(parts[0].Trim(), typeof(GameObject));
             Type element = type.IsArray ? type.GetElementType() : type.IsGenericType ? type.GetGenericArguments()[0] : type;
             var items = new List<object>();
             for (int i = 0; i < count; i++)
             {
-                var child = (GameObject)Object.Instantiate(prefab, root.transform);
+                var child = (GameObject)Object.Instantiate(prefab, parent);
                 child.name = prefab.name + (count > 1 ? " " + i : "");
                 items.Add(element == typeof(GameObject) ? (object)child : child.GetComponent(element));
             }

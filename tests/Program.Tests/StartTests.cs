@@ -1,0 +1,39 @@
+using System.Linq;
+using Assets.Scripts.Controllers;
+using Assets.Scripts.UI.HUD;
+using Assets.Scripts.UI.MainMenuControllers;
+using UnityEngine;
+using Xunit;
+
+namespace Program.Tests
+{
+    public class StartTests
+    {
+        [Fact]
+        public void BootShowsTheMainMenu()
+        {
+            GameManager gameManager = Game.Start();
+
+            Assert.NotNull(UIRoot.list[0].GetComponentInChildren<UiMainMenuPanel>());
+            Assert.True(gameManager.CameraSelector.Cameras.Count(c => c.activeSelf) == 1);
+            Assert.Empty(gameManager.GameErrors);
+        }
+
+        [Fact]
+        public void NewGameRunsTheIntroAndGivesTheStartingKit()
+        {
+            GameManager gameManager = Game.Start();
+
+            Game.Click(UIRoot.list[0].GetComponentInChildren<UiMainMenuPanel>().NewGameButton);
+            Game.RunUntil(() => Application.loadedLevelName == "HarborIsland", 30f);
+            Engine.RunFrames(2);
+
+            var inventory = gameManager.Player.Inventory;
+            Assert.Equal(1, inventory.GetAmountResource(new Assets.Scripts.Models.Items.Weapon.Bayonet()));
+            Assert.Equal(3, inventory.GetAmountResource(new Assets.Scripts.Models.Items.Food.CoffeePack()));
+            Assert.Equal(12f, gameManager.Player.PlayerStatsManager.UpgradableStats["Strength"].CurrentValue);
+            Assert.NotNull(UIRoot.list[0].GetComponentInChildren<PlayerMainHUD>());
+            Assert.Empty(gameManager.GameErrors);
+        }
+    }
+}
