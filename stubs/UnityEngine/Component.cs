@@ -88,8 +88,6 @@ namespace UnityEngine
         internal bool _started;
         internal bool _onEnableCalled;
 
-        public bool useGUILayout { get; set; }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             return Engine.StartCoroutine(this, routine);
@@ -149,11 +147,6 @@ namespace UnityEngine
         public bool IsInvoking(string methodName)
         {
             return Engine.IsInvoking(this, methodName);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
         }
     }
 

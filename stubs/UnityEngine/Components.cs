@@ -8,15 +8,11 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float farClipPlane = 1000f;
-        public float nearClipPlane = 0.3f;
         public float fieldOfView = 60f;
         public float orthographicSize = 5f;
-        public bool orthographic;
-        public float depth;
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
         public Color backgroundColor = Color.black;
-        public int cullingMask = -1;
 
         /// <summary>The first enabled camera tagged "MainCamera".</summary>
         public static Camera main
@@ -34,11 +30,6 @@ namespace UnityEngine
             float aspect = (float)Screen.width / Screen.height;
             var local = new Vector3((position.x - 0.5f) * 2f * tan * aspect, (position.y - 0.5f) * 2f * tan, 1f);
             return new Ray(transform.position, transform.rotation * local);
-        }
-
-        public Ray ScreenPointToRay(Vector3 position)
-        {
-            return ViewportPointToRay(new Vector3(position.x / Screen.width, position.y / Screen.height, position.z));
         }
 
         public Vector3 WorldToScreenPoint(Vector3 position)
@@ -61,18 +52,11 @@ namespace UnityEngine
         Nothing = 4
     }
 
-    public class AudioListener : Behaviour
-    {
-    }
-
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public float volume = 1f;
-        public float pitch = 1f;
         public bool loop;
-        public bool mute;
-        public bool playOnAwake = true;
         private bool _playing;
 
         public bool isPlaying
@@ -90,66 +74,26 @@ namespace UnityEngine
             _playing = false;
         }
 
-        public void Pause()
-        {
-            _playing = false;
-        }
-
         public void PlayOneShot(AudioClip oneShot)
         {
         }
 
-        public void PlayOneShot(AudioClip oneShot, float volumeScale)
-        {
-        }
     }
 
-    public class AudioClip : Object
-    {
-        public float length
-        {
-            get { return 0f; }
-        }
-    }
+
 
     public class Animation : Behaviour
     {
-        public AnimationClip clip;
-        public bool playAutomatically = true;
-
-        public bool isPlaying
-        {
-            get { return false; }
-        }
-
         public bool Play() { return true; }
         public bool Play(string animation) { return true; }
         public void Stop() { }
         public void Stop(string name) { }
-        public void CrossFade(string animation) { }
-        public bool IsPlaying(string name) { return false; }
     }
 
-    public class AnimationClip : Object
-    {
-    }
-
-    /// <summary>Records the parameters that the scripts set; nothing is animated.</summary>
     public class Animator : Behaviour
     {
-        private readonly Dictionary<string, object> _parameters = new Dictionary<string, object>();
-
-        public float speed { get; set; } = 1f;
-
-        public void SetTrigger(string name) { _parameters[name] = true; }
-        public void ResetTrigger(string name) { _parameters.Remove(name); }
-        public void SetBool(string name, bool value) { _parameters[name] = value; }
-        public void SetFloat(string name, float value) { _parameters[name] = value; }
-        public void SetInteger(string name, int value) { _parameters[name] = value; }
-        public bool GetBool(string name) { return _parameters.TryGetValue(name, out object v) && v is bool b && b; }
-        public float GetFloat(string name) { return _parameters.TryGetValue(name, out object v) && v is float f ? f : 0f; }
-        public int GetInteger(string name) { return _parameters.TryGetValue(name, out object v) && v is int i ? i : 0; }
-        public void Play(string stateName) { }
+        public void SetTrigger(string name) { }
+        public void ResetTrigger(string name) { }
     }
 
     public class Renderer : Component
@@ -157,7 +101,6 @@ namespace UnityEngine
         public bool enabled = true;
         public Material material = new Material((Shader)null);
         public Material sharedMaterial;
-        public Material[] materials = new Material[0];
 
         public Bounds bounds
         {
@@ -169,15 +112,10 @@ namespace UnityEngine
     {
     }
 
-    public class SkinnedMeshRenderer : Renderer
-    {
-    }
-
     public class LineRenderer : Renderer
     {
         public void SetColors(Color start, Color end) { }
         public void SetWidth(float start, float end) { }
-        public void SetVertexCount(int count) { }
         public void SetPosition(int index, Vector3 position) { }
     }
 
@@ -187,7 +125,6 @@ namespace UnityEngine
 
     public class MeshParticleEmitter : Component
     {
-        public bool emit = true;
         public float minEmission;
         public float maxEmission;
     }
@@ -203,36 +140,22 @@ namespace UnityEngine
 
         public void Play() { _playing = true; }
         public void Stop() { _playing = false; }
-        public void Emit(int count) { }
     }
 
     public class Material : Object
     {
-        private readonly Dictionary<string, object> _properties = new Dictionary<string, object>();
-
         private Material()
         {
         }
 
         public Material(Shader shader)
         {
-            this.shader = shader;
         }
 
-        public Material(Material source)
-        {
-            shader = source.shader;
-            color = source.color;
-        }
-
-        public Shader shader;
         public Color color = Color.white;
-        public Texture mainTexture;
-        public int renderQueue = 2000;
 
-        public void SetFloat(string name, float value) { _properties[name] = value; }
-        public float GetFloat(string name) { return _properties.TryGetValue(name, out object v) && v is float f ? f : 0f; }
-        public void SetColor(string name, Color value) { _properties[name] = value; }
+
+        public void SetFloat(string name, float value) { }
     }
 
     public class Shader : Object
@@ -245,56 +168,32 @@ namespace UnityEngine
 
     public class Texture : Object
     {
-        public int width;
-        public int height;
     }
 
     public class Texture2D : Texture
     {
-        private Texture2D()
-        {
-        }
-
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
     }
 
-    public class Sprite : Object
+    public class AudioClip : Object
     {
-    }
-
-    public class TextAsset : Object
-    {
-        public string text = "";
     }
 
     public class Light : Behaviour
     {
-        public float intensity = 1f;
-        public Color color = Color.white;
-        public float range = 10f;
     }
 
     public class LensFlare : Behaviour
     {
-        public float brightness = 1f;
-        public Color color = Color.white;
     }
 
     public class GUITexture : Behaviour
     {
-        public Texture texture;
-        public Color color = Color.white;
     }
 
     /// <summary>Colliders only carry their shape: collisions and triggers come as messages from the host.</summary>
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
 
         public virtual Bounds bounds
         {
@@ -328,20 +227,7 @@ namespace UnityEngine
         }
     }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center = Vector3.zero;
-        public float radius = 0.5f;
-    }
-
     public class CapsuleCollider : Collider
-    {
-        public Vector3 center = Vector3.zero;
-        public float radius = 0.5f;
-        public float height = 2f;
-    }
-
-    public class MeshCollider : Collider
     {
     }
 
@@ -352,12 +238,6 @@ namespace UnityEngine
     /// <summary>Moves its object by the motion given; with an active terrain it stands on its ground.</summary>
     public class CharacterController : Collider
     {
-        public float height = 2f;
-        public float radius = 0.5f;
-        public float slopeLimit = 45f;
-        public float stepOffset = 0.3f;
-        public Vector3 center = Vector3.zero;
-
         public bool isGrounded { get; private set; }
         public Vector3 velocity { get; private set; }
 
@@ -380,12 +260,6 @@ namespace UnityEngine
             velocity = Time.deltaTime > 0f ? (target - start) / Time.deltaTime : Vector3.zero;
             return isGrounded ? CollisionFlags.Below : CollisionFlags.None;
         }
-
-        public bool SimpleMove(Vector3 speed)
-        {
-            Move(speed * Time.deltaTime + Physics.gravity * Time.deltaTime);
-            return isGrounded;
-        }
     }
 
     public enum CollisionFlags
@@ -401,12 +275,6 @@ namespace UnityEngine
         public bool isKinematic;
         public bool useGravity = true;
         public float mass = 1f;
-        public float drag;
-        public Vector3 velocity;
-        public Vector3 angularVelocity;
-
-        public void AddForce(Vector3 force) { }
-        public void AddForce(Vector3 force, ForceMode mode) { }
     }
 
     /// <summary>What the host hands to OnCollisionEnter, as the physics would.</summary>
@@ -414,7 +282,6 @@ namespace UnityEngine
     {
         public Collider collider;
         public ContactPoint[] contacts = new ContactPoint[0];
-        public Vector3 relativeVelocity;
 
         public GameObject gameObject
         {
@@ -438,7 +305,6 @@ namespace UnityEngine
     {
         public TerrainData terrainData = new TerrainData();
         public float detailObjectDensity = 1f;
-        public float treeDistance = 5000f;
 
         /// <summary>The first enabled terrain of the live scene, or null.</summary>
         public static Terrain activeTerrain
@@ -469,8 +335,6 @@ namespace UnityEngine
     public struct TreeInstance
     {
         public Vector3 position;
-        public float widthScale;
         public float heightScale;
-        public int prototypeIndex;
     }
 }

@@ -163,7 +163,6 @@ namespace UnityEngine
             }
             LoadedLevel = index;
             SceneCounter++;
-            Time.LevelLoaded();
             BuildDeferred(_scenes[index].Value, true);
             if (sendLoaded)
             {

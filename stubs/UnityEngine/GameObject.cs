@@ -223,11 +223,6 @@ namespace UnityEngine
             }
             return Engine.LiveObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return Engine.LiveObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-        }
     }
 
     public enum SendMessageOptions

@@ -19,18 +19,11 @@ namespace UnityEngine
             set { _name = value; }
         }
 
-        public HideFlags hideFlags { get; set; }
-
         internal Object Copy()
         {
             var copy = (Object)MemberwiseClone();
             copy._instanceId = ++_nextId;
             return copy;
-        }
-
-        public int GetInstanceID()
-        {
-            return _instanceId;
         }
 
         public static implicit operator bool(Object o)
@@ -160,13 +153,4 @@ namespace UnityEngine
         }
     }
 
-    [Flags]
-    public enum HideFlags
-    {
-        None = 0,
-        HideInHierarchy = 1,
-        HideInInspector = 2,
-        DontSave = 52,
-        HideAndDontSave = 61
-    }
 }

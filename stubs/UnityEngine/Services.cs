@@ -12,40 +12,23 @@ namespace UnityEngine
     public static class Time
     {
         private static float _time;
-        private static float _levelTime;
 
         public static float time { get { return _time; } }
         public static float deltaTime { get; private set; }
         public static float smoothDeltaTime { get { return deltaTime; } }
-        public static float unscaledDeltaTime { get; private set; }
-        public static float fixedDeltaTime { get { return deltaTime; } }
-        public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad { get { return _time - _levelTime; } }
-        public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
 
         internal static void Advance(float frameTime)
         {
             frameCount++;
-            unscaledDeltaTime = frameTime;
-            realtimeSinceStartup += frameTime;
-            deltaTime = frameTime * timeScale;
+            deltaTime = frameTime;
             _time += deltaTime;
-        }
-
-        internal static void LevelLoaded()
-        {
-            _levelTime = _time;
         }
 
         internal static void Reset()
         {
             _time = 0f;
-            _levelTime = 0f;
             deltaTime = 0f;
-            unscaledDeltaTime = 0f;
-            realtimeSinceStartup = 0f;
-            timeScale = 1f;
             frameCount = 0;
         }
     }
@@ -62,7 +45,6 @@ namespace UnityEngine
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
         public static int targetFrameRate { get; set; } = -1;
-        public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
 
         public static string persistentDataPath
         {
@@ -80,7 +62,6 @@ namespace UnityEngine
 
         public static int loadedLevel { get { return Engine.LoadedLevel; } }
         public static string loadedLevelName { get { return Engine.SceneName(Engine.LoadedLevel); } }
-        public static int levelCount { get { return Engine.SceneCount; } }
 
         public static void LoadLevel(int index)
         {
@@ -109,10 +90,6 @@ namespace UnityEngine
             Engine.QuitRequested = true;
         }
 
-        public static void OpenURL(string url)
-        {
-        }
-
         internal static void Log(string condition, string stackTrace, LogType type)
         {
             LogCallback handler = logMessageReceived;
@@ -130,16 +107,12 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static bool isDebugBuild { get { return true; } }
-
         public static void Log(object message) { Write(message, LogType.Log); }
         public static void Log(object message, Object context) { Write(message, LogType.Log); }
         public static void LogWarning(object message) { Write(message, LogType.Warning); }
         public static void LogWarning(object message, Object context) { Write(message, LogType.Warning); }
         public static void LogError(object message) { Write(message, LogType.Error); }
         public static void LogError(object message, Object context) { Write(message, LogType.Error); }
-        public static void LogFormat(string format, params object[] args) { Write(string.Format(format, args), LogType.Log); }
-        public static void LogErrorFormat(string format, params object[] args) { Write(string.Format(format, args), LogType.Error); }
 
         public static void LogException(Exception exception)
         {
@@ -153,12 +126,8 @@ namespace UnityEngine
             Application.Log(condition, exception.StackTrace ?? "", LogType.Exception);
         }
 
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
 
         private static void Write(object message, LogType type)
         {
@@ -195,13 +164,9 @@ namespace UnityEngine
 
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void DeleteKey(string key) { Values.Remove(key); }
-        public static void DeleteAll() { Values.Clear(); }
         public static void SetString(string key, string value) { Values[key] = "s" + value; }
-        public static void SetInt(string key, int value) { Values[key] = "i" + value.ToString(CultureInfo.InvariantCulture); }
-        public static void SetFloat(string key, float value) { Values[key] = "f" + value.ToString("R", CultureInfo.InvariantCulture); }
         public static string GetString(string key) { return GetString(key, ""); }
         public static int GetInt(string key) { return GetInt(key, 0); }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
 
         public static string GetString(string key, string defaultValue)
         {
@@ -213,12 +178,6 @@ namespace UnityEngine
         {
             string value;
             return Values.TryGetValue(key, out value) && value[0] == 'i' ? int.Parse(value.Substring(1), CultureInfo.InvariantCulture) : defaultValue;
-        }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            string value;
-            return Values.TryGetValue(key, out value) && value[0] == 'f' ? float.Parse(value.Substring(1), CultureInfo.InvariantCulture) : defaultValue;
         }
 
         public static void Save()
@@ -249,8 +208,6 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; set; }
         public static Touch[] touches { get; set; } = new Touch[0];
-        public static int touchCount { get { return touches.Length; } }
-        public static Touch GetTouch(int index) { return touches[index]; }
         public static bool GetKey(KeyCode key) { return _held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return _down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return _up.Contains(key); }
@@ -288,8 +245,6 @@ namespace UnityEngine
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -297,14 +252,6 @@ namespace UnityEngine
     {
         public static int width { get; set; } = 1280;
         public static int height { get; set; } = 720;
-        public static float dpi { get; set; } = 96f;
-        public static int sleepTimeout { get; set; }
-    }
-
-    public static class SleepTimeout
-    {
-        public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
     /// <summary>No physics: rays hit nothing.</summary>
@@ -313,12 +260,8 @@ namespace UnityEngine
         public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 
         public static bool Raycast(Ray ray, float maxDistance) { return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = default(RaycastHit); return false; }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = default(RaycastHit); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default(RaycastHit); return false; }
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { hitInfo = default(RaycastHit); return false; }
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) { return new RaycastHit[0]; }
     }
 
     public static class QualitySettings
@@ -326,11 +269,6 @@ namespace UnityEngine
         private static int _level = 3;
 
         public static string[] names { get; } = { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" };
-
-        public static int GetQualityLevel()
-        {
-            return _level;
-        }
 
         public static void SetQualityLevel(int index)
         {
@@ -348,10 +286,8 @@ namespace UnityEngine
         public static bool fog { get; set; }
         public static FogMode fogMode { get; set; } = FogMode.ExponentialSquared;
         public static Color fogColor { get; set; } = Color.grey;
-        public static float fogDensity { get; set; } = 0.01f;
         public static float fogStartDistance { get; set; }
         public static float fogEndDistance { get; set; } = 300f;
-        public static Color ambientLight { get; set; }
     }
 
     public enum LogType
@@ -377,20 +313,6 @@ namespace UnityEngine
         Stationary,
         Ended,
         Canceled
-    }
-
-    public enum Space
-    {
-        World,
-        Self
-    }
-
-    public enum ForceMode
-    {
-        Force = 0,
-        Impulse = 1,
-        VelocityChange = 2,
-        Acceleration = 5
     }
 
     public enum RuntimePlatform
@@ -459,30 +381,6 @@ namespace UnityEngine
     public sealed class AddComponentMenu : Attribute
     {
         public AddComponentMenu(string menuName)
-        {
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class RangeAttribute : Attribute
-    {
-        public RangeAttribute(float min, float max)
-        {
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HeaderAttribute : Attribute
-    {
-        public HeaderAttribute(string header)
-        {
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class TooltipAttribute : Attribute
-    {
-        public TooltipAttribute(string tooltip)
         {
         }
     }

@@ -29,11 +29,6 @@ namespace UnityEngine
             get { return _children.Count; }
         }
 
-        public Transform GetChild(int index)
-        {
-            return _children[index];
-        }
-
         public void SetParent(Transform newParent)
         {
             SetParent(newParent, true);
@@ -174,40 +169,6 @@ namespace UnityEngine
             return rotation * direction;
         }
 
-        public Vector3 InverseTransformDirection(Vector3 direction)
-        {
-            return Quaternion.Inverse(rotation) * direction;
-        }
-
-        public void Translate(Vector3 translation)
-        {
-            position += rotation * translation;
-        }
-
-        public void Rotate(Vector3 eulers)
-        {
-            localRotation = localRotation * Quaternion.Euler(eulers);
-        }
-
-        public void Rotate(float x, float y, float z)
-        {
-            Rotate(new Vector3(x, y, z));
-        }
-
-        public void LookAt(Transform target)
-        {
-            LookAt(target.position);
-        }
-
-        public void LookAt(Vector3 worldPosition)
-        {
-            Vector3 direction = worldPosition - position;
-            if (direction.sqrMagnitude > 0f)
-            {
-                rotation = Quaternion.LookRotation(direction);
-            }
-        }
-
         /// <summary>A child by name, or by a path of names ("A/B").</summary>
         public Transform Find(string name)
         {
@@ -230,31 +191,6 @@ namespace UnityEngine
                 current = next;
             }
             return current;
-        }
-
-        public Transform FindChild(string name)
-        {
-            return Find(name);
-        }
-
-        public bool IsChildOf(Transform other)
-        {
-            for (Transform t = this; t != null; t = t._parent)
-            {
-                if (t == other)
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
-        public void DetachChildren()
-        {
-            foreach (Transform child in _children.ToArray())
-            {
-                child.parent = null;
-            }
         }
 
         public IEnumerator GetEnumerator()
