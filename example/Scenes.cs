@@ -16,14 +16,18 @@ namespace Example
     /// </summary>
     public static class Scenes
     {
-        public static void Register()
+        /// <summary>
+        /// Registers the build list. islandExtras, when given, runs after each island is built
+        /// (tests add optional scene objects with it).
+        /// </summary>
+        public static void Register(System.Action islandExtras = null)
         {
             Engine.AddScene("Boot", BuildBoot);
             Engine.AddScene("MainMenuSceneNew", BuildMainMenu);
             Engine.AddScene("GameIntroScene", BuildIntro);
             foreach (string island in new[] { "HarborIsland", "SmallIsland", "LootIsland", "SkyWayIsland" })
             {
-                Engine.AddScene(island, BuildIsland);
+                Engine.AddScene(island, islandExtras == null ? (System.Action)BuildIsland : () => { BuildIsland(); islandExtras(); });
             }
         }
 
@@ -78,7 +82,8 @@ namespace Example
         {
             new GameObject("Terrain").AddComponent<Terrain>();
             Child(new GameObject("Sky", typeof(TOD_Sky)), "SkyCamera", typeof(Camera));
-            new GameObject("Water").AddComponent<WaterVolumeController>();
+            var water = new GameObject("Water").AddComponent<WaterVolumeController>();
+            water.WaterMeshHiQuality = Child(water.gameObject, "WaterMeshHiQuality", typeof(MeshRenderer), typeof(RenderQueueWaterEditor)).GetComponent<MeshRenderer>();
             new GameObject("FishSpawnController").AddComponent<FishSpawnController>().FishPrefab =
                 Resources.Load<GameObject>("Prefabs/World/Fish");
 
@@ -93,7 +98,7 @@ namespace Example
             cameraPivot.AddComponent<Camera>();
             var head = cameraPivot.AddComponent<PlayerHeadObject>();
             head.Player = pvc;
-            var dummyHead = Child(cameraPivot, "DummyHead").AddComponent<DummyPlayerHeadObject>();
+            var dummyHead = Child(cameraPivot, "DummyHead", typeof(BoxCollider)).AddComponent<DummyPlayerHeadObject>();
             dummyHead.PlayerRealHead = head;
             head.DummyHeadObj = dummyHead.gameObject;
             player.AddComponent<FpsControlsNew>().CameraPivot = cameraPivot.transform;

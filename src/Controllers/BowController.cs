@@ -67,7 +67,7 @@ namespace Assets.Scripts.Controllers
             {
                direction = ray.direction;
             }
-            _arrow.GetComponent<ArrowController>().Shoot(new Vector3(direction.x, direction.y));
+            _arrow.GetComponent<ArrowController>().Shoot(direction);
             // One Arrow is consumed only if the inventory holds one. The shot still goes ahead
             // when none is found.
             var itemHolder = _player.GetComponent<PlayerViewController>().Inventory.GetItemHolder(typeof(Arrow), 1);

@@ -65,8 +65,8 @@ namespace Assets.Scripts.Controllers
             else
             {
                 // C# % keeps the dividend's sign, so negatives need their own branch: -1.2 floors
-                // to -2, -2 % 4 = -2, so the origin is -2 - (4 - 2) = -4.
-                sqPosX = sqPosX - (SquareSize-Mathf.Abs(sqPosX % SquareSize));
+                // to -2, -2 % 4 = -2, so the origin is -2 - (4 - 2) % 4 = -4, and -4 stays -4.
+                sqPosX = sqPosX - (SquareSize-Mathf.Abs(sqPosX % SquareSize)) % SquareSize;
             }
 
             float sqPosZ = Mathf.Floor(samplePos.z);
@@ -76,7 +76,7 @@ namespace Assets.Scripts.Controllers
             }
             else
             {
-                sqPosZ = sqPosZ - (SquareSize - Mathf.Abs(sqPosZ % SquareSize));
+                sqPosZ = sqPosZ - (SquareSize - Mathf.Abs(sqPosZ % SquareSize)) % SquareSize;
             }
 
             // Offset inside the square, e.g. 1.3 for x = 5.3 with origin 4.
@@ -528,7 +528,7 @@ namespace Assets.Scripts.Controllers
         /// <summary>
         /// Removing destroyed construction squares from the list
         /// </summary>
-        private void RefreshMapConstructions()
+        public void RefreshMapConstructions()
         {
             // Matches are collected first because removing from a List during its foreach throws
             // InvalidOperationException.

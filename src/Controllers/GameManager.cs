@@ -157,6 +157,7 @@ namespace Assets.Scripts.Controllers
             SettingsManager.ReadSettings();
             // Settings are re-read each call. Grass density applies only when a terrain is active.
             QualitySettings.SetQualityLevel(SettingsManager.GraphicsQuality);
+            SoundManager.SetCommonMusicVolume(SettingsManager.MusicVolume);
 
             if (Terrain.activeTerrain != null)
             {

@@ -328,7 +328,7 @@ namespace Assets.Scripts.Controllers
 
         public int GetIngameDays()
         {
-            return Mathf.FloorToInt(CurrentProgress.TotalSecondsPlayed / _gameManager.WorldController.GetFullCycleTime());
+            return Mathf.FloorToInt(_gameManager.Player.TotalSecondsPlayed / _gameManager.WorldController.GetFullCycleTime());
         }
 
         private void CheckOldSaves()
@@ -392,6 +392,7 @@ namespace Assets.Scripts.Controllers
             {
                 CurrentSceneName = "HarborIsland";
                 _createNewGame = true;
+                CurrentProgress = null;
                 Application.LoadLevel(CurrentSceneName);
             }
         }
@@ -547,11 +548,8 @@ namespace Assets.Scripts.Controllers
 
             var constructionsToSerialize = new List<Models.MapConstructions.ConstructionSquare>();
             if (_gameManager.ConstructionManager.ConstructionSquares != null)
-                constructionsToSerialize = _gameManager.ConstructionManager.ConstructionSquares;
-            foreach (var sq in constructionsToSerialize)
-            {
-                sq.PrepareToSave(_gameManager.ConstructionManager.SqToContrLink[sq]);
-            }
+                constructionsToSerialize = _gameManager.ConstructionManager.ConstructionSquares.FindAll(
+                    sq => sq.PrepareToSave(_gameManager.ConstructionManager.SqToContrLink[sq]));
 
             if (CurrentProgress != null)
                 itemToSerialize.ScenesData = CurrentProgress.ScenesData;

@@ -365,7 +365,7 @@ namespace Assets.Scripts.Models
 
         public void ChangeDurability(int amount = -1)
         {
-            if (_pvc.Interface.QuickslotsPanel.ActiveSlot.Item.Item.Category == ItemCategory.Weapon)
+            if (_pvc.Interface.QuickslotsPanel.ActiveSlot.Item.Item.Category == ItemCategory.Weapon || _pvc.Interface.QuickslotsPanel.ActiveSlot.Item.Item.Category == ItemCategory.Tool)
             {
                 var itemHolder = _pvc.Interface.QuickslotsPanel.ActiveSlot.Item.Item;
                 itemHolder.CurrentDurability--;

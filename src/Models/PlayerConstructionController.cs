@@ -103,6 +103,7 @@ namespace Assets.Scripts.Models
                         contrControll.Init(sq, _pvc.GameManager, item);
                         // Registering here lets EnableConstructionMode reach this foundation.
                         _pvc.GameManager.ConstructionManager.SqToContrLink[sq] = contrControll;
+                        contrControll.OnDestroyAction += _pvc.GameManager.ConstructionManager.RefreshMapConstructions;
 
                         contrControll.SendCreateInMPMessage();
 

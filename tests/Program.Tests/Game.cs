@@ -1,7 +1,8 @@
 using System;
 using System.IO;
-using System.Linq;
 using Assets.Scripts.Controllers;
+using Assets.Scripts.Models;
+using Assets.Scripts.UI.MainMenuControllers;
 using UnityEngine;
 using Xunit;
 
@@ -13,18 +14,35 @@ namespace Program.Tests
     /// Starts the game as the example does, with its saves in a fresh folder, and drives it through
     /// the scripts' own handlers.
     /// </summary>
-    public static class Game
+    public static partial class Game
     {
-        public static GameManager Start()
+        /// <summary>
+        /// Boots into the main menu. islandExtras, when given, adds optional scene objects to every
+        /// island after the example's own ones.
+        /// </summary>
+        public static GameManager Start(Action islandExtras = null, string dataFolder = null)
         {
             Engine.Shutdown();
-            string data = Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N"));
+            string data = dataFolder ?? Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable(Application.DataPathVariable, data);
-            Example.Scenes.Register();
+            Example.Scenes.Register(islandExtras);
             Engine.Boot();
-            Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "MainMenuSceneNew", 5f));
+            RunUntil(() => Application.loadedLevelName == "MainMenuSceneNew", 5f);
             Engine.RunFrames(2);
             return UnityEngine.Object.FindObjectOfType<GameManager>();
+        }
+
+        /// <summary>
+        /// Boots, presses New Game in the main menu and waits through the intro until the island
+        /// is built.
+        /// </summary>
+        public static GameManager NewGame(Action islandExtras = null)
+        {
+            GameManager gameManager = Start(islandExtras);
+            Click(UIRoot.list[0].GetComponentInChildren<UiMainMenuPanel>().NewGameButton);
+            RunUntil(() => Application.loadedLevelName == "HarborIsland" && gameManager.Player != null, 30f);
+            Engine.RunFrames(2);
+            return gameManager;
         }
 
         /// <summary>
@@ -34,6 +52,40 @@ namespace Program.Tests
         {
             button.SendMessage("OnClick");
             Engine.RunFrames(1);
+        }
+
+        /// <summary>
+        /// Puts a stack into a quick slot, as dropping it there from the inventory does.
+        /// </summary>
+        public static GameObject PutInQuickSlot(int index, string itemName, int amount, int durability = -1)
+        {
+            var slot = Find<GameManager>().Player.Interface.QuickslotsPanel.QuickSlots[index];
+            slot.Item = FactoryManager.ItemHolderFactory.GetItem(itemName, amount, durability);
+            return slot.gameObject;
+        }
+
+        /// <summary>
+        /// Puts a stack into a quick slot and taps the slot, as the player takes it in hand.
+        /// </summary>
+        public static ItemHolder Equip(int index, string itemName, int amount, int durability = -1)
+        {
+            GameObject slot = PutInQuickSlot(index, itemName, amount, durability);
+            Click(slot);
+            return slot.GetComponent<Assets.Scripts.UI.InventoryControllers.QuickSlotController>().Item;
+        }
+
+        /// <summary>
+        /// Saves to slot 0 as the save view does, restarts the game on the same saves and loads
+        /// slot 0 as the main menu's Continue does.
+        /// </summary>
+        public static GameManager SaveAndReload(GameManager gameManager)
+        {
+            gameManager.SaveLoadManager.SaveProgress(0);
+            gameManager = Start(dataFolder: Environment.GetEnvironmentVariable(Application.DataPathVariable));
+            gameManager.SaveLoadManager.LoadProgress(0);
+            RunUntil(() => Application.loadedLevelName == "HarborIsland" && gameManager.Player != null, 30f);
+            Engine.RunFrames(2);
+            return gameManager;
         }
 
         public static T Find<T>() where T : UnityEngine.Object

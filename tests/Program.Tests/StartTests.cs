@@ -22,11 +22,7 @@ namespace Program.Tests
         [Fact]
         public void NewGameRunsTheIntroAndGivesTheStartingKit()
         {
-            GameManager gameManager = Game.Start();
-
-            Game.Click(UIRoot.list[0].GetComponentInChildren<UiMainMenuPanel>().NewGameButton);
-            Game.RunUntil(() => Application.loadedLevelName == "HarborIsland", 30f);
-            Engine.RunFrames(2);
+            GameManager gameManager = Game.NewGame();
 
             var inventory = gameManager.Player.Inventory;
             Assert.Equal(1, inventory.GetAmountResource(new Assets.Scripts.Models.Items.Weapon.Bayonet()));

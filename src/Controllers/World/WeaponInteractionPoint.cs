@@ -12,6 +12,14 @@ namespace Assets.Scripts.Controllers.World
 
         public void Emit(string emitType)
         {
+            if (emitType == "blood")
+            {
+                BloodFxParticleGen.Play();
+            }
+            else if (emitType == "sawdust")
+            {
+                SawdustFxParticleGen.Play();
+            }
         }
     }
 }

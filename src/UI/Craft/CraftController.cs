@@ -64,12 +64,9 @@ namespace Assets.Scripts.UI.Craft
                 {
                     if (holder != null && holder.Item.Name == receipeResource.Key.Name)
                     {
-                        if (holder.Amount >= receipeResource.Value*amountItems)
-                        {
-                            holder.ChangeAmount(-amountNeeded);
-                            amountNeeded = 0;
-                        }
-                        break;
+                        var amountTaken = Mathf.Min(holder.Amount, amountNeeded);
+                        holder.ChangeAmount(-amountTaken);
+                        amountNeeded -= amountTaken;
                     }
                 }
 
@@ -80,8 +77,9 @@ namespace Assets.Scripts.UI.Craft
                     {
                         if (holder != null && holder.Item.Name == receipeResource.Key.Name)
                         {
-                            holder.ChangeAmount(-amountNeeded);
-                            amountNeeded = 0;
+                            var amountTaken = Mathf.Min(holder.Amount, amountNeeded);
+                            holder.ChangeAmount(-amountTaken);
+                            amountNeeded -= amountTaken;
                         }
                     }
                 }

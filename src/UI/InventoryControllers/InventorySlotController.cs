@@ -73,7 +73,7 @@ namespace Assets.Scripts.UI.InventoryControllers
 
 				// A Durability of -1 on either value means wear is not tracked, so no bar is
 				// shown. The bar is current over max: 30 of 120 fills 0.25.
-				if (DurabilityObject != null && Item.Item.Category == ItemCategory.Weapon && Item.Item.Durability != -1 && Item.Item.CurrentDurability != -1) {
+				if (DurabilityObject != null && (Item.Item.Category == ItemCategory.Weapon || Item.Item.Category == ItemCategory.Tool) && Item.Item.Durability != -1 && Item.Item.CurrentDurability != -1) {
 					DurabilityObject.SetActive (true);
 					DurabilityProgress.fillAmount = ((float)Item.Item.CurrentDurability / (float)Item.Item.Durability);
 				} else if (DurabilityObject != null && Item.Item as FluidCanItem != null) {

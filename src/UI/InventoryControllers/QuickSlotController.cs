@@ -129,7 +129,7 @@ namespace Assets.Scripts.UI.InventoryControllers
 
                 // A value of -1 in either durability field means the weapon gets no wear bar.
                 // Example: CurrentDurability 30 of Durability 120 fills 0.25.
-                if (Item.Item.Category == ItemCategory.Weapon && Item.Item.Durability != -1 && Item.Item.CurrentDurability != -1)
+                if ((Item.Item.Category == ItemCategory.Weapon || Item.Item.Category == ItemCategory.Tool) && Item.Item.Durability != -1 && Item.Item.CurrentDurability != -1)
                 {
                     DurabilityObject.SetActive(true);
                     DurabilityProgress.fillAmount = Item.Item.CurrentDurability / (float)Item.Item.Durability;

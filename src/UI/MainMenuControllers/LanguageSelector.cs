@@ -34,13 +34,14 @@ namespace Assets.Scripts.UI.MainMenuControllers
             // or the flag lookup throws.
             _languageKeyList = new List<string>{"English", "Russian", "Italian", "German", "French", "Spanish", "Portuguese", "Turkish", "Polish" };
 
-            // On this path the saved language only sets the index and flag; Localization.language
-            // is not assigned. A saved name missing from the list gives index -1, so the next
-            // click goes to the first entry.
+            // On this path the saved language sets the index, Localization.language and the flag.
+            // A saved name missing from the list gives index -1, so the next click goes to the
+            // first entry.
             if (PlayerPrefs.HasKey("Language"))
             {
                 _currentLanguage = PlayerPrefs.GetString("Language");
                 _currentLanguageId = _languageKeyList.IndexOf(_currentLanguage);
+                Localization.language = _currentLanguage;
                 FlagSprite.spriteName = _langToFlag[_currentLanguage];
             }
             else

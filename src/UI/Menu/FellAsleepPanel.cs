@@ -4,41 +4,25 @@ using UnityEngine;
 namespace Assets.Scripts.UI.Menu
 {
     /// <summary>
-    /// Shown when the player collapses with no energy left. While the player sleeps nothing else
-    /// raises energy, so this view restores it at the rate that offline time gives (100 per hour,
-    /// as in PlayerViewController.RefreshPlayerEnergy). The player wakes by itself once energy is
-    /// back above its waking level, and the view then closes.
+    /// Shown when the player collapses with no energy left. The sleep ends in a save: the save
+    /// view's OnSaveAction leaves for the main menu, and at the next load RefreshPlayerEnergy turns
+    /// the time away into energy.
     /// </summary>
     public class FellAsleepPanel : UIView
     {
-        private const float EnergyRestoredPerSecond = 100f / 3600f;
+        public GameObject SaveButton;
 
         public override void Init(GameManager gameManager)
         {
             base.Init(gameManager);
-            Hideable = false;
+            UIEventListener.Get(SaveButton).onClick += OnSaveClicked;
         }
 
-        /// <summary>
-        /// Energy is clamped at its maximum by UpdateStat. For example, waking at energy above 5
-        /// takes a little over 3 minutes from 0.
-        /// </summary>
-        private void Update()
+        private void OnSaveClicked(GameObject go)
         {
-            if (!IsShowing)
-            {
-                return;
-            }
-
-            var player = GameManager.Player;
-            if (player.IsSleeping)
-            {
-                player.PlayerStatsManager.Energy.UpdateStat(Time.deltaTime * EnergyRestoredPerSecond);
-            }
-            else
-            {
-                Hide();
-            }
+            var saveGameView = GameManager.DisplayManager.ShowView(Resources.Load<GameObject>("Prefabs/UI/IngameSaveGameView")) as UiIngameSaveGameView;
+            saveGameView.Init(GameManager);
+            saveGameView.OnSaveAction += GameManager.ExitToMainMenu;
         }
     }
 }

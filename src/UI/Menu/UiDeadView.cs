@@ -15,7 +15,7 @@ namespace Assets.Scripts.UI.Menu
 
         /// <summary>
         /// Clears submanagers, destroys every UI view including this one and the HUD, shows the
-        /// loader, then loads the slot from GetCurrentOrFreeSaveSlot.
+        /// loader, then loads the current save slot, or starts a new game when there is none yet.
         /// </summary>
         void OnLoadClicked( GameObject go)
         {
@@ -35,7 +35,7 @@ namespace Assets.Scripts.UI.Menu
 
             GameManager.LoaderScreen.Show();
 
-            var slot = GameManager.SaveLoadManager.GetCurrentOrFreeSaveSlot();
+            var slot = GameManager.SaveLoadManager.GetCurrentSaveSlot();
             GameManager.SaveLoadManager.LoadProgress(slot, string.Empty);
 
             CloseWindow(null);

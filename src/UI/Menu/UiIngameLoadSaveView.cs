@@ -72,6 +72,7 @@ namespace Assets.Scripts.UI.Menu {
 		public void LoadGameButtonClicked(GameObject go)
         {
             if (_selectedSlot >= 0) {
+                GameManager.ClearAllSubmanagers();
                 GameManager.LoaderScreen.Show();
                 GameManager.SaveLoadManager.SetCurrentSaveSlot(_selectedSlot);
                 GameManager.SaveLoadManager.LoadProgress(_selectedSlot, string.Empty);

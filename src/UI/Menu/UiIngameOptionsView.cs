@@ -18,6 +18,7 @@ namespace Assets.Scripts.UI.Menu {
         public GameObject AchievementsButton;
         public GameObject RatingsButton;
         public GameObject ErrorLogButton;
+        public GameObject LoadButton;
 
         public override void Init(Controllers.GameManager gameManager)
         {
@@ -35,6 +36,7 @@ namespace Assets.Scripts.UI.Menu {
             UIEventListener.Get(RatingsButton).onClick += OnRatingsClicked;
 
             UIEventListener.Get(ErrorLogButton).onClick += OnErrorLogButtonClicked;
+            UIEventListener.Get(LoadButton).onClick += go => OnLoadClicked();
         }
 
         private void OnErrorLogButtonClicked(GameObject go)

@@ -1,0 +1,208 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Assets.Scripts.Controllers;
+using Assets.Scripts.Controllers.Mechanics;
+using Assets.Scripts.Controllers.World;
+using Assets.Scripts.Models;
+using Assets.Scripts.Models.Interactive;
+using Assets.Scripts.Models.Items.Construction;
+using Assets.Scripts.Models.MapConstructions;
+using Assets.Scripts.Multiplayer.JsonMessages;
+using Assets.Scripts.Multiplayer.JsonMessages.InternalData;
+using Assets.Scripts.UI.InventoryControllers;
+using UnityEngine;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// Jobs 25 to 27. Physics.Raycast hits nothing here, so where the player's aim would reach a
+    /// foundation spot, a stage slot, a door or a placed object, the tests call what that hit
+    /// reaches: ConstructionManager's foundation and part handlers, IMoveable.Grab/Place and
+    /// IBaseInteractive.Use.
+    /// </summary>
+    public class BuildingTests
+    {
+        [Fact]
+        public void BuildingRisesStageByStageAndIsRebuiltAfterLoad()
+        {
+            GameManager gameManager = Game.NewGame();
+            var player = gameManager.Player;
+            Game.Equip(1, "Wood Foundation", 1);
+            Engine.RunFrames(1);
+            Assert.NotNull(player.ConstructionTemplate);
+            Assert.True(player.PlayerConstructionController.IsConstructionMode);
+            Game.Click(player.Interface.MainHud.PlusButton);
+            Assert.Equal(0.2f, player.ConstructionHeightMod, 3);
+
+            // Aimed at nothing: no foundation, no item spent.
+            Attack(player);
+            Assert.Empty(gameManager.ConstructionManager.ConstructionSquares);
+            Assert.Equal(1, player.Inventory.QuickSlots[1].Amount);
+
+            var square = BuildHouse(gameManager);
+            Assert.True(gameManager.ConstructionManager.IsPlaceBusy(new Vector3(9.5f, 0f, 13f)));
+            Assert.Equal(3, gameManager.ConstructionManager.SqToContrLink[square].StagesControllers.Count);
+
+            gameManager = Game.SaveAndReload(gameManager);
+            var foundation = gameManager.ConstructionManager.SqToContrLink[gameManager.ConstructionManager.ConstructionSquares.Single()];
+            var stages = foundation.StagesControllers;
+            Assert.Equal(3, stages.Count);
+            Assert.Equal(new Vector3(10f, 5f, 14f), foundation.transform.position);
+            Assert.Equal(13f, stages[2].transform.position.y);
+            Assert.Equal("Wood Wall Door", stages[0].UWall.GetComponent<ConstructionPartMarker>().ConstructionItemId);
+            Assert.Equal("Wood Ceiling", stages[1].Ceiling.GetComponent<ConstructionPartMarker>().ConstructionItemId);
+            Assert.NotNull(stages[0].UWall.GetComponentInChildren<RotatedDoor>());
+            Assert.False(stages[0].DWallCollider.enabled);
+            Assert.Empty(gameManager.GameErrors);
+        }
+
+        [Fact]
+        public void FoundationDestroyedByTheOtherPlayerIsNotSavedAgain()
+        {
+            GameManager gameManager = Game.NewGame();
+            BuildHouse(gameManager);
+            gameManager.ConstructionManager.DestroyMapConstructions(new JM_DestroyConstructions
+            {
+                Constructions = new List<ConstructionSquareDestroyCommand> { new ConstructionSquareDestroyCommand { PosX = 8, PosZ = 12 } }
+            });
+
+            gameManager = Game.SaveAndReload(gameManager);
+            Assert.Empty(gameManager.ConstructionManager.ConstructionSquares);
+            Assert.Empty(UnityEngine.Object.FindObjectsOfType<ConstructionFoundationController>());
+            Assert.Empty(gameManager.GameErrors);
+        }
+
+        [Theory]
+        [InlineData(5.3f, 1.2f, 6f, 2f)]
+        [InlineData(-1.2f, 9.9f, -2f, 10f)]
+        [InlineData(-4.5f, -3.5f, -6f, -2f)]
+        [InlineData(-4f, -8f, -2f, -6f)]
+        public void FoundationSnapsToTheMiddleOfTheFourUnitSquareAimedAt(float x, float z, float snappedX, float snappedZ)
+        {
+            var snapped = ConstructionManager.GetConstrItemPos(new WoodFoundation(), new Vector3(x, 3.7f, z));
+
+            Assert.Equal(new Vector3(snappedX, 3.7f, snappedZ), snapped);
+        }
+
+        [Fact]
+        public void PlacedObjectsComeFromTheHandAreCarriedAndComeBackAfterLoad()
+        {
+            GameManager gameManager = Game.NewGame();
+            var player = gameManager.Player;
+            Game.Equip(1, "Camp Fire", 2);
+            var template = player.CurrentGroundPlacementObject;
+            Assert.NotNull(template.GetComponent<GroundPlacementItemController>());
+            PlaceAt(player, new Vector3(10f, 2f, 20f));
+            Assert.True(template != null);
+            PlaceAt(player, new Vector3(14f, 2f, 20f));
+            Assert.True(template == null);
+            Assert.Null(player.Inventory.QuickSlots[1]);
+            Game.Equip(2, "Bed", 1);
+            PlaceAt(player, new Vector3(20f, 2f, 30f));
+
+            // Holding use with nothing aimed carries nothing; the aimed bed is grabbed and dropped.
+            player.Interface.MainHud.UseButton.gameObject.SendMessage("OnPress", true);
+            Engine.RunSeconds(1.2f);
+            player.Interface.MainHud.UseButton.gameObject.SendMessage("OnPress", false);
+            Engine.RunFrames(1);
+            Assert.Equal(0f, player.Interface.MainHud.UseButton.FillSprite.fillAmount);
+            var bed = UnityEngine.Object.FindObjectOfType<BedInteractive>();
+            Assert.True(bed.Grab(player));
+            player.transform.position = new Vector3(25f, 2f, 35f);
+            Engine.RunFrames(1);
+            Assert.True(bed.Place());
+            var dropped = bed.transform.position;
+            Assert.Equal(player.DropObjectSpawnPlace.transform.position, dropped);
+            Assert.Equal(25f, dropped.x);
+
+            gameManager = Game.SaveAndReload(gameManager);
+            var fires = UnityEngine.Object.FindObjectsOfType<CampFireInteractive>().Select(f => f.transform.position.x).OrderBy(x => x);
+            Assert.Equal(new[] { 10f, 14f }, fires);
+            Assert.Equal(dropped, UnityEngine.Object.FindObjectOfType<BedInteractive>().transform.position);
+            Assert.Equal(3, gameManager.GroundPlacedItemsController.PlacedItems.Count);
+            Assert.Empty(gameManager.GameErrors);
+        }
+
+        [Fact]
+        public void RestoredObjectsKeepTheirSavedHpAndContentsOverTheirStart()
+        {
+            GameManager gameManager = Game.NewGame();
+            var player = gameManager.Player;
+            Game.Equip(1, "Camp Fire", 1);
+            PlaceAt(player, new Vector3(10f, 2f, 20f));
+            Game.Equip(2, "Bed", 1);
+            PlaceAt(player, new Vector3(20f, 2f, 30f));
+            UnityEngine.Object.FindObjectOfType<CampFireInteractive>().SourceInventory.Add(Item("Wood", 3));
+            var crowbar = Item("Crowbar");
+            UnityEngine.Object.FindObjectOfType<BedInteractive>().Hit(crowbar);
+
+            gameManager = Game.SaveAndReload(gameManager);
+            Assert.Equal(250f - crowbar.Item.DamagePoints, UnityEngine.Object.FindObjectOfType<BedInteractive>().GetHp());
+            Assert.True(UnityEngine.Object.FindObjectOfType<CampFireInteractive>().Use(gameManager.Player));
+            var panel = UnityEngine.Object.FindObjectOfType<ItemConvertPanel>();
+            Assert.True(panel.IsShowing);
+            Assert.Equal("Wood", panel.Slots[0].Item.Item.Name);
+            Assert.Equal(3, panel.Slots[0].Item.Amount);
+            Assert.Empty(gameManager.GameErrors);
+        }
+
+        [Fact]
+        public void DoorOpensAndClosesAndALockedObjectRefuses()
+        {
+            GameManager gameManager = Game.NewGame(() => new GameObject("Hatch").AddComponent<UsableObject>().Locked = true);
+            BuildHouse(gameManager);
+            var door = UnityEngine.Object.FindObjectOfType<RotatedDoor>();
+            var isOpened = typeof(RotatedDoor).GetField("_isOpened", BindingFlags.NonPublic | BindingFlags.Instance);
+
+            Assert.True(door.Use(gameManager.Player));
+            Assert.True((bool)isOpened.GetValue(door));
+            Assert.True(door.Use(gameManager.Player));
+            Assert.False((bool)isOpened.GetValue(door));
+
+            var hatch = UnityEngine.Object.FindObjectOfType<UsableObject>();
+            Assert.False(hatch.Use(gameManager.Player));
+            hatch.Locked = false;
+            Assert.True(hatch.Use(gameManager.Player));
+            Assert.Empty(gameManager.GameErrors);
+        }
+
+        private static ItemHolder Item(string name, int amount = 1)
+        {
+            return FactoryManager.ItemHolderFactory.GetItem(name, amount);
+        }
+
+        /// <summary>
+        /// Walks the player there and presses attack with the held template, then lets the swing end.
+        /// </summary>
+        private static void PlaceAt(PlayerViewController player, Vector3 position)
+        {
+            player.transform.position = position;
+            Attack(player);
+        }
+
+        private static void Attack(PlayerViewController player)
+        {
+            Game.Click(player.Interface.MainHud.AttackButton);
+            Engine.RunSeconds(1f);
+        }
+
+        /// <summary>
+        /// A wooden foundation on square (8, 12) at height 5, a door wall on its ground stage and a
+        /// ceiling on the stage that wall raised: what the aimed hits (or the other player's
+        /// messages) reach.
+        /// </summary>
+        private static ConstructionSquare BuildHouse(GameManager gameManager)
+        {
+            var constructions = gameManager.ConstructionManager;
+            constructions.CreateFoundation(new JM_CreateFoundation { PosX = 8, PosZ = 12, Height = 5f });
+            var square = constructions.GetSquare(8, 12);
+            constructions.AddConstructionPart(square, 0, "Wood Wall Door", ConstructionPartType.UWall);
+            constructions.AddConstructionPart(square, 1, "Wood Ceiling", ConstructionPartType.Ceiling);
+            Engine.RunFrames(1);
+            return square;
+        }
+    }
+}
