@@ -204,6 +204,7 @@ namespace Assets.Scripts.Controllers
                     ConstructionSquare square = new ConstructionSquare();
                     square.SetPosition(var.PosX, var.PosZ);
                     square.Height = var.Height;
+                    square.FoundationItemId = var.FoundationItemId;
                     square.StagesList = var.StagesList;
                     ConstructionSquares.Add(square);
                 }

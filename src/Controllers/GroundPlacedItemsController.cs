@@ -37,15 +37,15 @@ namespace Assets.Scripts.Controllers
 
         /// <summary>
         /// Records the object for saving and gives its interactive part a global id in the world
-        /// pool.
+        /// pool: a new one, or the given one (the id that another player's copy sent).
         /// </summary>
-        public void ItemPlaced(ItemBase item, GameObject go)
+        public void ItemPlaced(ItemBase item, GameObject go, int globalId = -1)
         {
             _placedItems[go] = item.Name;
             var interactive = go.GetComponent<IBaseInteractive>();
             if (interactive != null)
             {
-                WorldObjectsPool.AddGroundPlacedItem(interactive);
+                WorldObjectsPool.AddGroundPlacedItem(interactive, globalId);
             }
         }
 
@@ -187,10 +187,9 @@ namespace Assets.Scripts.Controllers
                 {
                     consumer.OnLineChangeAction(consumer);
                 }
-                if (consumer.IsTurnedOn != saved.IsWorking)
-                {
-                    consumer.StartStopConsumer();
-                }
+                // Its switch is set directly: StartStopConsumer also redraws the button of its
+                // hidden panel, which is not found while hidden.
+                consumer.IsTurnedOn = saved.IsWorking;
             }
 
             // The line change goes through OnLineChangeAction so ElectricityManager moves the

@@ -17,9 +17,6 @@ namespace Assets.Scripts.Controllers
         /// </summary>
         public Action OnChangeCapsAction;
 
-        private GameManager _gameManager;
-        private OceanIsHomeAssets _storeAssets;
-
         /// <summary>
         /// Whether a cheat or tamper tool was found. There is none to detect on this platform, so
         /// the money packs are always offered.
@@ -31,13 +28,7 @@ namespace Assets.Scripts.Controllers
 
         public void Init(GameManager gameManager)
         {
-            _gameManager = gameManager;
-            _storeAssets = new OceanIsHomeAssets();
-
-            SoomlaStore.Initialize(_storeAssets);
-
-            // Removed first, so a second Init does not credit a purchase twice.
-            StoreEvents.OnMarketPurchase -= OnMarketPurchase;
+            SoomlaStore.Initialize(new OceanIsHomeAssets());
             StoreEvents.OnMarketPurchase += OnMarketPurchase;
         }
 
@@ -47,40 +38,16 @@ namespace Assets.Scripts.Controllers
         }
 
         /// <summary>
-        /// A paid market purchase. Only the money packs of the catalogue add caps.
+        /// A paid money pack of the catalogue: its name gives the caps it adds ("+800" adds 800).
         /// </summary>
         private void OnMarketPurchase(PurchasableVirtualItem item, string payload)
         {
-            long packCaps;
-            if (!TryGetPackCaps(item, out packCaps))
-            {
-                Debug.LogWarning("Purchase of an item that is not a money pack: " + item.ItemId);
-                return;
-            }
-
-            PlayerCaps.WriteCaps(PlayerCaps.GetCaps() + packCaps);
+            PlayerCaps.WriteCaps(PlayerCaps.GetCaps() + long.Parse(item.Name, CultureInfo.InvariantCulture));
 
             if (OnChangeCapsAction != null)
             {
                 OnChangeCapsAction();
             }
-        }
-
-        /// <summary>
-        /// The caps a money pack of the catalogue gives, read from its name ("+800" gives 800).
-        /// </summary>
-        private bool TryGetPackCaps(PurchasableVirtualItem item, out long packCaps)
-        {
-            packCaps = 0;
-            foreach (var good in _storeAssets.GetGoods())
-            {
-                if (good.ItemId == item.ItemId)
-                {
-                    return long.TryParse(good.Name, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out packCaps)
-                           && packCaps > 0;
-                }
-            }
-            return false;
         }
     }
 }

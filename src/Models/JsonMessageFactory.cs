@@ -114,9 +114,9 @@ namespace Assets.Scripts.Models
                     createCommand.PosX = position.x;
                     createCommand.PosY = position.y;
                     createCommand.PosZ = position.z;
-                    createCommand.RotX = rotation.x;
-                    createCommand.RotY = rotation.y;
-                    createCommand.RotZ = rotation.z;
+                    createCommand.RotX = rotation.eulerAngles.x;
+                    createCommand.RotY = rotation.eulerAngles.y;
+                    createCommand.RotZ = rotation.eulerAngles.z;
 
                     message.Items.Add(createCommand);
                 }
@@ -484,6 +484,7 @@ namespace Assets.Scripts.Models
                     createCommand.PosX = Convert.ToInt32(dic["PosX"]);
                     createCommand.PosZ = Convert.ToInt32(dic["PosZ"]);
                     createCommand.Height = Convert.ToSingle(dic["Height"]);
+                    createCommand.FoundationItemId = Convert.ToString(dic["FoundationItemId"]);
                     createCommand.StagesList = new List<Dictionary<string, string>>();
                     var StagesList = dic["StagesList"] as List<object>;
                     foreach (var stageInfo in StagesList)

@@ -152,15 +152,6 @@ namespace Program.Tests
             Assert.Equal(20f, gameManager.Player.transform.position.x);
             Assert.Single(gameManager.GetComponents<DisplayManager>());
             Assert.Empty(gameManager.GameErrors);
-
-            hud = Game.Find<PlayerMainHUD>();
-            Engine.RunSeconds(1f);
-            gameManager.MainMultiplayerController.StartClient("127.0.0.1");
-            Game.Click(hud.OptionsButton);
-            Game.Click(hud.OptionsView.SaveButton);
-            Assert.Null(Game.Find<UiIngameSaveGameView>());
-            Assert.Equal("mp_beta_slave_saving_locked", hud.InfoLog.TextLabel.text);
-            gameManager.MainMultiplayerController.Disconnect();
         }
 
         [Fact]

@@ -411,7 +411,8 @@ namespace Assets.Scripts.Controllers.Mechanics
             else
             {
                 // Driving needs fuel above zero and the four engine and body parts above zero.
-                // When this fails, the arrows and wear stop updating.
+                // When this fails, the throttle is released and the arrows and wear stop updating.
+                VehicleContr.throttleInput = 0f;
                 if (GasLevel > 0f && CanDrive())
                 {
                     if (AccelModifier != 0f)

@@ -69,7 +69,8 @@ namespace Assets.Scripts.Controllers.Multiplayer
 
         /// <summary>
         /// The state becomes Connected as soon as the client is started, not when the connection
-        /// succeeds. IsOnline is therefore true from this call onward.
+        /// succeeds. IsOnline is therefore true from this call onward, until the connect fails or
+        /// the host is lost.
         /// </summary>
         public void StartClient(string serverIp = null)
         {
@@ -179,6 +180,7 @@ namespace Assets.Scripts.Controllers.Multiplayer
 
         public void OnServerDisconnected()
         {
+            MpState = MultiplayerControllerState.Default;
             GameManager.ExitToMainMenu();
         }
 

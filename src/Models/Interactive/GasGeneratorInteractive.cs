@@ -92,12 +92,6 @@ namespace Assets.Scripts.Models.Interactive
             _maxHp = StrengthPoints;
             GameManager.ElectricityManager.AddGenerator(this, CurrentLineId);
             _isInitialized = true;
-
-            // A generator turned on before it registered powers its line now.
-            if (IsWorking && OnStateChangeAction != null)
-            {
-                OnStateChangeAction(this);
-            }
         }
 
         private void Update()
@@ -191,15 +185,10 @@ namespace Assets.Scripts.Models.Interactive
 
         private void UpdateStartStopButton()
         {
-            if (_panel == null)
-            {
-                return;
-            }
-
             // The button shows the action it will perform, so it reads "off" while the generator
-            // runs.
-            _panel.StartStopButton.GetComponentInChildren<UISprite>().color = IsWorking ? _panel.StopColor : _panel.StartColor;
-            _panel.StartStopButton.GetComponentInChildren<UILabel>().text = Localization.Get(IsWorking ? "label-off" : "label-on");
+            // runs. It is found while the panel is hidden too, since the tank can run dry then.
+            _panel.StartStopButton.GetComponentInChildren<UISprite>(true).color = IsWorking ? _panel.StopColor : _panel.StartColor;
+            _panel.StartStopButton.GetComponentInChildren<UILabel>(true).text = Localization.Get(IsWorking ? "label-off" : "label-on");
         }
 
         /// <summary>
@@ -271,27 +260,14 @@ namespace Assets.Scripts.Models.Interactive
         }
 
         /// <summary>
-        /// Before Start the list's inventory replaces the fuel slots. After Start its slots are
-        /// copied into the fuel slots, so the panel stays bound to them.
+        /// The panel is bound in Start, so a replacement made later is not what the panel shows.
         /// </summary>
         public void SetInventoryList(List<InventoryBase> inventoryList)
         {
-            if (inventoryList == null || inventoryList.Count == 0)
-            {
-                return;
-            }
-
-            if (!_isInitialized)
+            if (inventoryList != null && inventoryList.Count > 0)
             {
                 FuelInventory = inventoryList[0];
-                return;
             }
-
-            for (int i = 0; i < FuelInventory.Slots.Count; i++)
-            {
-                FuelInventory.Slots[i] = i < inventoryList[0].Slots.Count ? inventoryList[0].Slots[i] : null;
-            }
-            _panel.Refresh();
         }
 
         /// <summary>

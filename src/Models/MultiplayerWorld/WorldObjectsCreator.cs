@@ -183,7 +183,7 @@ namespace Assets.Scripts.Models.MultiplayerWorld
                 newObject.transform.position = new Vector3(groundItem.PosX, groundItem.PosY, groundItem.PosZ);
                 newObject.transform.rotation = Quaternion.Euler(new Vector3(groundItem.RotX, groundItem.RotY, groundItem.RotZ));
 
-                _gameManager.GroundPlacedItemsController.ItemPlaced(item, newObject);
+                _gameManager.GroundPlacedItemsController.ItemPlaced(item, newObject, groundItem.GlobalItemId);
                 if (groundItem.GlobalItemId > maxId)
                 {
                     maxId = groundItem.GlobalItemId;

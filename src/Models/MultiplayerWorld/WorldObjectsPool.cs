@@ -14,11 +14,11 @@ namespace Assets.Scripts.Models.MultiplayerWorld
         public static int FreeInteractiveObjId;
         public static int FreeAnimalId;
 
-        public static Dictionary<int, WorldItem> WorldItemsPool;
-        public static Dictionary<int, CraftResourceSpawner> ResourceSpawnersPool;
+        public static Dictionary<int, WorldItem> WorldItemsPool = new Dictionary<int, WorldItem>();
+        public static Dictionary<int, CraftResourceSpawner> ResourceSpawnersPool = new Dictionary<int, CraftResourceSpawner>();
         public static Dictionary<int, IBaseInteractive> InteractiveObjectsPool;
         public static Dictionary<int, ConstructionFoundationController> ConstructionFoundationsPool;
-        public static Dictionary<int, Animal> AnimalsPool;
+        public static Dictionary<int, Animal> AnimalsPool = new Dictionary<int, Animal>();
 
         public static void AddWorldItem(WorldItem item, int globalId = -1)
         {

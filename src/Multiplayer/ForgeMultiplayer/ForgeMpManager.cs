@@ -230,6 +230,7 @@ namespace Assets.Scripts.Multiplayer.ForgeMultiplayer
 
             Socket.disconnected += () =>
             {
+                _mainMultiplayerController.Disconnect();
                 Debug.LogError("Cannot connect to server");
             };
 

@@ -15,7 +15,7 @@ namespace Assets.Scripts.UI.HUD
         void Start()
         {
             // Found by object name once, at Start.
-            _worldController = GameObject.Find("WorldController").GetComponent<WorldController>();
+            _worldController = GameObject.Find("GameManager").GetComponent<WorldController>();
         }
 
         void Update()

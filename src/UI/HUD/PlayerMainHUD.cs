@@ -137,6 +137,7 @@ namespace Assets.Scripts.UI.HUD
       UIEventListener.Get(PlusButton).onClick += PlusButtonClicked;
       UIEventListener.Get(MinusButton).onClick += MinusButtonClicked;
       UIEventListener.Get(FixPlaceHeightButton).onClick += FixHeightClicked;
+      UIEventListener.Get(MultiplayerButton).onClick += MultiplayerButtonClicked;
 
       // Removed again in OnDestroy so a destroyed HUD is never called back.
       _gameManager.Player.OnSlotClickedAction += OnSlotClicked;

@@ -41,8 +41,8 @@ namespace Assets.Scripts.UI.MainMenuControllers
         }
 
         /// <summary>
-        /// _earnPressed is set when a request starts and cleared only after Show is called. While
-        /// it is set, a press shows the not-available dialog instead of a new request.
+        /// _earnPressed is set when a request starts and cleared when its wait ends. While it is
+        /// set, a press shows the not-available dialog instead of a new request.
         /// </summary>
         private void YesButtonClicked(GameObject go)
         {
@@ -95,6 +95,7 @@ namespace Assets.Scripts.UI.MainMenuControllers
                         {"text", "ui-ads_not_available"}
                     });
 
+                    _earnPressed = false;
                     yield break;
                 }
                 yield return new WaitForSeconds(_yieldTime);
@@ -114,6 +115,7 @@ namespace Assets.Scripts.UI.MainMenuControllers
                         {"text", "ui-ads_not_available"}
                     });
 
+                    _earnPressed = false;
                     yield break;
                 }
                 yield return new WaitForSeconds(_yieldTime);
@@ -139,6 +141,7 @@ namespace Assets.Scripts.UI.MainMenuControllers
                     {"text", "ui-ads_not_available"}
                 });
 
+                _earnPressed = false;
                 yield break;
             }
 

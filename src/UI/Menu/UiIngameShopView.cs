@@ -457,8 +457,8 @@ namespace Assets.Scripts.UI.Menu
         private void YesButtonClicked(GameObject go)
         {
             Debug.Log("yes");
-            // _earnPressed is set when the coroutine starts and cleared only after Show is called.
-            // A second press while waiting shows the warning instead of starting a second wait.
+            // _earnPressed is set when the coroutine starts and cleared when its wait ends. A second
+            // press while waiting shows the warning instead of starting a second wait.
             if (!_earnPressed)
                 StartCoroutine(ShowAddCoroutine());
             else
@@ -491,6 +491,7 @@ namespace Assets.Scripts.UI.Menu
                     errorWindow.Init(new Dictionary<string, object> { { "text", "ui-ads_not_available" } });
 
                     // Ends the coroutine without showing an ad or changing the balance.
+                    _earnPressed = false;
                     yield break;
                 }
 
@@ -513,6 +514,7 @@ namespace Assets.Scripts.UI.Menu
                     var errorWindow = ShowPanel(WarningDialogPanelPrefabPath) as UiWarningDialogPanel;
                     errorWindow.Init(new Dictionary<string, object> { { "text", "ui-ads_not_available" } });
 
+                    _earnPressed = false;
                     yield break;
                 }
 
@@ -537,6 +539,7 @@ namespace Assets.Scripts.UI.Menu
                 var errorWindow = ShowPanel(WarningDialogPanelPrefabPath) as UiWarningDialogPanel;
                 errorWindow.Init(new Dictionary<string, object> { { "text", "ui-ads_not_available" } });
 
+                _earnPressed = false;
                 yield break;
             }
 

@@ -39,12 +39,14 @@ namespace Assets.Scripts.Controllers.World.Technics
         }
 
         /// <summary>
-        /// Consumption is recomputed at once so listeners see the new totals.
+        /// The consumer takes the power of its line, and consumption is recomputed at once so
+        /// listeners see the new totals.
         /// </summary>
         public void AddConsumer(ElectricConsumerInteractive electricConsumer, int line = -1)
         {
             _consumers.Add(electricConsumer);
             electricConsumer.OnLineChangeAction += UpdateConsumerLine;
+            UpdateConsumerLine(electricConsumer);
             RefreshConsumption();
         }
 
