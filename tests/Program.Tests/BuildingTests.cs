@@ -95,13 +95,13 @@ namespace Program.Tests
             Game.Equip(1, "Camp Fire", 2);
             var template = player.CurrentGroundPlacementObject;
             Assert.NotNull(template.GetComponent<GroundPlacementItemController>());
-            PlaceAt(player, new Vector3(10f, 2f, 20f));
+            Game.PlaceAt(player, new Vector3(10f, 2f, 20f));
             Assert.True(template != null);
-            PlaceAt(player, new Vector3(14f, 2f, 20f));
+            Game.PlaceAt(player, new Vector3(14f, 2f, 20f));
             Assert.True(template == null);
             Assert.Null(player.Inventory.QuickSlots[1]);
             Game.Equip(2, "Bed", 1);
-            PlaceAt(player, new Vector3(20f, 2f, 30f));
+            Game.PlaceAt(player, new Vector3(20f, 2f, 30f));
 
             // Holding use with nothing aimed carries nothing; the aimed bed is grabbed and dropped.
             player.Interface.MainHud.UseButton.gameObject.SendMessage("OnPress", true);
@@ -132,11 +132,11 @@ namespace Program.Tests
             GameManager gameManager = Game.NewGame();
             var player = gameManager.Player;
             Game.Equip(1, "Camp Fire", 1);
-            PlaceAt(player, new Vector3(10f, 2f, 20f));
+            Game.PlaceAt(player, new Vector3(10f, 2f, 20f));
             Game.Equip(2, "Bed", 1);
-            PlaceAt(player, new Vector3(20f, 2f, 30f));
-            UnityEngine.Object.FindObjectOfType<CampFireInteractive>().SourceInventory.Add(Item("Wood", 3));
-            var crowbar = Item("Crowbar");
+            Game.PlaceAt(player, new Vector3(20f, 2f, 30f));
+            UnityEngine.Object.FindObjectOfType<CampFireInteractive>().SourceInventory.Add(Game.Item("Wood", 3));
+            var crowbar = Game.Item("Crowbar");
             UnityEngine.Object.FindObjectOfType<BedInteractive>().Hit(crowbar);
 
             gameManager = Game.SaveAndReload(gameManager);
@@ -167,20 +167,6 @@ namespace Program.Tests
             hatch.Locked = false;
             Assert.True(hatch.Use(gameManager.Player));
             Assert.Empty(gameManager.GameErrors);
-        }
-
-        private static ItemHolder Item(string name, int amount = 1)
-        {
-            return FactoryManager.ItemHolderFactory.GetItem(name, amount);
-        }
-
-        /// <summary>
-        /// Walks the player there and presses attack with the held template, then lets the swing end.
-        /// </summary>
-        private static void PlaceAt(PlayerViewController player, Vector3 position)
-        {
-            player.transform.position = position;
-            Attack(player);
         }
 
         private static void Attack(PlayerViewController player)

@@ -49,16 +49,16 @@ namespace Program.Tests
             var template = player.CurrentFarmingObject.GetComponent<FarmingPlacementController>();
 
             // Aimed at nothing, the template is not ready: no bed, the item stays in hand.
-            PlaceAt(player, new Vector3(10f, 2f, 20f));
+            Game.PlaceAt(player, new Vector3(10f, 2f, 20f));
             Assert.Null(UnityEngine.Object.FindObjectOfType<GardenBedController>());
             Assert.Equal(1, player.Inventory.QuickSlots[1].Amount);
             template.IsReady = true;
-            PlaceAt(player, new Vector3(10f, 2f, 20f));
+            Game.PlaceAt(player, new Vector3(10f, 2f, 20f));
             var bed = UnityEngine.Object.FindObjectOfType<GardenBedController>();
             Assert.Null(player.Inventory.QuickSlots[1]);
 
-            player.Inventory.Add(Item("CarrotSeed", 2));
-            player.Inventory.Add(Item("CornSeed", 1));
+            player.Inventory.Add(Game.Item("CarrotSeed", 2));
+            player.Inventory.Add(Game.Item("CornSeed", 1));
             Assert.True(bed.Use(player));
             var panel = player.Interface.GardenBedPanel;
             Assert.True(panel.IsShowing);
@@ -104,9 +104,9 @@ namespace Program.Tests
             GameManager gameManager = Game.NewGame();
             var player = gameManager.Player;
             Game.Equip(1, "Camp Fire", 1);
-            PlaceAt(player, new Vector3(10f, 2f, 20f));
+            Game.PlaceAt(player, new Vector3(10f, 2f, 20f));
             Game.Equip(2, "Furnace", 1);
-            PlaceAt(player, new Vector3(14f, 2f, 20f));
+            Game.PlaceAt(player, new Vector3(14f, 2f, 20f));
             var fire = UnityEngine.Object.FindObjectOfType<CampFireInteractive>();
             var furnace = UnityEngine.Object.FindObjectOfType<FurnaceInteractive>();
 
@@ -116,8 +116,8 @@ namespace Program.Tests
             Game.Click(firePanel.StartConvertButton);
             Assert.False(fire.LightGameObject.activeSelf);
 
-            fire.SourceInventory.Add(Item("Wood", 2));
-            fire.SourceInventory.Add(Item("Meat", 3));
+            fire.SourceInventory.Add(Game.Item("Wood", 2));
+            fire.SourceInventory.Add(Game.Item("Meat", 3));
             Game.Click(firePanel.StartConvertButton);
             Assert.True(fire.LightGameObject.activeSelf);
             Assert.Equal(1, firePanel.Slots[0].Item.Amount);
@@ -131,10 +131,10 @@ namespace Program.Tests
             fire.Use(player);
 
             // Each converter takes only its own kind: the furnace leaves meat raw.
-            furnace.SourceInventory.Add(Item("Wood", 1));
-            furnace.SourceInventory.Add(Item("MetalOre", 2));
-            furnace.SourceInventory.Add(Item("Clay", 1));
-            furnace.SourceInventory.Add(Item("Meat", 1));
+            furnace.SourceInventory.Add(Game.Item("Wood", 1));
+            furnace.SourceInventory.Add(Game.Item("MetalOre", 2));
+            furnace.SourceInventory.Add(Game.Item("Clay", 1));
+            furnace.SourceInventory.Add(Game.Item("Meat", 1));
             Assert.True(furnace.Use(player));
             Game.Click(UnityEngine.Object.FindObjectsOfType<ItemConvertPanel>().Single(p => p.IsShowing).StartConvertButton);
             Engine.RunSeconds(15.1f);
@@ -153,7 +153,7 @@ namespace Program.Tests
             GameManager gameManager = Game.NewGame();
             var player = gameManager.Player;
             Game.Equip(1, "GasGeneratorSmall", 1);
-            PlaceAt(player, new Vector3(10f, 2f, 20f));
+            Game.PlaceAt(player, new Vector3(10f, 2f, 20f));
             var generator = UnityEngine.Object.FindObjectOfType<GasGeneratorInteractive>();
             var panel = OpenGenerator(generator, player);
 
@@ -171,8 +171,8 @@ namespace Program.Tests
 
             // Lamps placed on the running line: the one switched on lights at once.
             Game.Equip(2, "ElectricLampMedium", 2);
-            PlaceAt(player, new Vector3(12f, 2f, 20f));
-            PlaceAt(player, new Vector3(14f, 2f, 20f));
+            Game.PlaceAt(player, new Vector3(12f, 2f, 20f));
+            Game.PlaceAt(player, new Vector3(14f, 2f, 20f));
             var lamps = UnityEngine.Object.FindObjectsOfType<ElectricConsumerInteractive>().OrderBy(l => l.transform.position.x).ToArray();
             var lampPanel = SwitchOn(lamps[0], player);
             Assert.True(lamps[0].LightGameObject.activeSelf);
@@ -204,8 +204,8 @@ namespace Program.Tests
             GameManager gameManager = Game.NewGame();
             var player = gameManager.Player;
             Game.Equip(1, "GasGeneratorSmall", 2);
-            PlaceAt(player, new Vector3(10f, 2f, 20f));
-            PlaceAt(player, new Vector3(20f, 2f, 20f));
+            Game.PlaceAt(player, new Vector3(10f, 2f, 20f));
+            Game.PlaceAt(player, new Vector3(20f, 2f, 20f));
             var generators = UnityEngine.Object.FindObjectsOfType<GasGeneratorInteractive>().OrderBy(g => g.transform.position.x).ToArray();
             Assert.Equal(new[] { 0, 1 }, generators.Select(g => g.CurrentLineId));
 
@@ -217,7 +217,7 @@ namespace Program.Tests
             Game.Click(panel.StartStopButton);
             generators[0].Use(player);
             Game.Equip(2, "ElectricLampMedium", 1);
-            PlaceAt(player, new Vector3(12f, 2f, 20f));
+            Game.PlaceAt(player, new Vector3(12f, 2f, 20f));
             var lamp = UnityEngine.Object.FindObjectOfType<ElectricConsumerInteractive>();
             var lampPanel = SwitchOn(lamp, player);
             Game.Click(lampPanel.PowerLineView.PlusLineButton);
@@ -239,15 +239,15 @@ namespace Program.Tests
             GameManager gameManager = Game.NewGame();
             var player = gameManager.Player;
             Game.Equip(1, "GasGeneratorSmall", 1);
-            PlaceAt(player, new Vector3(10f, 2f, 20f));
+            Game.PlaceAt(player, new Vector3(10f, 2f, 20f));
             var panel = OpenGenerator(Game.Find<GasGeneratorInteractive>(), player);
             Game.Click(panel.PowerLineView.PlusLineButton);
             Fill(panel, 20f);
             Game.Click(panel.StartStopButton);
             Game.Find<GasGeneratorInteractive>().Use(player);
             Game.Equip(2, "ElectricLampMedium", 2);
-            PlaceAt(player, new Vector3(12f, 2f, 20f));
-            PlaceAt(player, new Vector3(14f, 2f, 20f));
+            Game.PlaceAt(player, new Vector3(12f, 2f, 20f));
+            Game.PlaceAt(player, new Vector3(14f, 2f, 20f));
             var lamp = UnityEngine.Object.FindObjectsOfType<ElectricConsumerInteractive>().OrderBy(l => l.transform.position.x).First();
             Game.Click(SwitchOn(lamp, player).PowerLineView.PlusLineButton);
             Engine.RunFrames(1);
@@ -298,21 +298,6 @@ namespace Program.Tests
             Game.Click(panel.StartStopButton);
             Engine.RunFrames(1);
             return panel;
-        }
-
-        private static ItemHolder Item(string name, int amount = 1)
-        {
-            return FactoryManager.ItemHolderFactory.GetItem(name, amount);
-        }
-
-        /// <summary>
-        /// Walks the player there and presses attack with the held template, then lets the swing end.
-        /// </summary>
-        private static void PlaceAt(PlayerViewController player, Vector3 position)
-        {
-            player.transform.position = position;
-            Game.Click(player.Interface.MainHud.AttackButton);
-            Engine.RunSeconds(1f);
         }
     }
 }

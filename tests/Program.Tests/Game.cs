@@ -74,6 +74,21 @@ namespace Program.Tests
             return slot.GetComponent<Assets.Scripts.UI.InventoryControllers.QuickSlotController>().Item;
         }
 
+        public static ItemHolder Item(string name, int amount = 1)
+        {
+            return FactoryManager.ItemHolderFactory.GetItem(name, amount);
+        }
+
+        /// <summary>
+        /// Walks the player there and presses attack with the held template, then lets the swing end.
+        /// </summary>
+        public static void PlaceAt(PlayerViewController player, Vector3 position)
+        {
+            player.transform.position = position;
+            Click(player.Interface.MainHud.AttackButton);
+            Engine.RunSeconds(1f);
+        }
+
         /// <summary>
         /// Saves to slot 0 as the save view does, restarts the game on the same saves and loads
         /// slot 0 as the main menu's Continue does.
