@@ -24,9 +24,14 @@ namespace UnityEngine
             }
         }
 
+        private float TanHalfFieldOfView
+        {
+            get { return Mathf.Sin(fieldOfView * 0.5f * Mathf.Deg2Rad) / Mathf.Cos(fieldOfView * 0.5f * Mathf.Deg2Rad); }
+        }
+
         public Ray ViewportPointToRay(Vector3 position)
         {
-            float tan = Mathf.Sin(fieldOfView * 0.5f * Mathf.Deg2Rad) / Mathf.Cos(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            float tan = TanHalfFieldOfView;
             float aspect = (float)Screen.width / Screen.height;
             var local = new Vector3((position.x - 0.5f) * 2f * tan * aspect, (position.y - 0.5f) * 2f * tan, 1f);
             return new Ray(transform.position, transform.rotation * local);
@@ -35,7 +40,7 @@ namespace UnityEngine
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
             Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-            float tan = Mathf.Sin(fieldOfView * 0.5f * Mathf.Deg2Rad) / Mathf.Cos(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            float tan = TanHalfFieldOfView;
             float aspect = (float)Screen.width / Screen.height;
             float depthZ = local.z != 0f ? local.z : 1E-05f;
             float x = (local.x / (depthZ * tan * aspect) + 1f) * 0.5f * Screen.width;
