@@ -7,6 +7,7 @@ using Assets.Scripts.Controllers.Mechanics;
 using Assets.Scripts.Controllers.World;
 using Assets.Scripts.Models;
 using Assets.Scripts.Models.Interactive;
+using Assets.Scripts.Models.Items;
 using Assets.Scripts.Models.Items.Construction;
 using Assets.Scripts.Models.MapConstructions;
 using Assets.Scripts.Multiplayer.JsonMessages;
@@ -42,14 +43,43 @@ namespace Program.Tests
             Assert.Empty(gameManager.ConstructionManager.ConstructionSquares);
             Assert.Equal(1, player.Inventory.QuickSlots[1].Amount);
 
+            // Every foundation kind, as the host's world brings it, beside the house.
+            var built = Game.AllItems<ConstructionItem>(i => !string.IsNullOrEmpty(i.ConstructionPrefab));
+            var foundations = built.Where(i => i.ConstructionType == ConstructionObjectType.Foundation).ToList();
+            gameManager.ConstructionManager.RebuildMapConstructions(new JM_CreateConstructions
+            {
+                Constructions = foundations.Select((item, i) => new ConstructionSquareCreateCommand
+                {
+                    PosX = 40 + 8 * i, Height = 1f, FoundationItemId = item.Name, StagesList = new List<Dictionary<string, string>>()
+                }).ToList()
+            });
             var square = BuildHouse(gameManager);
             Assert.True(gameManager.ConstructionManager.IsPlaceBusy(new Vector3(9.5f, 0f, 13f)));
             Assert.Equal(3, gameManager.ConstructionManager.SqToContrLink[square].StagesControllers.Count);
 
+            // Every other part with a prefab, taken in hand and built into its slot on the top stage,
+            // raises one more stage.
+            var parts = built.Except(foundations).ToList();
+            foreach (var item in parts)
+            {
+                Game.Equip(1, item.Name, 1);
+                Assert.NotNull(player.ConstructionTemplate);
+                gameManager.ConstructionManager.AddConstructionPart(square, gameManager.ConstructionManager.SqToContrLink[square].StagesControllers.Count - 1, item.Name,
+                    item.ConstructionType == ConstructionObjectType.Wall ? ConstructionPartType.UWall : item.ConstructionType == ConstructionObjectType.Ceiling ? ConstructionPartType.Ceiling : ConstructionPartType.Stairs);
+            }
+            Assert.Empty(gameManager.GameErrors);
+
             gameManager = Game.SaveAndReload(gameManager);
-            var foundation = gameManager.ConstructionManager.SqToContrLink[gameManager.ConstructionManager.ConstructionSquares.Single()];
+            var constructions = gameManager.ConstructionManager;
+            Assert.Equal(foundations.Select(i => i.Name).Append("Wood Foundation"), constructions.ConstructionSquares.Select(s => constructions.SqToContrLink[s].FoundationItemId));
+            var foundation = constructions.SqToContrLink[constructions.GetSquare(8, 12)];
             var stages = foundation.StagesControllers;
-            Assert.Equal(3, stages.Count);
+            Assert.Equal(3 + parts.Count, stages.Count);
+            for (int i = 0; i < parts.Count; i++)
+            {
+                var part = stages[2 + i].UWall ?? stages[2 + i].Ceiling ?? stages[2 + i].Stairs;
+                Assert.Equal(parts[i].Name, part.GetComponent<ConstructionPartMarker>().ConstructionItemId);
+            }
             Assert.Equal(new Vector3(10f, 5f, 14f), foundation.transform.position);
             Assert.Equal(13f, stages[2].transform.position.y);
             Assert.Equal("Wood Wall Door", stages[0].UWall.GetComponent<ConstructionPartMarker>().ConstructionItemId);
@@ -118,11 +148,21 @@ namespace Program.Tests
             Assert.Equal(player.DropObjectSpawnPlace.transform.position, dropped);
             Assert.Equal(25f, dropped.x);
 
+            // Every placeable item is held as its template and placed in a row further on.
+            var placeables = Game.AllItems<ItemBase>(i => !string.IsNullOrEmpty(i.GroundPlacementTemplatePrefab));
+            for (int i = 0; i < placeables.Count; i++)
+            {
+                Game.Equip(3, placeables[i].Name, 1);
+                Assert.NotNull(player.CurrentGroundPlacementObject.GetComponent<GroundPlacementItemController>());
+                Game.PlaceAt(player, new Vector3(40f + 3f * i, 2f, 60f));
+            }
+            Assert.Empty(gameManager.GameErrors);
+
             gameManager = Game.SaveAndReload(gameManager);
-            var fires = UnityEngine.Object.FindObjectsOfType<CampFireInteractive>().Select(f => f.transform.position.x).OrderBy(x => x);
+            var fires = UnityEngine.Object.FindObjectsOfType<CampFireInteractive>().Select(f => f.transform.position.x).Where(x => x < 40f).OrderBy(x => x);
             Assert.Equal(new[] { 10f, 14f }, fires);
-            Assert.Equal(dropped, UnityEngine.Object.FindObjectOfType<BedInteractive>().transform.position);
-            Assert.Equal(3, gameManager.GroundPlacedItemsController.PlacedItems.Count);
+            Assert.Contains(dropped, UnityEngine.Object.FindObjectsOfType<BedInteractive>().Select(b => b.transform.position));
+            Assert.Equal(placeables.Select(i => i.Name).Concat(new[] { "Bed", "Camp Fire", "Camp Fire" }).OrderBy(n => n), gameManager.GroundPlacedItemsController.PlacedItems.Values.OrderBy(n => n));
             Assert.Empty(gameManager.GameErrors);
         }
 

@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Models;
+using Assets.Scripts.Models.Items;
 using Assets.Scripts.UI.MainMenuControllers;
 using UnityEngine;
 using Xunit;
@@ -77,6 +80,16 @@ namespace Program.Tests
         public static ItemHolder Item(string name, int amount = 1)
         {
             return FactoryManager.ItemHolderFactory.GetItem(name, amount);
+        }
+
+        /// <summary>
+        /// One of each item class of the game that is a T and that keep accepts.
+        /// </summary>
+        public static List<T> AllItems<T>(Func<T, bool> keep) where T : ItemBase
+        {
+            return typeof(T).Assembly.GetTypes()
+                .Where(t => typeof(T).IsAssignableFrom(t) && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null)
+                .Select(t => (T)Activator.CreateInstance(t)).Where(keep).OrderBy(i => i.Name).ToList();
         }
 
         /// <summary>
