@@ -32,8 +32,8 @@ namespace Example
         }
 
         /// <summary>
-        /// The GameManager with its loader and title text, the NGUI root with its camera, and the
-        /// audio sources; all kept across scene loads.
+        /// The GameManager with its loader and title text, the NGUI root with its camera, the audio
+        /// sources and the analytics object; all kept across scene loads.
         /// </summary>
         public static void BuildBoot()
         {
@@ -52,6 +52,8 @@ namespace Example
             var audioSources = new GameObject("AudioSourcesManager");
             audioSources.AddComponent<AudioSourcesManager>();
             audioSources.AddComponent<DontDestroyObject>();
+
+            new GameObject("GAv3", typeof(GoogleAnalyticsV3), typeof(DontDestroyObject));
         }
 
         /// <summary>

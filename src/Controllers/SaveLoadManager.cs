@@ -118,6 +118,10 @@ namespace Assets.Scripts.Controllers
                 else
                     player.PlayerStatsManager.UpgradableStats["Farming"].CurrentValue = 10;
 
+                foreach (var stat in player.PlayerStatsManager.UpgradableStats.Values)
+                    while (stat.MaxOnLevels.Count > stat.CurrentLevel + 1 && stat.CurrentValue >= stat.MaxOnLevels[stat.CurrentLevel])
+                        stat.CurrentLevel++;
+
                 player.RefreshPlayerEnergy(timeDiff, CurrentProgress.OnBed);
 
                 if (CurrentProgress.ScenesData.ContainsKey(CurrentSceneName))
@@ -248,6 +252,7 @@ namespace Assets.Scripts.Controllers
                     player.Interface.MainHud.CraftPanel.SetCraftCondition();
                 }
 
+                player.LastAirDropDay = CurrentProgress.LastAirDropDay;
                 if (_gameManager.AirplaneManager != null)
                 {
                     var worldController = _gameManager.WorldController;

@@ -162,13 +162,14 @@ namespace Program.Tests
             _host.Run(nameof(Host));
             _host.Run(nameof(BuildHouse));
             _host.Run(nameof(PlaceFire), 10f, 20f);
+            _host.Run(nameof(MineNodeOut));
             GameManager gameManager = Game.NewGame(Island);
             Game.Join(_host);
             Game.RunBoth(_host, () => gameManager.ConstructionManager.ConstructionSquares.Count == 1);
 
             string world = World();
             Assert.Equal((string)_host.Run(nameof(World)), world);
-            Assert.Equal(2, world.Split('\n').Count(line => line.StartsWith("node ResourceRock")));
+            Assert.Equal(1, world.Split('\n').Count(line => line.StartsWith("node ResourceRock")));
             Assert.Contains("animal Deer", world);
             Assert.Contains("square 8,12 Wood Foundation Wood Wall Door|Wood Ceiling|", world);
             Assert.Contains("placed Camp Fire #0 (10.0,", world);
@@ -264,6 +265,14 @@ namespace Program.Tests
             Game.Click(gameManager.Player.Interface.MainHud.MultiplayerButton);
             Game.Click(gameManager.Player.Interface.MainHud.MultiplayerPanel.DisconnectButton);
             Game.RunBoth(_host, () => (int)_host.Run(nameof(Opponents)) == 0);
+            Assert.Empty(Object.FindObjectsOfType<OpponentViewController>());
+
+            // Joined again at the address the pad kept: one avatar again.
+            Game.Click(gameManager.Player.Interface.MainHud.MultiplayerButton);
+            Game.Click(gameManager.Player.Interface.MainHud.MultiplayerPanel.ConnectToServerButton);
+            Game.Click(Game.Find<UiEnterServerIpPanel>().ConnectToServerButton);
+            Game.RunBoth(_host, () => gameManager.MainMultiplayerController.OpponentScripts.Count == 1 && (int)_host.Run(nameof(Opponents)) == 1);
+            Assert.Single(Object.FindObjectsOfType<OpponentViewController>());
         }
 
         public void Dispose()
@@ -317,6 +326,20 @@ namespace Program.Tests
             constructions.AddConstructionPart(square, 0, "Wood Wall Door", ConstructionPartType.UWall);
             constructions.AddConstructionPart(square, 1, "Wood Ceiling", ConstructionPartType.Ceiling);
             Engine.RunFrames(1);
+        }
+
+        /// <summary>
+        /// The node at x 2 mined with a stone hatchet until it is empty and gone.
+        /// </summary>
+        public static void MineNodeOut()
+        {
+            var gameManager = Game.Find<GameManager>();
+            var node = Object.FindObjectsOfType<CraftResourceSpawner>().Single(n => n.transform.position.x == 2f);
+            var hatchet = Game.Equip(1, "Stone Hatchet", 1);
+            while (node.MineResource(gameManager, hatchet.Item.GetResourceFactor) != null)
+            {
+            }
+            Game.RunUntil(() => node == null, 5f);
         }
 
         /// <summary>

@@ -240,7 +240,7 @@ namespace Program.Tests
         [Fact]
         public void AnalyticsEventsReachTheirStandInAndFacebookStaysLoggedOutWithoutBreakingTheMenu()
         {
-            GameManager gameManager = Game.NewGame(() => new GameObject("GoogleAnalytics", typeof(GoogleAnalyticsV3)));
+            GameManager gameManager = Game.NewGame();
             var logs = new List<string>();
             Application.logMessageReceived += (text, stack, type) => logs.Add(text);
             PlayerCaps.WriteCaps(100);

@@ -150,6 +150,9 @@ namespace Program.Tests
             Assert.Equal("1", view.LevelLabel.text);
             Assert.Equal("101/250", view.ProgressLabel.text);
             Assert.Empty(gameManager.GameErrors);
+
+            gameManager = Game.SaveAndReload(gameManager);
+            Assert.Equal(1, gameManager.Player.PlayerStatsManager.Medical.CurrentLevel);
         }
 
         [Theory]

@@ -156,7 +156,7 @@ namespace Program.Tests
         public void ThePlaneComesBackOnLoadOnlyOnANewEvenDay()
         {
             GameManager gameManager = Game.NewGame(Game.AirplaneController);
-            foreach (var (daysPlayed, flies) in new[] { (1, false), (2, true), (2, false), (3, false), (4, true) })
+            foreach (var (daysPlayed, flies) in new[] { (1, false), (2, true), (2, false), (2, false), (3, false), (4, true) })
             {
                 gameManager.Player.TotalSecondsPlayed = daysPlayed * 1200;
                 gameManager = Game.Reload(gameManager, Game.AirplaneController);

@@ -221,7 +221,7 @@ namespace Assets.Scripts.Controllers.CraftResources
             }
             else
             {
-                if(Amount <= 0 && SelfDestroyWhenEmpty)
+                if(Amount <= 0 && SelfDestroyWhenEmpty && !OnDestroyState)
                     StartCoroutine(SelfDestroy());
             }
             return null;
@@ -229,10 +229,10 @@ namespace Assets.Scripts.Controllers.CraftResources
 
         IEnumerator SelfDestroy()
         {
-            // Unregisters first and sets OnDestroyState, so callers can skip the node during the
-            // one-second delay before it is destroyed.
-            _gameManager.WorldObjectsCreator.RemoveResourceSpawner(this);
+            // Sets OnDestroyState before it unregisters, so the pool lets it go without destroying
+            // it and callers can skip the node during the one-second delay before it is destroyed.
             OnDestroyState = true;
+            _gameManager.WorldObjectsCreator.RemoveResourceSpawner(this);
             yield return new WaitForSeconds(1f);
             DestroyObject();
         }

@@ -87,6 +87,13 @@ namespace Assets.Scripts.Controllers.Multiplayer
             {
                 ForgeMpManager.Disconnect();
                 MpState = MultiplayerControllerState.Default;
+                foreach (var opponent in OpponentScripts.Values)
+                {
+                    Destroy(opponent.gameObject);
+                }
+                OpponentScripts.Clear();
+                _opponentsToRemove.Clear();
+                ForgeMpManager.PlayerCommonIds.Clear();
             }
         }
 

@@ -229,6 +229,7 @@ namespace Assets.Scripts.Models.MultiplayerWorld
                 var sJson = fastJSON.JSON.Instance.ToJSON(message1);
                 _gameManager.MainMultiplayerController.SendReliableJsonMessage(sJson);
             }
+            WorldObjectsPool.RemoveResourceSpawner(item.GlobalId);
         }
 
         public void CreateResourceSpawnersIncoming(JM_CreateResourceSpawner message)
