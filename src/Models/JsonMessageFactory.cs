@@ -59,12 +59,9 @@ namespace Assets.Scripts.Models
                     createCommand.PosX = position.x;
                     createCommand.PosY = position.y;
                     createCommand.PosZ = position.z;
-                    // RotX/RotY/RotZ carry the x, y and z components of the world quaternion, not
-                    // Euler angles, and w is not sent. Resource spawners and animals send degrees
-                    // instead.
-                    createCommand.RotX = rotation.x;
-                    createCommand.RotY = rotation.y;
-                    createCommand.RotZ = rotation.z;
+                    createCommand.RotX = rotation.eulerAngles.x;
+                    createCommand.RotY = rotation.eulerAngles.y;
+                    createCommand.RotZ = rotation.eulerAngles.z;
                     createCommand.GlobalItemId = worldItem.GlobalId;
 
                     message.Items.Add(createCommand);
@@ -395,11 +392,12 @@ namespace Assets.Scripts.Models
                     createCommand.GlobalItemId = Convert.ToInt32(dic["GlobalItemId"]);
                     createCommand.ItemAmount = Convert.ToInt32(dic["ItemAmount"]);
 
-                    // Only position is read for world items. The rotation fields keep their
-                    // defaults.
                     createCommand.PosX = Convert.ToSingle(dic["PosX"]);
                     createCommand.PosY = Convert.ToSingle(dic["PosY"]);
                     createCommand.PosZ = Convert.ToSingle(dic["PosZ"]);
+                    createCommand.RotX = Convert.ToSingle(dic["RotX"]);
+                    createCommand.RotY = Convert.ToSingle(dic["RotY"]);
+                    createCommand.RotZ = Convert.ToSingle(dic["RotZ"]);
 
                     message.Items.Add(createCommand);
                 }

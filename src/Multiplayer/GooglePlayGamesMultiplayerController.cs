@@ -18,7 +18,7 @@ namespace Assets.Scripts.Multiplayer {
         private const int RemoveWorldItemMessageLength = 4 + 2;
         private const int AnimationMessageLength = 4 + 2;
         private const int ActionMessageLength = 4 + 2 + 4;
-        private const int UpdateMessageLength = 4 + 2 + 6 * 4;
+        private const int UpdateMessageLength = 2 + 6 * 4;
         private const int HostInfoMessageLength = 2;
 
         public MPLobbyListener LobbyListener;

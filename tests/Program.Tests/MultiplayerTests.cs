@@ -164,6 +164,7 @@ namespace Program.Tests
             _host.Run(nameof(PlaceFire), 10f, 20f);
             _host.Run(nameof(MineNodeOut));
             GameManager gameManager = Game.NewGame(Island);
+            PlaceFire(30f, 30f);
             Game.Join(_host);
             Game.RunBoth(_host, () => gameManager.ConstructionManager.ConstructionSquares.Count == 1);
 
@@ -182,8 +183,8 @@ namespace Program.Tests
             _host = new Game.OtherCopy();
             _host.Run(nameof(Host));
             GameManager gameManager = Game.NewGame(Island);
-            PlaceFire(30f, 30f);
             Game.Join(_host);
+            PlaceFire(30f, 30f);
 
             _host.Run(nameof(PlaceFire), 10f, 20f);
             _host.Run(nameof(DropCoffee));
@@ -196,7 +197,7 @@ namespace Program.Tests
             Game.Click(pickUp);
             Game.RunBoth(_host, () => !World().Contains("item") && !((string)_host.Run(nameof(World))).Contains("item"));
 
-            _host.Run(nameof(DemolishFires));
+            _host.Run(nameof(DemolishFire), 10f);
             Game.RunBoth(_host, () => Object.FindObjectsOfType<CampFireInteractive>().Length == 1);
             Assert.Equal(30f, Game.Find<CampFireInteractive>().transform.position.x);
         }
@@ -273,6 +274,17 @@ namespace Program.Tests
             Game.Click(Game.Find<UiEnterServerIpPanel>().ConnectToServerButton);
             Game.RunBoth(_host, () => gameManager.MainMultiplayerController.OpponentScripts.Count == 1 && (int)_host.Run(nameof(Opponents)) == 1);
             Assert.Single(Object.FindObjectsOfType<OpponentViewController>());
+
+            // The other player's leave reported twice before a frame: the avatar goes, and no
+            // frame after fails.
+            var multiplayer = gameManager.MainMultiplayerController;
+            int failures = gameManager.GameErrors.Count(e => e.ErrorType == LogType.Exception);
+            string opponent = multiplayer.OpponentScripts.Keys.Single();
+            multiplayer.RemoveOpponent(opponent);
+            multiplayer.RemoveOpponent(opponent);
+            Engine.RunFrames(3);
+            Assert.Empty(Object.FindObjectsOfType<OpponentViewController>());
+            Assert.Equal(failures, gameManager.GameErrors.Count(e => e.ErrorType == LogType.Exception));
         }
 
         public void Dispose()
@@ -370,12 +382,12 @@ namespace Program.Tests
         }
 
         /// <summary>
-        /// Crowbar hits on every camp fire until it breaks.
+        /// Crowbar hits on the camp fire at x until it breaks.
         /// </summary>
-        public static void DemolishFires()
+        public static void DemolishFire(float x)
         {
             var crowbar = FactoryManager.ItemHolderFactory.GetItem("Crowbar", 1);
-            foreach (var fire in Object.FindObjectsOfType<CampFireInteractive>())
+            foreach (var fire in Object.FindObjectsOfType<CampFireInteractive>().Where(f => f.transform.position.x == x))
             {
                 while (fire.GetHp() > 0f)
                 {

@@ -175,11 +175,11 @@ namespace Assets.Scripts.Controllers.Multiplayer
 
         /// <summary>
         /// Only queues the id. The entry stays in OpponentScripts until the next Update, and
-        /// unknown ids are ignored.
+        /// unknown or already queued ids are ignored.
         /// </summary>
         public void RemoveOpponent(string playerId)
         {
-            if (OpponentScripts.ContainsKey(playerId))
+            if (OpponentScripts.ContainsKey(playerId) && !_opponentsToRemove.Contains(playerId))
             {
                 _opponentsToRemove.Add(playerId);
             }

@@ -55,10 +55,14 @@ namespace Assets.Scripts.Models.MultiplayerWorld
                 newWorldItem.GlobalId = itemId;
             }
             prefab.transform.position = position;
+            prefab.transform.rotation = Quaternion.Euler(rotation);
             WorldObjectsPool.AddWorldItem(newWorldItem, itemId);
 
-            string message = string.Format(Localization.Get("item_was_dropped_on_the_ground"), Localization.Get(item.Item.LocalizedName));
-            _gameManager.Player.Interface.MainHud.InfoLog.ShowText(message);
+            if (itemId == -1)
+            {
+                string message = string.Format(Localization.Get("item_was_dropped_on_the_ground"), Localization.Get(item.Item.LocalizedName));
+                _gameManager.Player.Interface.MainHud.InfoLog.ShowText(message);
+            }
 
             if (itemId == -1 && _gameManager.MainMultiplayerController.IsOnline())
             {
@@ -242,7 +246,7 @@ namespace Assets.Scripts.Models.MultiplayerWorld
                 {
                     if (!GameResourcesPaths.Paths.ContainsKey(groundItem.PrefabName))
                     {
-                        return;
+                        continue;
                     }
                     _prefabsDictionary[groundItem.PrefabName] = Resources.Load<GameObject>(GameResourcesPaths.Paths[groundItem.PrefabName]);
                 }

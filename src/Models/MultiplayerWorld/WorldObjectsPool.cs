@@ -181,6 +181,19 @@ namespace Assets.Scripts.Models.MultiplayerWorld
             ResourceSpawnersPool.Clear();
             FreeResSpawnerId = 0;
 
+            if (InteractiveObjectsPool == null)
+            {
+                InteractiveObjectsPool = new Dictionary<int, IBaseInteractive>();
+            }
+
+            foreach (var item in InteractiveObjectsPool)
+            {
+                GameObject.Destroy(item.Value.MainGameObject);
+            }
+
+            InteractiveObjectsPool.Clear();
+            FreeInteractiveObjId = 0;
+
             if (AnimalsPool == null)
             {
                 AnimalsPool = new Dictionary<int, Animal>();

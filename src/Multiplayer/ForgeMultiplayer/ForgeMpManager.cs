@@ -181,7 +181,7 @@ namespace Assets.Scripts.Multiplayer.ForgeMultiplayer
 
         public void StartClient(string serverIp = null)
         {
-            if (string.IsNullOrEmpty(host.Trim()))
+            if (string.IsNullOrEmpty(host.Trim()) && string.IsNullOrEmpty(serverIp))
             {
                 Debug.Log("No ip address provided to connect to");
                 return;
@@ -214,6 +214,16 @@ namespace Assets.Scripts.Multiplayer.ForgeMultiplayer
                 Debug.LogError("Connected to: " + Socket.Me.NetworkId);
             };
 
+
+            // I register to the player connected event in order to
+            // know the players who join the game after me
+            Socket.playerConnected += (networkingPlayer) =>
+            {
+                var id = _mainMultiplayerController.RegisterPlayerAndGetId(networkingPlayer);
+                PlayerCommonIds[networkingPlayer.NetworkId] = id;
+                if (this.OnNewPlayerConnected != null)
+                    this.OnNewPlayerConnected(networkingPlayer);
+            };
 
             // I register to the player disconnected event in order to
             // detect when my opponement leave the game

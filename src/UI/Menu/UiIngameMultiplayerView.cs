@@ -32,6 +32,7 @@ namespace Assets.Scripts.UI.Menu
 
         private void RefreshStatus()
         { 
+            MyIpAdressLabel.gameObject.SetActive(false);
             if (GameManager.MainMultiplayerController.IsOnline())
             {
                 if (GameManager.MainMultiplayerController.MpState == Assets.Scripts.Controllers.Multiplayer.MultiplayerControllerState.Host)
