@@ -62,6 +62,11 @@ namespace Assets.Scripts.Controllers
         //comes back after GPGS save decision made
         private void OnLevelSaved(bool success)
         {
+            if (!success)
+            {
+                return;
+            }
+
             var warningImageOk =
                 UiMenuPanel.ShowPanel(UiMenuPanel.WarningDialogPanelPrefabPath) as UiWarningDialogPanel;
             warningImageOk.Init(new Dictionary<string, object> {{"text", "ui-cloud_save_successful"}});

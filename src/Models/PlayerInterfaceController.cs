@@ -106,6 +106,18 @@ namespace Assets.Scripts.Models
             {
                 Destroy(EquipmentPanel.gameObject);
             }
+            if (StatsPanel != null)
+            {
+                Destroy(StatsPanel.gameObject);
+            }
+            if (GardenBedPanel != null)
+            {
+                Destroy(GardenBedPanel.gameObject);
+            }
+            if (CarConditionPanel != null)
+            {
+                Destroy(CarConditionPanel.gameObject);
+            }
         }
     }
 }

@@ -61,6 +61,11 @@ namespace Program.Tests
             Game.Click(pickUp);
             Assert.Equal(3, player.Inventory.GetAmountResource(new CoffeePack()));
             Assert.True(dropped == null);
+
+            Game.PickUp(gameManager, "Stone Hatchet", 1);
+            Assert.True(slots[2].DurabilityObject.activeSelf);
+            Game.Drag(slots[0].gameObject, slots[2].gameObject);
+            Assert.Equal(("CoffeePack", false), (slots[2].Item.Item.Name, slots[2].DurabilityObject.activeSelf));
             Assert.Empty(gameManager.GameErrors);
         }
 

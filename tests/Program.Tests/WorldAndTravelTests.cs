@@ -202,6 +202,10 @@ namespace Program.Tests
             Assert.Equal(0f, vehicle.throttleInput);
             Game.Press(hud.CarControlWidget.AccelButton);
             Assert.Equal(0f, vehicle.throttleInput);
+            // The pedal was let go on a dry tank, so a refuelled car does not drive off by itself.
+            car.GasLevel = 30f;
+            Engine.RunFrames(1);
+            Assert.Equal(0f, vehicle.throttleInput);
 
             Game.Click(hud.LeaveCarButton);
             Assert.False(player.InCar);

@@ -121,6 +121,7 @@ namespace Assets.Scripts.UI.Craft
 
         public void ConditionCraft(ItemBase item, int time, int amountItems, int passedTime = 0)
         {
+            UpdateCoeffs();
             gameObject.SetActive(true);
             StartCoroutine(ConditionCraftPrivate(item, time, amountItems, passedTime));
         }
@@ -204,9 +205,9 @@ namespace Assets.Scripts.UI.Craft
             {
                 var timeElapsed = DateTime.Now - _gameManager.Player.StartCraftTime;
                 double t = timeElapsed.TotalMilliseconds;
-                // Fraction from the wall clock. Example: CraftTime 10, 2 items and 5000 ms elapsed
-                // give 0.25. Clamped so a changed clock or an overrun stays within 0..1.
-                var i = (float)t/(CurrentCraftItem.CraftTime*_gameManager.Player.currentCraftItemAmount*1000);
+                // Fraction from the wall clock. Example: CraftTime 10, 2 items, time coeff 0.5 and
+                // 5000 ms elapsed give 0.5. Clamped so a changed clock or an overrun stays within 0..1.
+                var i = (float)t/(CurrentCraftItem.CraftTime*_gameManager.Player.currentCraftItemAmount*_craftTimeCoeff*1000);
                 if (i > 1)
                 {
                     i = 1;

@@ -82,9 +82,8 @@ namespace Assets.Scripts.UI.HUD
 
     void OnCarAccelPressed(GameObject go, bool pressed)
     {
-      // With no gas, or when CanDrive is false, both press and release are ignored, so
-      // AccelModifier keeps whatever value it had.
-      if (_playerViewController.CarController.GasLevel <= 0f || !_playerViewController.CarController.CanDrive())
+      // With no gas, or when CanDrive is false, a press is ignored; a release always lets go.
+      if (pressed && (_playerViewController.CarController.GasLevel <= 0f || !_playerViewController.CarController.CanDrive()))
       {
         //Дефолтик на всякий случай
         return;
@@ -102,7 +101,7 @@ namespace Assets.Scripts.UI.HUD
     void OnCarBrakePressed(GameObject go, bool pressed)
     {
       // Same guard as acceleration. Braking sets the modifier to -1.
-      if (_playerViewController.CarController.GasLevel <= 0f || !_playerViewController.CarController.CanDrive())
+      if (pressed && (_playerViewController.CarController.GasLevel <= 0f || !_playerViewController.CarController.CanDrive()))
       {
         //Дефолтик на всякий случай
         return;

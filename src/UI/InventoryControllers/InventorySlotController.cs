@@ -85,6 +85,8 @@ namespace Assets.Scripts.UI.InventoryControllers
 					DurabilityObject.SetActive (true);
 					// Condition is read as a percentage, so 75 fills the bar to 0.75.
 					DurabilityProgress.fillAmount = mech.Condition / 100f;
+				} else if (DurabilityObject != null) {
+					DurabilityObject.SetActive (false);
 				}
 			}
 			else

@@ -42,7 +42,11 @@ namespace Assets.Scripts.UI.MainMenuControllers
                 _currentLanguage = PlayerPrefs.GetString("Language");
                 _currentLanguageId = _languageKeyList.IndexOf(_currentLanguage);
                 Localization.language = _currentLanguage;
-                FlagSprite.spriteName = _langToFlag[_currentLanguage];
+                string flag;
+                if (_langToFlag.TryGetValue(_currentLanguage, out flag))
+                {
+                    FlagSprite.spriteName = flag;
+                }
             }
             else
             {
