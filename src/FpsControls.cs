@@ -203,7 +203,7 @@ public class FpsControls : MonoBehaviour
             // Slerping by 0.1 each frame eases toward the target, so the easing speed depends on
             // frame rate.
             transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.Euler(0, OriginalRotation + RotationX, 0), 0.1f);
-            CameraPivot.localRotation = Quaternion.Slerp(CameraPivot.localRotation, Quaternion.Euler(CameraPivot.localRotation.x - RotationY, 0, 0), 0.1f);
+            CameraPivot.localRotation = Quaternion.Slerp(CameraPivot.localRotation, Quaternion.Euler(-RotationY, 0, 0), 0.1f);
         }
         else
         {

@@ -18,6 +18,8 @@ public class FullScreenTextController : MonoBehaviour
 
     public void ShowText(string text, float fadeInTime, float showTime, float fadeOutTime)
     {
+        // A message still fading would hide this one at its own end, so it is stopped.
+        StopAllCoroutines();
         Text.text = text;
         // Alpha is zeroed before the label is enabled so the text never shows at full opacity for
         // a frame.
@@ -47,6 +49,7 @@ public class FullScreenTextController : MonoBehaviour
             timeChange += Time.deltaTime;
             yield return new WaitForEndOfFrame();
         }
+        Text.color = new Color(Text.color.r, Text.color.g, Text.color.b, to);
         yield break;
     }
 }

@@ -112,9 +112,9 @@ namespace Assets.Scripts.Controllers
         public bool IsPlaceBusy(Vector3 samplePos)
         {
             float sqPosX = Mathf.Floor(samplePos.x);
-            sqPosX = sqPosX - Mathf.Abs(sqPosX % SquareSize);
+            sqPosX = sqPosX - (sqPosX % SquareSize + SquareSize) % SquareSize;
             float sqPosZ = Mathf.Floor(samplePos.z);
-            sqPosZ = sqPosZ - Mathf.Abs(sqPosZ % SquareSize);
+            sqPosZ = sqPosZ - (sqPosZ % SquareSize + SquareSize) % SquareSize;
             
             int intSqPosX = (int)sqPosX;
             int intSqPosZ = (int)sqPosZ;
@@ -137,9 +137,9 @@ namespace Assets.Scripts.Controllers
         public ConstructionSquare PlaceFoundation(Vector3 pos)
         {
             float sqPosX = Mathf.Floor(pos.x);
-            sqPosX = sqPosX - Mathf.Abs(sqPosX%SquareSize);
+            sqPosX = sqPosX - (sqPosX%SquareSize + SquareSize)%SquareSize;
             float sqPosZ = Mathf.Floor(pos.z);
-            sqPosZ = sqPosZ - Mathf.Abs(sqPosZ%SquareSize);
+            sqPosZ = sqPosZ - (sqPosZ%SquareSize + SquareSize)%SquareSize;
             int intSqPosX = (int) sqPosX;
             int intSqPosZ = (int) sqPosZ;
 
@@ -527,7 +527,8 @@ namespace Assets.Scripts.Controllers
         }
 
         /// <summary>
-        /// Removing destroyed construction squares from the list
+        /// Removing destroyed construction squares from the list and their controllers from
+        /// SqToContrLink
         /// </summary>
         public void RefreshMapConstructions()
         {
@@ -545,6 +546,7 @@ namespace Assets.Scripts.Controllers
             foreach (ConstructionSquare square in toRemove)
             {
                 ConstructionSquares.Remove(square);
+                SqToContrLink.Remove(square);
             }
         }
 

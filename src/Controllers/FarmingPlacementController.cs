@@ -101,6 +101,7 @@ namespace Assets.Scripts.Controllers
         {
             // Keeps the ray from the screen centre from hitting the preview's own box.
             _mainCollider.enabled = false;
+            IsReady = false;
             var ray = Camera.main.ViewportPointToRay(new Vector3(0.5f, 0.5f, 0));
             RaycastHit hit;
 

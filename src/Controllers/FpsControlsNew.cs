@@ -66,8 +66,8 @@ namespace Assets.Scripts.Controllers
         private Vector3 _velocityJ;
         private Vector3 _manualViewVector;
 
-        private int _rightFingerId;
-        private int _leftFingerId;
+        private int _rightFingerId = -1;
+        private int _leftFingerId = -1;
         public bool Locked;
         private float _prevSpeedAmount;
         private float _stepSoundTime;
@@ -109,7 +109,7 @@ namespace Assets.Scripts.Controllers
 
         /// <summary>
         /// Only affects rotation in touch mode. ProcessTouches overwrites it on the next
-        /// right-finger move or release.
+        /// right-finger move, rest or release.
         /// </summary>
         public void MakeRotationOffset(float x, float y)
         {
@@ -150,7 +150,7 @@ namespace Assets.Scripts.Controllers
                 MoveDirection += _velocityJ;
                 var frameDelta = MoveDirection * Time.smoothDeltaTime;
                 CharacterContr.Move(frameDelta);
-                _playerViewController.PlayerWalked += frameDelta.magnitude;
+                _playerViewController.PlayerWalked += new Vector2(frameDelta.x, frameDelta.z).magnitude;
 
                 PlayMoveSounds();
 
@@ -236,13 +236,21 @@ namespace Assets.Scripts.Controllers
                         }
                     }
                 }
+                else if (touch.phase == TouchPhase.Stationary)
+                {
+                    // A resting look finger stops the turn. In a car the stick keeps its deflection.
+                    if (_rightFingerId == touch.fingerId && !_playerViewController.InCar)
+                    {
+                        RightFingerInput = new Vector2(0, 0);
+                    }
+                }
                 else if (touch.phase == TouchPhase.Canceled || touch.phase == TouchPhase.Ended)
                 {
                     if (touch.fingerId == _leftFingerId)
                     {
                         _leftFingerId = -1;
-                        // Movement
-                        LeftFingerInput = new Vector2(0, 0);
+                        // Movement stops unless run mode holds it at full forward.
+                        LeftFingerInput = RunMode ? new Vector2(0, 1) : new Vector2(0, 0);
                     }
                     if (touch.fingerId == _rightFingerId)
                     {
@@ -297,7 +305,7 @@ namespace Assets.Scripts.Controllers
                 transform.rotation = Quaternion.Slerp(transform.rotation,
                     Quaternion.Euler(0, OriginalRotation + RotationX, 0), 0.8f);
                 CameraPivot.localRotation = Quaternion.Slerp(CameraPivot.localRotation,
-                    Quaternion.Euler(CameraPivot.localRotation.x - RotationY, 0, 0), 0.8f);
+                    Quaternion.Euler(-RotationY, 0, 0), 0.8f);
             }
 
             RotateSkyCamera();

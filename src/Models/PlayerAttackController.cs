@@ -368,7 +368,7 @@ namespace Assets.Scripts.Models
             if (_pvc.Interface.QuickslotsPanel.ActiveSlot.Item.Item.Category == ItemCategory.Weapon || _pvc.Interface.QuickslotsPanel.ActiveSlot.Item.Item.Category == ItemCategory.Tool)
             {
                 var itemHolder = _pvc.Interface.QuickslotsPanel.ActiveSlot.Item.Item;
-                itemHolder.CurrentDurability--;
+                itemHolder.CurrentDurability += amount;
                 if (itemHolder.CurrentDurability == 0)
                 {
                     _pvc.Interface.QuickslotsPanel.ActiveSlot.Item.ChangeAmount(-1);

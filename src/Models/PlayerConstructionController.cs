@@ -77,9 +77,9 @@ namespace Assets.Scripts.Models
                         }
                     }
                     // This is reached when no matching slot was hit or the stage refused the part.
-                    // The busy check uses the template's position, not the hit point.
+                    // The busy check uses the hit point, whose square the foundation snaps into.
                     if ((_pvc.Interface.QuickslotsPanel.ActiveSlot.Item.Item as ConstructionItem).ConstructionType ==
-                        ConstructionObjectType.Foundation && !_pvc.GameManager.ConstructionManager.IsPlaceBusy(_pvc.ConstructionTemplate.transform.localPosition))
+                        ConstructionObjectType.Foundation && !_pvc.GameManager.ConstructionManager.IsPlaceBusy(hit.point))
                     {
                         var item = _pvc.Interface.QuickslotsPanel.ActiveSlot.Item.Item as ConstructionItem;
 

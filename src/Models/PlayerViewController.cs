@@ -348,6 +348,7 @@ namespace Assets.Scripts.Models
             {
                 _currentMoveableObj.Place();
                 _currentMoveableObj = null;
+                HandWeaponContactPoint.gameObject.SetActive(true);
                 return false;
             }
 
@@ -372,7 +373,7 @@ namespace Assets.Scripts.Models
                 }
             }
 
-            HandWeaponContactPoint.gameObject.SetActive(false);
+            HandWeaponContactPoint.gameObject.SetActive(true);
             return false;
         }
 
@@ -594,9 +595,9 @@ namespace Assets.Scripts.Models
                             GameManager.WorldObjectsCreator.RemoveWorldItem(wItem);
                         }
                     }
-                    HandWeaponContactPoint.gameObject.SetActive(true);
                 }
             }
+            HandWeaponContactPoint.gameObject.SetActive(true);
         }
 
         public void InventoryButtonClicked(GameObject go)
@@ -705,7 +706,7 @@ namespace Assets.Scripts.Models
                 if(Interface.QuickslotsPanel.ActiveSlot.Item != null)
                 {
                     var item = Interface.QuickslotsPanel.ActiveSlot.Item;
-                    var weapon = item.Item as WeaponItem;
+                    var weapon = item.Item;
                     if(weapon.WeaponCategory == WeaponCategory.Pistol)
                     {
                         CurrentPistolWeapon.GetComponent<GunController>().GunReload(this);

@@ -86,6 +86,16 @@ namespace Program.Tests
             Assert.Equal("Wood Ceiling", stages[1].Ceiling.GetComponent<ConstructionPartMarker>().ConstructionItemId);
             Assert.NotNull(stages[0].UWall.GetComponentInChildren<RotatedDoor>());
             Assert.False(stages[0].DWallCollider.enabled);
+
+            // The other player's removal of the door wall leaves its slot closed outside
+            // construction mode.
+            constructions.DestroyConstructionPart(new JM_DestroyConstructionPart
+            {
+                ConstructionParts = new List<ConstructionPartChangeCommand> { new ConstructionPartChangeCommand { PosX = 8, PosZ = 12, Stage = 0, PartId = (int)ConstructionPartType.UWall } }
+            });
+            Assert.Null(stages[0].UWall);
+            Assert.False(stages[0].UWallCollider.enabled);
+            Assert.False(stages[0].DWallCollider.enabled);
             Assert.Empty(gameManager.GameErrors);
         }
 
@@ -115,6 +125,12 @@ namespace Program.Tests
             var snapped = ConstructionManager.GetConstrItemPos(new WoodFoundation(), new Vector3(x, 3.7f, z));
 
             Assert.Equal(new Vector3(snappedX, 3.7f, snappedZ), snapped);
+
+            // The square is recorded at the same origin, and the spot aimed at is then busy.
+            var constructions = new GameObject("Constructions").AddComponent<ConstructionManager>();
+            var square = constructions.PlaceFoundation(new Vector3(x, 3.7f, z));
+            Assert.Equal(new Vector2(snappedX - 2f, snappedZ - 2f), new Vector2(square.PosX, square.PosZ));
+            Assert.True(constructions.IsPlaceBusy(new Vector3(x, 0f, z)));
         }
 
         [Fact]
@@ -133,12 +149,19 @@ namespace Program.Tests
             Game.Equip(2, "Bed", 1);
             Game.PlaceAt(player, new Vector3(20f, 2f, 30f));
 
-            // Holding use with nothing aimed carries nothing; the aimed bed is grabbed and dropped.
+            // A use click or a hold with nothing aimed leaves the hand's contact point on, and the
+            // hold carries nothing; the aimed bed is grabbed and dropped.
+            player.Interface.MainHud.UseButton.gameObject.SendMessage("OnPress", true);
+            Engine.RunFrames(1);
+            player.Interface.MainHud.UseButton.gameObject.SendMessage("OnPress", false);
+            Engine.RunFrames(1);
+            Assert.True(player.HandWeaponContactPoint.gameObject.activeSelf);
             player.Interface.MainHud.UseButton.gameObject.SendMessage("OnPress", true);
             Engine.RunSeconds(1.2f);
             player.Interface.MainHud.UseButton.gameObject.SendMessage("OnPress", false);
             Engine.RunFrames(1);
             Assert.Equal(0f, player.Interface.MainHud.UseButton.FillSprite.fillAmount);
+            Assert.True(player.HandWeaponContactPoint.gameObject.activeSelf);
             var bed = UnityEngine.Object.FindObjectOfType<BedInteractive>();
             Assert.True(bed.Grab(player));
             player.transform.position = new Vector3(25f, 2f, 35f);

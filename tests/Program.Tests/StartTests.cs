@@ -29,6 +29,12 @@ namespace Program.Tests
             Assert.Equal(3, inventory.GetAmountResource(new Assets.Scripts.Models.Items.Food.CoffeePack()));
             Assert.Equal(12f, gameManager.Player.PlayerStatsManager.UpgradableStats["Strength"].CurrentValue);
             Assert.NotNull(UIRoot.list[0].GetComponentInChildren<PlayerMainHUD>());
+
+            // The title's fader: a message with no fade-in shows at once at full alpha.
+            gameManager.FullScreenText.ShowText("OCEAN IS HOME", 0f, 1f, 1f);
+            Engine.RunFrames(1);
+            Assert.True(gameManager.FullScreenText.Text.enabled);
+            Assert.Equal(1f, gameManager.FullScreenText.Text.color.a);
             Assert.Empty(gameManager.GameErrors);
         }
     }

@@ -48,8 +48,8 @@ namespace Assets.Scripts.Controllers.ScriptedScenes
         {
             Material mat = FadeQuadRenderer.material;
             float timeChange = 0;
-            // The loop exits as soon as elapsed time reaches `time`, so the last alpha written is
-            // the last lerp before that point.
+            // The loop exits as soon as elapsed time reaches `time`, and the target alpha is then
+            // written.
             while (timeChange < time)
             {
                 mat.color = new Color(
@@ -60,6 +60,7 @@ namespace Assets.Scripts.Controllers.ScriptedScenes
                 timeChange += Time.deltaTime;
                 yield return new WaitForEndOfFrame();
             }
+            mat.color = new Color(mat.color.r, mat.color.g, mat.color.b, to);
             yield break;
         }
 

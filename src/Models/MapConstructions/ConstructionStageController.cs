@@ -520,7 +520,7 @@ namespace Assets.Scripts.Models.MapConstructions
                 var cpm = part.GetComponent<ConstructionPartMarker>();
                 PartWasDestroyed(cpm, true);
                 cpm.Clear();
-                UpdateColliders();
+                UpdateConstructionMode(_constructionMode);
             }
         }
         #endregion Public Methods
