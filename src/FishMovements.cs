@@ -40,7 +40,7 @@ public class FishMovements : MonoBehaviour
         foreach (ContactPoint contact in collision.contacts)
         {
             // With several contacts, the last one decides the new target.
-            rndShift = maxDist * contact.normal;
+            rndShift = startingPoint + maxDist * contact.normal;
             rndShift.y = startingPoint.y;
         }
     }

@@ -66,6 +66,7 @@ namespace Assets.Scripts.Pathfinding
 
             if (_numberOfItems <= 1)
             {
+                _binaryHeap.Remove(1);
                 return removeCandidate;
             }
 

@@ -282,6 +282,24 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void ABearThatLosesThePlayerMidAttackIdlesAndWalksOffAgain()
+        {
+            GameManager gameManager = Game.NewGame(() => Game.Habitat(new Vector3(12f, 0f, 0f), 2f, 0, 1));
+            var player = gameManager.Player;
+            var bear = Game.Find<Predator>();
+            var health = player.PlayerStatsManager.Health;
+            Game.RunUntil(() => health.CurrentValue < health.MaxValue, 10f);
+            Engine.RunFrames(2);
+
+            // The player gets 30 units away while the next bite is on its way: the rage fades
+            // before the bite ends, and after a 7 s idle the bear heads home.
+            player.transform.position += new Vector3(-30f, 0f, 0f);
+            Vector3 spot = bear.transform.position;
+            Game.RunUntil(() => (bear.transform.position - spot).magnitude > 1f, 12f);
+            Assert.Empty(gameManager.GameErrors);
+        }
+
+        [Fact]
         public void PathsGoRoundACliffAndASearchForAnUnreachableTargetEndsFalse()
         {
             GameManager gameManager = Game.NewGame(() => Game.Find<Terrain>().terrainData.HeightFunction = p =>
@@ -335,6 +353,21 @@ namespace Program.Tests
             Assert.Null(gameManager.FishSpawnController.NearFish);
             Game.RunUntil(() => player.Inventory.GetAmountResource(seaBream) == 1, 2f);
             Assert.True(fish.NeedToBeFree);
+
+            // A fish killed by a hit lies as a sea bream; once it is picked up, the widget open
+            // over the water goes on finding the nearest fish without it.
+            var speared = Object.FindObjectsOfType<FishController>().First(f => f != fish);
+            while (!speared.IsDead)
+            {
+                speared.Hit(new Bayonet());
+            }
+            speared.transform.position = player.transform.position;
+            var pickUp = player.Interface.MainHud.GetItemFromGroundButton;
+            Game.RunUntil(() => pickUp.activeSelf && player.NearWorldItem == speared.GetComponent<WorldItem>(), 5f);
+            Game.Click(pickUp);
+            Assert.Equal(2, player.Inventory.GetAmountResource(seaBream));
+            player.Interface.MainHud.FishingWidget.SetWidgetActive(true);
+            Engine.RunFrames(1);
             Assert.Empty(gameManager.GameErrors);
         }
 

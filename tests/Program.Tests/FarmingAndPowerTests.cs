@@ -230,6 +230,11 @@ namespace Program.Tests
             Assert.Equal(0f, generators[0].CurrentFuelAmount);
             Assert.False(lamp.LightGameObject.activeSelf);
             Assert.Equal("label-on", panel.StartStopButton.GetComponentInChildren<UILabel>(true).text);
+
+            // The switched-on lamp moved onto the other generator's line counts in that line's load.
+            Game.Click(lampPanel.PowerLineView.MinusLineButton);
+            lamp.Use(player);
+            Assert.Equal("100/1000", OpenGenerator(generators[1], player).LineConsumptionView.CurrentConsumptionLabel.text);
             Assert.Empty(gameManager.GameErrors);
         }
 

@@ -11,6 +11,7 @@ using Assets.Scripts.Models.Items.Common;
 using Assets.Scripts.Models.Items.Food;
 using Assets.Scripts.Models.Items.Resource;
 using Assets.Scripts.Models.Items.Weapon;
+using Assets.Scripts.Models.MultiplayerWorld;
 using Assets.Scripts.UI.Craft;
 using UnityEngine;
 using Xunit;
@@ -66,6 +67,20 @@ namespace Program.Tests
             Assert.True(slots[2].DurabilityObject.activeSelf);
             Game.Drag(slots[0].gameObject, slots[2].gameObject);
             Assert.Equal(("CoffeePack", false), (slots[2].Item.Item.Name, slots[2].DurabilityObject.activeSelf));
+
+            // In a loaded game, a pickup that switches a condition stores the value it is set up with.
+            gameManager = Game.SaveAndReload(gameManager);
+            player = gameManager.Player;
+            pickUp = player.Interface.MainHud.GetItemFromGroundButton;
+            gameManager.SaveLoadManager.SetConditionState("CaveOpened", true);
+            var switcher = new GameObject("Switcher").AddComponent<WorldItemConditionSwitcher>();
+            (switcher.ItemType, switcher.Amount, switcher.Condition, switcher.ValueToSet) = ("CoffeePack", 1, "CaveOpened", false);
+            switcher.transform.position = player.transform.position;
+            WorldObjectsPool.AddWorldItem(switcher);
+            Game.RunUntil(() => pickUp.activeSelf && player.NearWorldItem == switcher, 5f);
+            Game.Click(pickUp);
+            Assert.Equal(4, player.Inventory.GetAmountResource(new CoffeePack()));
+            Assert.False(gameManager.SaveLoadManager.GetConditionState("CaveOpened"));
             Assert.Empty(gameManager.GameErrors);
         }
 

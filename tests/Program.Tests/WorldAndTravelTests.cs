@@ -102,6 +102,8 @@ namespace Program.Tests
             var ambience = gameManager.SoundManager.AudioSources.AtmosphereSource;
             Assert.False(rain.gameObject.activeSelf);
             Assert.Equal(0.1f, sky.Clouds.Coverage);
+            // A rain that comes and goes at night, under the clear sky's day and night lights.
+            (sky.Day.LightIntensity, sky.Night.LightIntensity, sky.IsNight) = (1.3f, 0.4f, true);
 
             Game.RunUntil(() => rain.gameObject.activeSelf, 240f);
             Engine.RunSeconds(30f);
@@ -111,12 +113,31 @@ namespace Program.Tests
 
             Game.RunUntil(() => ambience.isPlaying && ambience.clip.name == "rain_looped", 31f);
             Assert.Equal(0.9f, sky.Clouds.Coverage);
+            Assert.Equal(0.16f, sky.Night.LightIntensity, 3);
             Game.RunUntil(() => sky.Clouds.Brightness > 1f, 31f);
 
             Game.RunUntil(() => !rain.gameObject.activeSelf, 230f);
             Assert.Equal(0.2f, sky.Clouds.Coverage, 3);
             Assert.Equal(0f, rain.maxEmission, 2);
+            Assert.Equal(1.3f, sky.Day.LightIntensity, 3);
+            Assert.Equal(0.4f, sky.Night.LightIntensity, 3);
             Assert.False(ambience.isPlaying);
+            Assert.Empty(gameManager.GameErrors);
+        }
+
+        [Fact]
+        public void ADecorativeFishThatBumpsIntoSomethingTurnsBackAroundItsSpawnPoint()
+        {
+            FishMovements fish = null;
+            Vector3 spawn = new Vector3(60f, -4f, 60f);
+            GameManager gameManager = Game.NewGame(() =>
+            {
+                fish = new GameObject("Fish").AddComponent<FishMovements>();
+                (fish.maxDist, fish.transform.position) = (3f, spawn);
+            });
+            fish.SendMessage("OnCollisionEnter", new Collision { contacts = new[] { new ContactPoint { normal = new Vector3(-1f, 0f, 0f) } } });
+            Engine.RunSeconds(10f);
+            Assert.InRange((fish.transform.position - spawn).magnitude, 0f, 3.01f);
             Assert.Empty(gameManager.GameErrors);
         }
 
@@ -314,6 +335,9 @@ namespace Program.Tests
 
             Game.SaveToSlot(0);
             Game.UseInWorld(player, Game.Find<BoatController>());
+            // The island the player is on costs nothing.
+            Game.Click(map.HarborIsland);
+            Assert.Equal(3, player.Inventory.GetAmountResource(new CoffeePack()));
             Game.Click(map.SmallIsland);
             Game.RunUntil(() => Application.loadedLevelName == "SmallIsland" && gameManager.Player != null, 30f);
             Engine.RunFrames(2);
@@ -328,7 +352,9 @@ namespace Program.Tests
             Assert.Equal("ui-you_need_to_have_to_travel", Game.Menu<UiWarningDialogPanel>().WarningText.text);
             Assert.Equal("SmallIsland", Application.loadedLevelName);
 
-            player.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem("Bottled Water", 2));
+            // The water is paid from two stacks, neither holding the price alone.
+            player.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem("Bottled Water", 1));
+            Game.PutInQuickSlot(4, "Bottled Water", 1);
             player.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem("Meat Grilled", 3));
             Game.UseInWorld(player, Game.Find<BoatController>());
             Game.Click(map.HarborIsland);

@@ -6,11 +6,11 @@ namespace Assets.Scripts.Controllers.CraftResources
         public bool ValueToSet;
 
         /// <summary>
-        /// Always stores true for the named condition in the save state.
+        /// Stores ValueToSet for the named condition in the save state.
         /// </summary>
         public void ActivateCondition()
         {
-            _gameManager.SaveLoadManager.SetConditionState(Condition, true);
+            _gameManager.SaveLoadManager.SetConditionState(Condition, ValueToSet);
         }
     }
 }

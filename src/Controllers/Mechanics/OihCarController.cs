@@ -340,10 +340,10 @@ namespace Assets.Scripts.Controllers.Mechanics
                 int metalFragment = _gameManager.Player.Inventory.GetAmountResource(new Assets.Scripts.Models.Items.Resource.MetalFragment());
                 // One metal fragment repairs one body point. For example, condition 72.4 floors to
                 // 72 and needs 28 fragments. With 30 fragments, 28 are taken and the body is set
-                // to 100. With 20 fragments, all 20 are taken and the body ends at 92.4. With 0
-                // fragments, nothing changes.
+                // to 100, as with exactly 28. With 20 fragments, all 20 are taken and the body ends
+                // at 92.4. With 0 fragments, nothing changes.
                 int neededMetalFragment = 100 - Mathf.FloorToInt(CarPartsConditions[CarPartType.Body]);
-                if (neededMetalFragment < metalFragment)
+                if (neededMetalFragment <= metalFragment)
                 {
                     _gameManager.Player.Inventory.RemoveAmountResource(new Assets.Scripts.Models.Items.Resource.MetalFragment(), neededMetalFragment);
                     CarPartsConditions[CarPartType.Body] = 100f;

@@ -71,6 +71,11 @@ namespace Assets.Scripts.Controllers.World
 			NearFish = null;
 			foreach(var fishItem in _fishPool)
 			{
+				// A destroyed fish stays in the pool until the next CheckFish replaces it.
+				if(fishItem.Key == null)
+				{
+					continue;
+				}
 				var fish = fishItem.Key.GetComponent<FishController>();
 				if(fish.IsDead || !fishItem.Value)
 				{

@@ -174,8 +174,9 @@ namespace Assets.Scripts.Models.Animals
                         return;
                     }
                 }
-                else if (CurrentState == AnimalState.Run)
+                else if (CurrentState == AnimalState.Run || CurrentState == AnimalState.Attack)
                 {
+                    _attackInProgress = false;
                     CurrentIdleTime = 7.0f;
                     SetAnimationState("Idle");
                     CurrentState = AnimalState.Idle;

@@ -299,5 +299,16 @@ namespace Assets.Scripts.Models.Interactive
         {
             _gameManager.WorldObjectsCreator.RemoveGroundPlacementObject(this);
         }
+
+        /// <summary>
+        /// The panel made in Start lives under the interface, so it goes with this camp fire.
+        /// </summary>
+        private void OnDestroy()
+        {
+            if (_panel != null)
+            {
+                Destroy(_panel.gameObject);
+            }
+        }
     }
 }

@@ -201,6 +201,19 @@ namespace Assets.Scripts.Models.Interactive
         }
 
         /// <summary>
+        /// The panel made in Start lives under the interface, so it goes with this device, and
+        /// its watts leave the line.
+        /// </summary>
+        private void OnDestroy()
+        {
+            if (_panel != null)
+            {
+                Destroy(_panel.gameObject);
+                _gameManager.ElectricityManager.RemoveConsumer(this);
+            }
+        }
+
+        /// <summary>
         /// While carried, the device is parented to the player's drop spot and made kinematic.
         /// Place restores the old parent.
         /// </summary>

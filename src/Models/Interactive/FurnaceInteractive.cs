@@ -286,6 +286,17 @@ namespace Assets.Scripts.Models.Interactive
         }
 
         /// <summary>
+        /// The panel made in Start lives under the interface, so it goes with this furnace.
+        /// </summary>
+        private void OnDestroy()
+        {
+            if (_panel != null)
+            {
+                Destroy(_panel.gameObject);
+            }
+        }
+
+        /// <summary>
         /// While carried, the furnace is parented to the player's drop spot and made kinematic.
         /// Place restores the old parent.
         /// </summary>

@@ -116,9 +116,12 @@ namespace Assets.Scripts.Controllers.World.Boats
 			// shown.
 			if (saveSlot >= 0)
 			{
-				if (CanTravel())
+				// The island the player is on takes no price and loads nothing.
+				var curScene = GetCurrentScene();
+				var isCurrentIsland = go == SmallIsland && curScene == "SmallIsland" || go == HarborIsland && curScene == "HarborIsland" ||
+					go == LootIsland && curScene == "LootIsland" || go == SkyWayIsland && curScene == "SkyWayIsland";
+				if (isCurrentIsland || CanTravel())
 				{
-					var curScene = GetCurrentScene();
 					if (go == SmallIsland && curScene != "SmallIsland")
 					{
 						LoadIsland("SmallIsland");
@@ -228,8 +231,8 @@ namespace Assets.Scripts.Controllers.World.Boats
 		}
 
 		/// <summary>
-		/// Takes the whole amount from a single stack. The first main slot with a matching name is
-		/// used if it holds enough; otherwise a quick slot holding enough is used.
+		/// Takes the amount from as many stacks as it needs: the main slots with a matching name
+		/// first, then the quick slots.
 		/// </summary>
 		void PayTravelPrice(Dictionary<ItemBase, int> price)
 		{
@@ -240,12 +243,9 @@ namespace Assets.Scripts.Controllers.World.Boats
 				{
 					if (ih != null && ih.Item.Name == kvp.Key.Name)
 					{
-						if (ih.Amount >= kvp.Value)
-						{
-							ih.ChangeAmount(-needToWithdrawAmount);
-							needToWithdrawAmount = 0;
-						}
-						break;
+						var withdrawAmount = Mathf.Min(ih.Amount, needToWithdrawAmount);
+						ih.ChangeAmount(-withdrawAmount);
+						needToWithdrawAmount -= withdrawAmount;
 					}
 				}
 
@@ -253,10 +253,11 @@ namespace Assets.Scripts.Controllers.World.Boats
 				{
 					foreach (var ih in GameManager.Player.Inventory.QuickSlots)
 					{
-						if (ih != null && ih.Item.Name == kvp.Key.Name && ih.Amount >= kvp.Value)
+						if (ih != null && ih.Item.Name == kvp.Key.Name)
 						{
-							ih.ChangeAmount(-needToWithdrawAmount);
-							needToWithdrawAmount = 0;
+							var withdrawAmount = Mathf.Min(ih.Amount, needToWithdrawAmount);
+							ih.ChangeAmount(-withdrawAmount);
+							needToWithdrawAmount -= withdrawAmount;
 						}
 					}
 				}

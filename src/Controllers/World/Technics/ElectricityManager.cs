@@ -50,6 +50,12 @@ namespace Assets.Scripts.Controllers.World.Technics
             RefreshConsumption();
         }
 
+        public void RemoveConsumer(ElectricConsumerInteractive electricConsumer)
+        {
+            _consumers.Remove(electricConsumer);
+            RefreshConsumption();
+        }
+
         /// <summary>
         /// The order matters. The old line is switched off before the mapping moves, so consumers
         /// left on it lose power. The new line is powered only if the generator is running.
@@ -70,8 +76,8 @@ namespace Assets.Scripts.Controllers.World.Technics
         }
 
         /// <summary>
-        /// The first generator found on the consumer's line decides its power. Only the path with
-        /// no generator on that line reaches RefreshConsumption.
+        /// The first generator found on the consumer's line decides its power. Consumption is
+        /// recomputed on every path, so the line totals follow the consumer.
         /// </summary>
         public void UpdateConsumerLine(ElectricConsumerInteractive electrConsumer)
         {
@@ -83,11 +89,11 @@ namespace Assets.Scripts.Controllers.World.Technics
                     {
                         if (busyLine.Key.IsWorking) 
                         {
-                            electrConsumer.IsHavePower = true; return;
+                            electrConsumer.IsHavePower = true; RefreshConsumption(); return;
                         }
                         else 
                         {
-                            electrConsumer.IsHavePower = false; return;
+                            electrConsumer.IsHavePower = false; RefreshConsumption(); return;
                         }
                     }
                 }

@@ -146,13 +146,13 @@ namespace Assets.Scripts.Controllers.World.Underwater
             _travelDirection = direction;
             Ray ray = new Ray(_startPoint, direction);
             // The range is a float between 5 and 10. A wall in the way shortens the leg so it
-            // stops 0.2 units short of the hit point.
+            // stops 0.2 units short of the hit point, or to nothing when the wall is nearer.
             _travelRange = Random.Range(5, 10f);
 
             RaycastHit hit;
             if (Physics.Raycast(ray, out hit, _travelRange))
             {
-                _travelRange = (hit.point - _startPoint).magnitude - 0.2f;
+                _travelRange = Mathf.Max(0f, (hit.point - _startPoint).magnitude - 0.2f);
             }
 
             _targetPoint = _startPoint + direction * _travelRange;

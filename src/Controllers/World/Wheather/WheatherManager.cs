@@ -159,15 +159,10 @@ namespace Assets.Scripts.Controllers.World.Wheather
                 flare.enabled = false;
             }
 
+            // Both lights dim, so a rain that runs into the night or the day stays dark: the day
+            // light to 0.4 and the night light to 0.4 × 0.4 = 0.16.
             float startLightIntensity = _skyController.Day.LightIntensity;
-            // At night the light target is 0.4 × 0.4 = 0.16. The start value then comes from
-            // Night, but the fade always writes Day.LightIntensity.
-            float lightMult = 1f;
-            if (_skyController.IsNight)
-            {
-                startLightIntensity = _skyController.Night.LightIntensity;
-                lightMult = .4f;
-            }
+            float startNightLightIntensity = _skyController.Night.LightIntensity;
 
             float startCloudBr = _skyController.Clouds.Brightness;
             float startCloudCov = _skyController.Clouds.Coverage;
@@ -187,7 +182,8 @@ namespace Assets.Scripts.Controllers.World.Wheather
                 yield return new WaitForEndOfFrame();
 
                 float progress = currentTime / startTime;
-                _skyController.Day.LightIntensity = Mathf.Lerp(startLightIntensity, .4f * lightMult, progress);
+                _skyController.Day.LightIntensity = Mathf.Lerp(startLightIntensity, .4f, progress);
+                _skyController.Night.LightIntensity = Mathf.Lerp(startNightLightIntensity, .4f * .4f, progress);
                 _skyController.Clouds.Brightness = Mathf.Lerp(startCloudBr, .4f, progress);
                 _skyController.Clouds.Coverage = Mathf.Lerp(startCloudCov, .9f, progress);
                 _skyController.Clouds.Opacity = Mathf.Lerp(startCloudOp, 1f, progress);
@@ -205,19 +201,14 @@ namespace Assets.Scripts.Controllers.World.Wheather
         }
 
         /// <summary>
-        /// Reverses StartRain toward clear sky: the light target is 1.3 by day and 0.4 at night.
-        /// The rain sound fades in 5 s, faster than the visuals.
+        /// Reverses StartRain toward clear sky: the day light goes back to 1.3 and the night light
+        /// to 0.4, whichever time it is. The rain sound fades in 5 s, faster than the visuals.
         /// </summary>
         private IEnumerator StopRain(float stopTime)
         {
             _isStopRaining = true;
             float startLightIntensity = _skyController.Day.LightIntensity;
-            float lightMult = 1.3f;
-            if (_skyController.IsNight)
-            {
-                startLightIntensity = _skyController.Night.LightIntensity;
-                lightMult = .4f;
-            }
+            float startNightLightIntensity = _skyController.Night.LightIntensity;
 
             float startCloudBr = _skyController.Clouds.Brightness;
             float startCloudCov = _skyController.Clouds.Coverage;
@@ -233,7 +224,8 @@ namespace Assets.Scripts.Controllers.World.Wheather
                 yield return new WaitForEndOfFrame();
 
                 float progress = currentTime / stopTime;
-                _skyController.Day.LightIntensity = Mathf.Lerp(startLightIntensity, lightMult, progress);
+                _skyController.Day.LightIntensity = Mathf.Lerp(startLightIntensity, 1.3f, progress);
+                _skyController.Night.LightIntensity = Mathf.Lerp(startNightLightIntensity, .4f, progress);
                 _skyController.Clouds.Brightness = Mathf.Lerp(startCloudBr, 1f, progress);
                 _skyController.Clouds.Coverage = Mathf.Lerp(startCloudCov, .2f, progress);
                 _skyController.Clouds.Opacity = Mathf.Lerp(startCloudOp, .2f, progress);
