@@ -79,8 +79,8 @@ namespace Assets.Scripts.Models
 
             InitialItems = new System.Collections.Generic.Dictionary<string, int>();
             // Water and canned food are present in every tier.
-            InitialItems["Bottled Water"] = UnityEngine.Random.Range(1, 2);
-            InitialItems["Fish Canned Food"] = UnityEngine.Random.Range(1, 2);
+            InitialItems["Bottled Water"] = UnityEngine.Random.Range(1, 3);
+            InitialItems["Fish Canned Food"] = UnityEngine.Random.Range(1, 3);
 
             // A Luck progress of 0.5 gives a coefficient of 2, which doubles both ends of every
             // AddItem range.

@@ -260,6 +260,13 @@ namespace Program.Tests
             Assert.Equal("item-bottled_water", boxPanel.Slots[0].ItemNameLabel.text);
             Game.Click(hud.InventoryButton);
             Game.Drag(boxPanel.Slots[0].gameObject, slots[5].gameObject);
+            // A crate holds one or two bottles; for two the player is asked how many and takes both.
+            var moveToInv = player.Interface.InventoryPanel.MoveToInvPanel;
+            if (moveToInv.RootObject.activeSelf)
+            {
+                moveToInv.ScrollBar.value = 1f;
+                moveToInv.OnOkClicked();
+            }
             Assert.Equal("item-bottled_water", slots[5].ItemNameLabel.text);
             Assert.Null(boxPanel.Slots[0].Item);
             Game.Click(hud.InventoryButton);
