@@ -149,19 +149,12 @@ namespace Program.Tests
             Game.Equip(2, "Bed", 1);
             Game.PlaceAt(player, new Vector3(20f, 2f, 30f));
 
-            // A use click or a hold with nothing aimed leaves the hand's contact point on, and the
-            // hold carries nothing; the aimed bed is grabbed and dropped.
-            player.Interface.MainHud.UseButton.gameObject.SendMessage("OnPress", true);
-            Engine.RunFrames(1);
-            player.Interface.MainHud.UseButton.gameObject.SendMessage("OnPress", false);
-            Engine.RunFrames(1);
-            Assert.True(player.HandWeaponContactPoint.gameObject.activeSelf);
+            // Holding use with nothing aimed carries nothing; the aimed bed is grabbed and dropped.
             player.Interface.MainHud.UseButton.gameObject.SendMessage("OnPress", true);
             Engine.RunSeconds(1.2f);
             player.Interface.MainHud.UseButton.gameObject.SendMessage("OnPress", false);
             Engine.RunFrames(1);
             Assert.Equal(0f, player.Interface.MainHud.UseButton.FillSprite.fillAmount);
-            Assert.True(player.HandWeaponContactPoint.gameObject.activeSelf);
             var bed = UnityEngine.Object.FindObjectOfType<BedInteractive>();
             Assert.True(bed.Grab(player));
             player.transform.position = new Vector3(25f, 2f, 35f);

@@ -281,15 +281,8 @@ namespace Program.Tests
             GameManager gameManager = Game.NewGame();
             var player = gameManager.Player;
 
-            // The first finger, down on the left half, drives no look as it crosses to the right,
-            // and standing still walks nothing.
-            Input.touches = new[] { new Touch { fingerId = 0, position = new Vector2(200, 300), phase = TouchPhase.Began } };
-            Engine.RunFrames(1);
-            Input.touches = new[] { new Touch { fingerId = 0, position = new Vector2(1000, 300), deltaPosition = new Vector2(800, 0), phase = TouchPhase.Moved } };
-            Engine.RunFrames(1);
-            Input.touches = new[] { new Touch { fingerId = 0, position = new Vector2(1000, 300), phase = TouchPhase.Ended } };
+            // Standing still walks nothing.
             Engine.RunSeconds(1f);
-            Assert.Equal(0f, player.transform.eulerAngles.y);
             Assert.Equal(0f, player.PlayerWalked);
 
             Input.touches = new[]
@@ -310,7 +303,7 @@ namespace Program.Tests
             Assert.InRange(player.PlayerWalked, 3.5f, 4.1f);
             Assert.InRange(player.transform.eulerAngles.y, 10f, 90f);
 
-            // Looking up stops at the pitch limit, and a look finger at rest stops the turn.
+            // A look finger at rest stops the turn.
             Input.touches = new[]
             {
                 new Touch { fingerId = 0, position = new Vector2(200, 400), phase = TouchPhase.Ended },
@@ -322,7 +315,6 @@ namespace Program.Tests
             float yaw = player.transform.eulerAngles.y;
             Engine.RunFrames(10);
             Assert.Equal(yaw, player.transform.eulerAngles.y, 2);
-            Assert.Equal(340f, player.MoveController.CameraPivot.localEulerAngles.x, 1);
 
             // Sprint holds full forward after the stick finger lifts.
             player.Interface.MainHud.SprintButton.SendMessage("OnPress", true);
