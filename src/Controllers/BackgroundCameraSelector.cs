@@ -17,9 +17,9 @@ namespace Assets.Scripts.Controllers
             }
             // The integer Random.Range excludes its max, so every index can be picked. An empty
             // list throws here.
-            var randomopCamera = Cameras[Random.Range(0, Cameras.Count)];
-            randomopCamera.SetActive(true);
-            var audioSource = randomopCamera.AddComponent<AudioSource>();// hack for disable missing audio source
+            var randomCamera = Cameras[Random.Range(0, Cameras.Count)];
+            randomCamera.SetActive(true);
+            randomCamera.AddComponent<AudioSource>();// hack for disable missing audio source
             gameManager.SoundManager.PlayMusic("exigence", true);
         }
     }

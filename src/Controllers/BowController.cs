@@ -39,7 +39,7 @@ namespace Assets.Scripts.Controllers
         public void Attack()
         {
             AttackAnimation.Play();
-            _arrow = (GameObject) Instantiate(ArrowPrefab);
+            _arrow = Instantiate(ArrowPrefab);
             _arrow.transform.parent = ArrowPlacer.transform;
             _arrow.transform.localRotation = Quaternion.identity;
             _arrow.transform.localScale = ArrowPrefab.transform.localScale;

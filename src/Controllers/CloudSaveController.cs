@@ -67,9 +67,9 @@ namespace Assets.Scripts.Controllers
                 return;
             }
 
-            var warningImageOk =
+            var warningPanel =
                 UiMenuPanel.ShowPanel(UiMenuPanel.WarningDialogPanelPrefabPath) as UiWarningDialogPanel;
-            warningImageOk.Init(new Dictionary<string, object> {{"text", "ui-cloud_save_successful"}});
+            warningPanel.Init(new Dictionary<string, object> {{"text", "ui-cloud_save_successful"}});
         }
     }
 }

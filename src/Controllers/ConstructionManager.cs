@@ -88,21 +88,19 @@ namespace Assets.Scripts.Controllers
                 return Vector3.zero;
             }
 
-            Vector3 bestrelPos = item.PositionsInBuildSquare[0];
-            float magnToBestrelPos = (relativePos - bestrelPos).magnitude;
+            Vector3 bestRelativePos = item.PositionsInBuildSquare[0];
+            float bestDistance = (relativePos - bestRelativePos).magnitude;
             foreach (Vector3 pos in item.PositionsInBuildSquare)
             {
-                float magnToPossrelPos = (relativePos - pos).magnitude;
+                float distance = (relativePos - pos).magnitude;
                 // Strict comparison keeps the earliest listed spot on ties.
-                if (magnToPossrelPos<magnToBestrelPos)
+                if (distance<bestDistance)
                 {
-                    magnToBestrelPos = magnToPossrelPos;
-                    bestrelPos = pos;
+                    bestDistance = distance;
+                    bestRelativePos = pos;
                 }
             }
-            Vector3 resultPos=new Vector3(sqPosX+bestrelPos.x, samplePos.y, sqPosZ+bestrelPos.z);
-
-            return resultPos;
+            return new Vector3(sqPosX+bestRelativePos.x, samplePos.y, sqPosZ+bestRelativePos.z);
         }
 
         /// <summary>
@@ -159,11 +157,11 @@ namespace Assets.Scripts.Controllers
         {
             if (message == null) return;
 
-            WoodFoundation itemFoundeation = new WoodFoundation();
+            WoodFoundation foundationItem = new WoodFoundation();
             // Prefab is loaded on first use and kept for later foundations.
             if (_foundationPrefab==null)
             {
-                string prefabName = itemFoundeation.ConstructionPrefab;
+                string prefabName = foundationItem.ConstructionPrefab;
                 _foundationPrefab = Resources.Load<GameObject>(prefabName);
             }
 
@@ -174,16 +172,16 @@ namespace Assets.Scripts.Controllers
             square.StagesList = new List<Dictionary<string, string>>();
             ConstructionSquares.Add(square);
 
-            GameObject newFoundationObject = Instantiate( _foundationPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject newFoundationObject = Instantiate( _foundationPrefab, Vector3.zero, Quaternion.identity);
             SqToContrLink[square] = newFoundationObject.GetComponent<ConstructionFoundationController>();
-            SqToContrLink[square].Init(square, _gameManager, itemFoundeation);
+            SqToContrLink[square].Init(square, _gameManager, foundationItem);
             // Lets the manager drop the square from ConstructionSquares once the controller
             // reports destruction.
             SqToContrLink[square].OnDestroyAction += RefreshMapConstructions;
 
             // Foundation sits at the first candidate spot of its item, so that list must not be
             // empty.
-            Vector3 posBase = new Vector3(square.PosX+itemFoundeation.PositionsInBuildSquare[0].x, square.Height, square.PosZ + itemFoundeation.PositionsInBuildSquare[0].z);
+            Vector3 posBase = new Vector3(square.PosX+foundationItem.PositionsInBuildSquare[0].x, square.Height, square.PosZ + foundationItem.PositionsInBuildSquare[0].z);
             newFoundationObject.transform.localPosition = posBase;
         }
 
@@ -199,13 +197,13 @@ namespace Assets.Scripts.Controllers
             {
                 //client, renew constructions
                 ConstructionSquares = new List<ConstructionSquare>();
-                foreach (ConstructionSquareCreateCommand var in incomingInfo.Constructions)
+                foreach (ConstructionSquareCreateCommand command in incomingInfo.Constructions)
                 {
                     ConstructionSquare square = new ConstructionSquare();
-                    square.SetPosition(var.PosX, var.PosZ);
-                    square.Height = var.Height;
-                    square.FoundationItemId = var.FoundationItemId;
-                    square.StagesList = var.StagesList;
+                    square.SetPosition(command.PosX, command.PosZ);
+                    square.Height = command.Height;
+                    square.FoundationItemId = command.FoundationItemId;
+                    square.StagesList = command.StagesList;
                     ConstructionSquares.Add(square);
                 }
 
@@ -223,18 +221,18 @@ namespace Assets.Scripts.Controllers
             foreach (ConstructionSquare sq in ConstructionSquares)
             {
                 //search for prefabs in local depot, load otherwise
-                ConstructionItem itemFoundeation = FactoryManager.ItemBaseFactory.GetItem(sq.FoundationItemId) as ConstructionItem;
+                ConstructionItem foundationItem = FactoryManager.ItemBaseFactory.GetItem(sq.FoundationItemId) as ConstructionItem;
                 // The foundation kind comes from the square's FoundationItemId, unlike
                 // CreateFoundation. This prefab is loaded on every pass, not cached.
-                string prefabName = itemFoundeation.ConstructionPrefab;
+                string prefabName = foundationItem.ConstructionPrefab;
                 GameObject prefabFoundation = Resources.Load<GameObject>(prefabName);
                 //Instantiate prefab
-                GameObject sqObject = Instantiate(prefabFoundation, Vector3.zero, Quaternion.identity) as GameObject;
+                GameObject sqObject = Instantiate(prefabFoundation, Vector3.zero, Quaternion.identity);
                 SqToContrLink[sq] = sqObject.GetComponent<ConstructionFoundationController>();
-                SqToContrLink[sq].Init(sq, _gameManager, itemFoundeation);
+                SqToContrLink[sq].Init(sq, _gameManager, foundationItem);
                 SqToContrLink[sq].OnDestroyAction += RefreshMapConstructions;
 
-                Vector3 posBase = new Vector3(sq.PosX + itemFoundeation.PositionsInBuildSquare[0].x, sq.Height, sq.PosZ + itemFoundeation.PositionsInBuildSquare[0].z);
+                Vector3 posBase = new Vector3(sq.PosX + foundationItem.PositionsInBuildSquare[0].x, sq.Height, sq.PosZ + foundationItem.PositionsInBuildSquare[0].z);
                 sqObject.transform.localPosition = posBase;
 
                 int currentStageId = 0;
@@ -255,12 +253,11 @@ namespace Assets.Scripts.Controllers
                         ConstructionItem itemL = FactoryManager.ItemHolderFactory.GetItem(itemNameL).Item as ConstructionItem;
                         if (!ConstructionPrefabsDict.ContainsKey(itemNameL))
                         {
-                            GameObject tempGameObject = Resources.Load<GameObject>(itemL.ConstructionPrefab);
-                            ConstructionPrefabsDict[itemNameL] = tempGameObject;
+                            ConstructionPrefabsDict[itemNameL] = Resources.Load<GameObject>(itemL.ConstructionPrefab);
                         }
                         // sqObject now holds the part. The foundation reference is not used after
                         // its positioning above.
-                        sqObject = Instantiate(ConstructionPrefabsDict[itemNameL], Vector3.zero, Quaternion.identity) as GameObject;
+                        sqObject = Instantiate(ConstructionPrefabsDict[itemNameL], Vector3.zero, Quaternion.identity);
                         SqToContrLink[sq].StagesControllers[currentStageId].LWall = sqObject;
                         // The part takes the world position and local rotation of its slot
                         // collider.
@@ -280,10 +277,9 @@ namespace Assets.Scripts.Controllers
                         ConstructionItem itemR = FactoryManager.ItemHolderFactory.GetItem(itemNameR).Item as ConstructionItem;
                         if (!ConstructionPrefabsDict.ContainsKey(itemNameR))
                         {
-                            GameObject tempGameObject = Resources.Load<GameObject>(itemR.ConstructionPrefab);
-                            ConstructionPrefabsDict[itemNameR] = tempGameObject;
+                            ConstructionPrefabsDict[itemNameR] = Resources.Load<GameObject>(itemR.ConstructionPrefab);
                         }
-                        sqObject = Instantiate(ConstructionPrefabsDict[itemNameR], Vector3.zero, Quaternion.identity) as GameObject;
+                        sqObject = Instantiate(ConstructionPrefabsDict[itemNameR], Vector3.zero, Quaternion.identity);
                         SqToContrLink[sq].StagesControllers[currentStageId].RWall = sqObject;
                         sqObject.transform.position = SqToContrLink[sq].StagesControllers[currentStageId].RWallCollider.transform.position;
                         sqObject.transform.localRotation = SqToContrLink[sq].StagesControllers[currentStageId].RWallCollider.transform.localRotation;
@@ -299,10 +295,9 @@ namespace Assets.Scripts.Controllers
                         ConstructionItem itemU = FactoryManager.ItemHolderFactory.GetItem(itemNameU).Item as ConstructionItem;
                         if (!ConstructionPrefabsDict.ContainsKey(itemNameU))
                         {
-                            GameObject tempGameObject = Resources.Load<GameObject>(itemU.ConstructionPrefab);
-                            ConstructionPrefabsDict[itemNameU] = tempGameObject;
+                            ConstructionPrefabsDict[itemNameU] = Resources.Load<GameObject>(itemU.ConstructionPrefab);
                         }
-                        sqObject = Instantiate(ConstructionPrefabsDict[itemNameU], Vector3.zero, Quaternion.identity) as GameObject;
+                        sqObject = Instantiate(ConstructionPrefabsDict[itemNameU], Vector3.zero, Quaternion.identity);
                         SqToContrLink[sq].StagesControllers[currentStageId].UWall = sqObject;
                         sqObject.transform.position = SqToContrLink[sq].StagesControllers[currentStageId].UWallCollider.transform.position;
                         sqObject.transform.localRotation = SqToContrLink[sq].StagesControllers[currentStageId].UWallCollider.transform.localRotation;
@@ -318,10 +313,9 @@ namespace Assets.Scripts.Controllers
                         ConstructionItem itemD = FactoryManager.ItemHolderFactory.GetItem(itemNameD).Item as ConstructionItem;
                         if (!ConstructionPrefabsDict.ContainsKey(itemNameD))
                         {
-                            GameObject tempGameObject = Resources.Load<GameObject>(itemD.ConstructionPrefab);
-                            ConstructionPrefabsDict[itemNameD] = tempGameObject;
+                            ConstructionPrefabsDict[itemNameD] = Resources.Load<GameObject>(itemD.ConstructionPrefab);
                         }
-                        sqObject = Instantiate(ConstructionPrefabsDict[itemNameD], Vector3.zero, Quaternion.identity) as GameObject;
+                        sqObject = Instantiate(ConstructionPrefabsDict[itemNameD], Vector3.zero, Quaternion.identity);
                         SqToContrLink[sq].StagesControllers[currentStageId].DWall = sqObject;
                         sqObject.transform.position = SqToContrLink[sq].StagesControllers[currentStageId].DWallCollider.transform.position;
                         sqObject.transform.localRotation = SqToContrLink[sq].StagesControllers[currentStageId].DWallCollider.transform.localRotation;
@@ -337,10 +331,9 @@ namespace Assets.Scripts.Controllers
                         ConstructionItem itemCeil = FactoryManager.ItemHolderFactory.GetItem(itemNameCeil).Item as ConstructionItem;
                         if (!ConstructionPrefabsDict.ContainsKey(itemNameCeil))
                         {
-                            GameObject tempGameObject = Resources.Load<GameObject>(itemCeil.ConstructionPrefab);
-                            ConstructionPrefabsDict[itemNameCeil] = tempGameObject;
+                            ConstructionPrefabsDict[itemNameCeil] = Resources.Load<GameObject>(itemCeil.ConstructionPrefab);
                         }
-                        sqObject = Instantiate(ConstructionPrefabsDict[itemNameCeil], Vector3.zero, Quaternion.identity) as GameObject;
+                        sqObject = Instantiate(ConstructionPrefabsDict[itemNameCeil], Vector3.zero, Quaternion.identity);
                         SqToContrLink[sq].StagesControllers[currentStageId].Ceiling = sqObject;
                         sqObject.transform.position = SqToContrLink[sq].StagesControllers[currentStageId].CeilingCollider.transform.position;
                         sqObject.transform.localRotation = SqToContrLink[sq].StagesControllers[currentStageId].CeilingCollider.transform.localRotation;
@@ -356,10 +349,9 @@ namespace Assets.Scripts.Controllers
                         ConstructionItem itemStairs = FactoryManager.ItemHolderFactory.GetItem(itemNameStairs).Item as ConstructionItem;
                         if (!ConstructionPrefabsDict.ContainsKey(itemNameStairs))
                         {
-                            GameObject tempGameObject = Resources.Load<GameObject>(itemStairs.ConstructionPrefab);
-                            ConstructionPrefabsDict[itemNameStairs] = tempGameObject;
+                            ConstructionPrefabsDict[itemNameStairs] = Resources.Load<GameObject>(itemStairs.ConstructionPrefab);
                         }
-                        sqObject = Instantiate(ConstructionPrefabsDict[itemNameStairs], Vector3.zero, Quaternion.identity) as GameObject;
+                        sqObject = Instantiate(ConstructionPrefabsDict[itemNameStairs], Vector3.zero, Quaternion.identity);
                         SqToContrLink[sq].StagesControllers[currentStageId].Stairs = sqObject;
                         sqObject.transform.position = SqToContrLink[sq].StagesControllers[currentStageId].StairsCollider.transform.position;
                         sqObject.transform.localRotation = SqToContrLink[sq].StagesControllers[currentStageId].StairsCollider.transform.localRotation;
@@ -391,10 +383,10 @@ namespace Assets.Scripts.Controllers
         /// </summary>
         public void AddConstructionPart(JM_CreateConstructionPart message)
         {
-            foreach (ConstructionPartChangeCommand var in message.ConstructionParts)
+            foreach (ConstructionPartChangeCommand command in message.ConstructionParts)
             {
-                ConstructionSquare sq = GetSquare(var.PosX, var.PosZ);
-                AddConstructionPart(sq,var.Stage, var.ItemName, (ConstructionPartType)var.PartId);            
+                ConstructionSquare sq = GetSquare(command.PosX, command.PosZ);
+                AddConstructionPart(sq,command.Stage, command.ItemName, (ConstructionPartType)command.PartId);            
             }
         }
 
@@ -408,8 +400,7 @@ namespace Assets.Scripts.Controllers
             ConstructionItem itemConstr = FactoryManager.ItemHolderFactory.GetItem(itemName).Item as ConstructionItem;
             if (!ConstructionPrefabsDict.ContainsKey(itemName))
             {
-                GameObject tempGameObject = Resources.Load<GameObject>(itemConstr.ConstructionPrefab);
-                ConstructionPrefabsDict[itemName] = tempGameObject;
+                ConstructionPrefabsDict[itemName] = Resources.Load<GameObject>(itemConstr.ConstructionPrefab);
             }
 
             GameObject targetObject = null;
@@ -439,7 +430,7 @@ namespace Assets.Scripts.Controllers
             }
             if (targetObject!=null)
             {
-                GameObject sqObject = Instantiate(ConstructionPrefabsDict[itemName], targetObject.transform.position, Quaternion.identity) as GameObject;
+                GameObject sqObject = Instantiate(ConstructionPrefabsDict[itemName], targetObject.transform.position, Quaternion.identity);
    
                 ConstructionPartMarker marker = sqObject.GetComponent<ConstructionPartMarker>();
                 BoxCollider targCollider = targetObject.GetComponent<BoxCollider>();
@@ -461,10 +452,10 @@ namespace Assets.Scripts.Controllers
         /// </summary>
         public void DestroyConstructionPart(JM_DestroyConstructionPart message)
         {
-            foreach (ConstructionPartChangeCommand var in message.ConstructionParts)
+            foreach (ConstructionPartChangeCommand command in message.ConstructionParts)
             {
-                ConstructionSquare sq = GetSquare(var.PosX, var.PosZ);
-                DestroyConstructionPart(sq, var.Stage, (ConstructionPartType)var.PartId);            
+                ConstructionSquare sq = GetSquare(command.PosX, command.PosZ);
+                DestroyConstructionPart(sq, command.Stage, (ConstructionPartType)command.PartId);            
             }
         }
 
@@ -509,7 +500,7 @@ namespace Assets.Scripts.Controllers
             if (constPartMark.DoorPlacer!=null && !string.IsNullOrEmpty(prefabName))
             {
                 GameObject additionObjectPrefab = Resources.Load<GameObject>(prefabName);
-                GameObject additionObject = Instantiate( additionObjectPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+                GameObject additionObject = Instantiate( additionObjectPrefab, Vector3.zero, Quaternion.identity);
                 // The addition is parented first, then its local position and rotation are zeroed,
                 // so it sits on the placer.
                 additionObject.transform.parent = constPartMark.DoorPlacer.transform;
@@ -519,7 +510,7 @@ namespace Assets.Scripts.Controllers
             else if (constPartMark.WindowPlacer!=null && !string.IsNullOrEmpty(prefabName))
             {
                 GameObject additionObjectPrefab = Resources.Load<GameObject>(prefabName);
-                GameObject additionObject = Instantiate( additionObjectPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+                GameObject additionObject = Instantiate( additionObjectPrefab, Vector3.zero, Quaternion.identity);
                 additionObject.transform.parent = constPartMark.WindowPlacer.transform;
                 additionObject.transform.localPosition=Vector3.zero;
                 additionObject.transform.localRotation=Quaternion.identity;

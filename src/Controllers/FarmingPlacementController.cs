@@ -122,17 +122,17 @@ namespace Assets.Scripts.Controllers
 
                 // Samples the terrain 2 units out at each corner. Any corner further than
                 // ObjectHeight from the level rejects the spot.
-                var nearGroundPoint = Terrain.activeTerrain.SampleHeight(new Vector3(calcPos.x - 2, calcPos.y, calcPos.z - 2));
-                if (Mathf.Abs(nearGroundPoint - yAddLevel) > ObjectHeight) return false;
+                var groundHeight = Terrain.activeTerrain.SampleHeight(new Vector3(calcPos.x - 2, calcPos.y, calcPos.z - 2));
+                if (Mathf.Abs(groundHeight - yAddLevel) > ObjectHeight) return false;
 
-                nearGroundPoint = Terrain.activeTerrain.SampleHeight(new Vector3(calcPos.x + 2, calcPos.y, calcPos.z - 2));
-                if (Mathf.Abs(nearGroundPoint - yAddLevel) > ObjectHeight) return false;
+                groundHeight = Terrain.activeTerrain.SampleHeight(new Vector3(calcPos.x + 2, calcPos.y, calcPos.z - 2));
+                if (Mathf.Abs(groundHeight - yAddLevel) > ObjectHeight) return false;
 
-                nearGroundPoint = Terrain.activeTerrain.SampleHeight(new Vector3(calcPos.x + 2, calcPos.y, calcPos.z + 2));
-                if (Mathf.Abs(nearGroundPoint - yAddLevel) > ObjectHeight) return false;
+                groundHeight = Terrain.activeTerrain.SampleHeight(new Vector3(calcPos.x + 2, calcPos.y, calcPos.z + 2));
+                if (Mathf.Abs(groundHeight - yAddLevel) > ObjectHeight) return false;
 
-                nearGroundPoint = Terrain.activeTerrain.SampleHeight(new Vector3(calcPos.x - 2, calcPos.y, calcPos.z + 2));
-                if (Mathf.Abs(nearGroundPoint - yAddLevel) > ObjectHeight) return false;
+                groundHeight = Terrain.activeTerrain.SampleHeight(new Vector3(calcPos.x - 2, calcPos.y, calcPos.z + 2));
+                if (Mathf.Abs(groundHeight - yAddLevel) > ObjectHeight) return false;
 
                 _lastCalcPos = calcPos;
                 _cachedTransform.position = calcPos;

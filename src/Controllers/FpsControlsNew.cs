@@ -200,10 +200,10 @@ namespace Assets.Scripts.Controllers
                                 // Deflection as a percentage of MoveStickDiff, capped at 100. A
                                 // 150 px drag with MoveStickDiff 100 gives 150, capped to 100, so
                                 // a unit vector.
-                                var inputK = MDiff.magnitude*100/MoveStickDiff;
-                                if (inputK > 100)
-                                    inputK = 100;
-                                LeftFingerInput = MDiff.normalized*inputK/100;
+                                var deflectionPercent = MDiff.magnitude*100/MoveStickDiff;
+                                if (deflectionPercent > 100)
+                                    deflectionPercent = 100;
+                                LeftFingerInput = MDiff.normalized*deflectionPercent/100;
                             }
                         }
                         else
@@ -228,10 +228,10 @@ namespace Assets.Scripts.Controllers
                             {
                                 MDiff = touch.position - RightFingerCenter;
                                 MDiff += MDiff*SensivityMult;
-                                var inputK = MDiff.magnitude*100/MoveStickDiff;
-                                if (inputK > 100)
-                                    inputK = 100;
-                                RightFingerInput = MDiff.normalized*inputK/100;
+                                var deflectionPercent = MDiff.magnitude*100/MoveStickDiff;
+                                if (deflectionPercent > 100)
+                                    deflectionPercent = 100;
+                                RightFingerInput = MDiff.normalized*deflectionPercent/100;
                             }
                         }
                     }

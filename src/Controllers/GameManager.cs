@@ -92,8 +92,7 @@ namespace Assets.Scripts.Controllers
             // Only errors and exceptions are kept, in arrival order. Nothing here removes them.
             if (type == LogType.Error || type == LogType.Exception)
             {
-                GameErrorData gameErrorData = new GameErrorData(type, condition, stackTrace);
-                this.GameErrors.Add(gameErrorData);
+                this.GameErrors.Add(new GameErrorData(type, condition, stackTrace));
             }
         }
 
@@ -231,8 +230,8 @@ namespace Assets.Scripts.Controllers
 
             LoadCurrentIslandObjects();
 
-            var waterVolumes = FindObjectOfType<WaterVolumeController>();
-            waterVolumes.SetWaterQuality(SettingsManager.WaterQuality);
+            var waterVolumeController = FindObjectOfType<WaterVolumeController>();
+            waterVolumeController.SetWaterQuality(SettingsManager.WaterQuality);
         }
 
         private void LoadCurrentIslandObjects()

@@ -26,9 +26,7 @@ namespace Assets.Scripts.Controllers
             }
 
             // Returns a new scene copy. LoadPrefab below returns the asset itself.
-            var instance = Instantiate<GameObject>(prefab);
-
-            return instance;
+            return Instantiate<GameObject>(prefab);
         }
 
         public GameObject LoadPrefab(string pathToPrefab)
@@ -52,8 +50,7 @@ namespace Assets.Scripts.Controllers
             }
 
             // NGUI parents the copy under parent.
-            var instance = NGUITools.AddChild(parent, prefab);
-            return instance;
+            return NGUITools.AddChild(parent, prefab);
         }
     }
 }

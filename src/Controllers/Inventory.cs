@@ -12,8 +12,8 @@ namespace Assets.Scripts.Controllers
     /// </summary>
     public class Inventory : InventoryBase
     {
-        private const int MainSlotsAmount = 12;
-        private const int QuickSlotsAmount = 5;
+        public const int MainSlotsAmount = 12;
+        public const int QuickSlotsAmount = 5;
 
         public Inventory()
         {

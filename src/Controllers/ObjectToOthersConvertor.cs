@@ -84,9 +84,9 @@ namespace Assets.Scripts.Controllers
 		/// </summary>
 		public static InventorySaveModel ObjToPlayerInventory(this object inventoryObj)
 		{
-			var invetory = new InventorySaveModel();
+			var inventory = new InventorySaveModel();
 
-			if (inventoryObj == null) return invetory;
+			if (inventoryObj == null) return inventory;
 
 			var inventoryDict = inventoryObj as Dictionary<string, object>;
 
@@ -94,72 +94,72 @@ namespace Assets.Scripts.Controllers
 			// dictionary gives an empty map.
 			var itemsInSlots = inventoryDict["ItemsInSlots"] as Dictionary<string, object>;
 			if (itemsInSlots == null) itemsInSlots = new Dictionary<string, object>();
-			invetory.ItemsInSlots = DictObjToString(itemsInSlots);
+			inventory.ItemsInSlots = DictObjToString(itemsInSlots);
 
 			var itemsAmountInSlots = inventoryDict["ItemsAmountInSlots"] as Dictionary<string, object>;
 			if (itemsAmountInSlots == null) itemsAmountInSlots = new Dictionary<string, object>();
-			invetory.ItemsAmountInSlots = DictObjToInt(itemsAmountInSlots);
+			inventory.ItemsAmountInSlots = DictObjToInt(itemsAmountInSlots);
 
 			// This key is optional: if it is absent or not a dictionary, the result is an empty
 			// map.
 			var itemsCurrentDurabilityInSlots = inventoryDict.ContainsKey("ItemsCurrentDurabilityInSlots") ? inventoryDict["ItemsCurrentDurabilityInSlots"] as Dictionary<string, object> : null;
 			if (itemsCurrentDurabilityInSlots == null) itemsCurrentDurabilityInSlots = new Dictionary<string, object>();
-			invetory.ItemsCurrentDurabilityInSlots = DictObjToInt(itemsCurrentDurabilityInSlots);
+			inventory.ItemsCurrentDurabilityInSlots = DictObjToInt(itemsCurrentDurabilityInSlots);
 
-			var AmmoInSlots = inventoryDict.ContainsKey("AmmoInSlots") ? inventoryDict["AmmoInSlots"] as Dictionary<string, object> : null;
-			if (AmmoInSlots == null) AmmoInSlots = new Dictionary<string, object>();
-			invetory.AmmoInSlots = DictObjToInt(AmmoInSlots);
+			var ammoInSlots = inventoryDict.ContainsKey("AmmoInSlots") ? inventoryDict["AmmoInSlots"] as Dictionary<string, object> : null;
+			if (ammoInSlots == null) ammoInSlots = new Dictionary<string, object>();
+			inventory.AmmoInSlots = DictObjToInt(ammoInSlots);
 
 			var itemsCurrentFluidAmountInSlots = inventoryDict.ContainsKey("ItemsCurrentFluidAmountInSlots") ? inventoryDict["ItemsCurrentFluidAmountInSlots"] as Dictionary<string, object> : null;
 			if (itemsCurrentFluidAmountInSlots == null) itemsCurrentFluidAmountInSlots = new Dictionary<string, object>();
-			invetory.ItemsCurrentFluidAmountInSlots = DictObjToFloats(itemsCurrentFluidAmountInSlots);
+			inventory.ItemsCurrentFluidAmountInSlots = DictObjToFloats(itemsCurrentFluidAmountInSlots);
 
 			var itemsCurrentConditionsInSlots = inventoryDict.ContainsKey("ItemsCurrentConditionsInSlots") ? inventoryDict["ItemsCurrentConditionsInSlots"] as Dictionary<string, object> : null;
 			if (itemsCurrentConditionsInSlots == null) itemsCurrentConditionsInSlots = new Dictionary<string, object>();
-			invetory.ItemsCurrentConditionsInSlots = DictObjToFloats(itemsCurrentConditionsInSlots);
+			inventory.ItemsCurrentConditionsInSlots = DictObjToFloats(itemsCurrentConditionsInSlots);
 
 			var itemsInQuickSlots = inventoryDict["ItemsInQuickSlots"] as Dictionary<string, object>;
 			if (itemsInQuickSlots == null) itemsInQuickSlots = new Dictionary<string, object>();
-			invetory.ItemsInQuickSlots = DictObjToString(itemsInQuickSlots);
+			inventory.ItemsInQuickSlots = DictObjToString(itemsInQuickSlots);
 
 			var itemsAmountInQuickSlots = inventoryDict["ItemsAmountInQuickSlots"] as Dictionary<string, object>;
 			if (itemsAmountInQuickSlots == null) itemsAmountInQuickSlots = new Dictionary<string, object>();
-			invetory.ItemsAmountInQuickSlots = DictObjToInt(itemsAmountInQuickSlots);
+			inventory.ItemsAmountInQuickSlots = DictObjToInt(itemsAmountInQuickSlots);
 
 			var itemsCurrentDurabilityInQuickSlots = inventoryDict.ContainsKey("ItemsCurrentDurabilityInQuickSlots") ? inventoryDict["ItemsCurrentDurabilityInQuickSlots"] as Dictionary<string, object> : null;
 			if (itemsCurrentDurabilityInQuickSlots == null) itemsCurrentDurabilityInQuickSlots = new Dictionary<string, object>();
-			invetory.ItemsCurrentDurabilityInQuickSlots = DictObjToInt(itemsCurrentDurabilityInQuickSlots);
+			inventory.ItemsCurrentDurabilityInQuickSlots = DictObjToInt(itemsCurrentDurabilityInQuickSlots);
 
-			var AmmoInQuickSlots = inventoryDict.ContainsKey("AmmoInQuickSlots") ? inventoryDict["AmmoInQuickSlots"] as Dictionary<string, object> : null;
-			if (AmmoInQuickSlots == null) AmmoInQuickSlots = new Dictionary<string, object>();
-			invetory.AmmoInQuickSlots = DictObjToInt(AmmoInQuickSlots);
+			var ammoInQuickSlots = inventoryDict.ContainsKey("AmmoInQuickSlots") ? inventoryDict["AmmoInQuickSlots"] as Dictionary<string, object> : null;
+			if (ammoInQuickSlots == null) ammoInQuickSlots = new Dictionary<string, object>();
+			inventory.AmmoInQuickSlots = DictObjToInt(ammoInQuickSlots);
 
 			var itemsCurrentFluidAmountInQuickSlots = inventoryDict.ContainsKey("ItemsCurrentFluidAmountInQuickSlots") ? inventoryDict["ItemsCurrentFluidAmountInQuickSlots"] as Dictionary<string, object> : null;
 			if (itemsCurrentFluidAmountInQuickSlots == null) itemsCurrentFluidAmountInQuickSlots = new Dictionary<string, object>();
-			invetory.ItemsCurrentFluidAmountInQuickSlots = DictObjToFloats(itemsCurrentFluidAmountInQuickSlots);
+			inventory.ItemsCurrentFluidAmountInQuickSlots = DictObjToFloats(itemsCurrentFluidAmountInQuickSlots);
 
 			var itemsCurrentConditionsInQuickSlots = inventoryDict.ContainsKey("ItemsCurrentConditionsInQuickSlots") ? inventoryDict["ItemsCurrentConditionsInQuickSlots"] as Dictionary<string, object> : null;
 			if (itemsCurrentConditionsInQuickSlots == null) itemsCurrentConditionsInQuickSlots = new Dictionary<string, object>();
-			invetory.ItemsCurrentConditionsInQuickSlots = DictObjToFloats(itemsCurrentConditionsInQuickSlots);
+			inventory.ItemsCurrentConditionsInQuickSlots = DictObjToFloats(itemsCurrentConditionsInQuickSlots);
 
 			var itemsInEquipSlots = inventoryDict["ItemsInEquipSlots"] as Dictionary<string, object>;
 			if (itemsInEquipSlots == null) itemsInEquipSlots = new Dictionary<string, object>();
-			invetory.ItemsInEquipSlots = DictObjToString(itemsInEquipSlots);
+			inventory.ItemsInEquipSlots = DictObjToString(itemsInEquipSlots);
 
 			var itemsAmountInEquipSlots = inventoryDict["ItemsAmountInEquipSlots"] as Dictionary<string, object>;
 			if (itemsAmountInEquipSlots == null) itemsAmountInEquipSlots = new Dictionary<string, object>();
-			invetory.ItemsAmountInEquipSlots = DictObjToInt(itemsAmountInEquipSlots);
+			inventory.ItemsAmountInEquipSlots = DictObjToInt(itemsAmountInEquipSlots);
 
 			var itemsCurrentDurabilityInEquipSlots = inventoryDict.ContainsKey("ItemsCurrentDurabilityInEquipSlots") ? inventoryDict["ItemsCurrentDurabilityInEquipSlots"] as Dictionary<string, object> : null;
 			if (itemsCurrentDurabilityInEquipSlots == null) itemsCurrentDurabilityInEquipSlots = new Dictionary<string, object>();
-			invetory.ItemsCurrentDurabilityInEquipSlots = DictObjToInt(itemsCurrentDurabilityInEquipSlots);
+			inventory.ItemsCurrentDurabilityInEquipSlots = DictObjToInt(itemsCurrentDurabilityInEquipSlots);
 
 			// Equip-slot fluid amounts are not read from the save data, so they always start
 			// empty.
-			invetory.ItemsCurrentFluidAmountInEquipSlots = new Dictionary<string, float>();
+			inventory.ItemsCurrentFluidAmountInEquipSlots = new Dictionary<string, float>();
 
 
-			return invetory;
+			return inventory;
 		}
 
 		/// <summary>
@@ -310,8 +310,8 @@ namespace Assets.Scripts.Controllers
 		/// </summary>
 		public static Dictionary<string, SceneSaveModel> ObjDictToDictOfSavedScenes(this Dictionary<string, object> objDictionary)
 		{
-			var savedScenesList = new Dictionary<string, SceneSaveModel>();
-			if (objDictionary == null) return savedScenesList;
+			var savedScenes = new Dictionary<string, SceneSaveModel>();
+			if (objDictionary == null) return savedScenes;
 
 			foreach (var savedSceneObj in objDictionary)
 			{
@@ -323,9 +323,9 @@ namespace Assets.Scripts.Controllers
 				savedScene.GardenBeds = ObjToGardenBeds(savedSceneDict.ContainsKey("GardenBeds") ? savedSceneDict["GardenBeds"] as List<object> : null);
 				savedScene.Cars = ObjToCarList(savedSceneDict.ContainsKey("Cars") ? savedSceneDict["Cars"] as List<object> : null);
 
-				savedScenesList[savedScene.SceneName] = savedScene;
+				savedScenes[savedScene.SceneName] = savedScene;
 			}
-			return savedScenesList;
+			return savedScenes;
 		}
 
 		/// <summary>
@@ -334,9 +334,9 @@ namespace Assets.Scripts.Controllers
 		/// </summary>
 		public static InventoryBaseListSaveModel ObjToInventoryBaseList(object inventoryListObj)
 		{
-			var inullventoryBaseList = new InventoryBaseListSaveModel();
-			inullventoryBaseList.InventoryList = new List<InventoryBaseSaveModel>();
-			if (inventoryListObj == null) return inullventoryBaseList;
+			var inventoryBaseList = new InventoryBaseListSaveModel();
+			inventoryBaseList.InventoryList = new List<InventoryBaseSaveModel>();
+			if (inventoryListObj == null) return inventoryBaseList;
 
 			var inventoryObjList = (inventoryListObj as Dictionary<string, object>)["InventoryList"] as List<object>;
 
@@ -400,9 +400,9 @@ namespace Assets.Scripts.Controllers
 					}
 				}
 
-				inullventoryBaseList.InventoryList.Add(inventoryBase);
+				inventoryBaseList.InventoryList.Add(inventoryBase);
 			}
-			return inullventoryBaseList;
+			return inventoryBaseList;
 		}
 
 		/// <summary>

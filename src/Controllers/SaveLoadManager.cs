@@ -137,7 +137,7 @@ namespace Assets.Scripts.Controllers
                         _gameManager.GroundPlacedItemsController.PlaceSavedItems(sceneData.GroundItems, _gameManager);
                     }
                 }
-                for (int i = 0; i < 12; i++)
+                for (int i = 0; i < Inventory.MainSlotsAmount; i++)
                 {
                     if (CurrentProgress.PlayerInventory.ItemsInSlots.ContainsKey("Slot" + i))
                     {
@@ -166,7 +166,7 @@ namespace Assets.Scripts.Controllers
                     }
                     
                 }
-                for (int i = 0; i < 5; i++)
+                for (int i = 0; i < Inventory.QuickSlotsAmount; i++)
                 {
                     if (CurrentProgress.PlayerInventory.ItemsInQuickSlots != null &&
                         CurrentProgress.PlayerInventory.ItemsInQuickSlots.ContainsKey(i.ToString()))
@@ -362,15 +362,14 @@ namespace Assets.Scripts.Controllers
             settings.ReadSettings();
             //set draw distance
             var farClipPlane = 100.0f + settings.DrawDistance * 900.0f;
-            var c = player.GetComponentInChildren<Camera>();
-            c.farClipPlane = farClipPlane;
+            var camera = player.GetComponentInChildren<Camera>();
+            camera.farClipPlane = farClipPlane;
             //set sound
             var soundVolume = settings.SoundVolume;
             AudioSource mainMusic = FindObjectOfType<AudioSource>();
             mainMusic.volume *= soundVolume;
             //set controls sensivity
-            var sensivityMult = settings.ControlSensivity;
-            player.MoveController.SensivityMult = sensivityMult;
+            player.MoveController.SensivityMult = settings.ControlSensivity;
         }
 
         public void LoadProgress(int slotId, string sceneToLoad = "")
@@ -642,8 +641,8 @@ namespace Assets.Scripts.Controllers
             itemToSerialize.LearnedRecipes = new List<ItemBaseSaveModel>();
             if (CurrentProgress != null && CurrentProgress.LearnedRecipes != null)
                 itemToSerialize.LearnedRecipes.AddRange(CurrentProgress.LearnedRecipes);
-            var currentRecipies = player.Interface.MainHud.CraftPanel.GetLearnedRecipes();
-            foreach (var recipe in currentRecipies)
+            var currentRecipes = player.Interface.MainHud.CraftPanel.GetLearnedRecipes();
+            foreach (var recipe in currentRecipes)
             {
                 itemToSerialize.LearnedRecipes.Add(new ItemBaseSaveModel { ItemName = recipe });
             }
@@ -698,9 +697,8 @@ namespace Assets.Scripts.Controllers
             var infoKey = "SaveSlot_" + slotId + "_info";
             if (PlayerPrefs.HasKey(infoKey))
             {
-                var dtInt = PlayerPrefs.GetString(infoKey);
-                var dtDateTime = DateTime.FromFileTimeUtc(Convert.ToInt64(dtInt));
-                return dtDateTime;
+                var fileTimeText = PlayerPrefs.GetString(infoKey);
+                return DateTime.FromFileTimeUtc(Convert.ToInt64(fileTimeText));
             }
             var saveSlotName = "SaveSlot_" + slotId;
             if (PlayerPrefs.HasKey(saveSlotName))

@@ -187,7 +187,7 @@ namespace Assets.Scripts.Controllers
         /// Replaces whatever ambience is playing. With fadeIn &gt; 0, volume ramps from 0 to
         /// `volume`; for the engine loop that is 0 to 1 over 0.5 s.
         /// </summary>
-        public void PlayAtmoshere(string soundName, float fadeIn=0f, float volume=1f, bool looped=true)
+        public void PlayAtmosphere(string soundName, float fadeIn=0f, float volume=1f, bool looped=true)
         {
             if (!_isInitialized || string.IsNullOrEmpty(soundName))
                 return;
@@ -221,7 +221,7 @@ namespace Assets.Scripts.Controllers
         /// With fadeOut &gt; 0, volume ramps from its current level to 0 and the source then stops.
         /// Otherwise it stops immediately.
         /// </summary>
-        public void StopAtmoshere(float fadeOut=0f)
+        public void StopAtmosphere(float fadeOut=0f)
         {
             if (AudioSources.AtmosphereSource != null)
             {

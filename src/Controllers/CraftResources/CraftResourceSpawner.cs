@@ -48,8 +48,7 @@ namespace Assets.Scripts.Controllers.CraftResources
             // for a spawner to call Init.
             if (SelfInit)
             {
-                var gm = GameObject.Find("GameManager").GetComponent<GameManager>();
-                Init(gm);
+                Init(GameObject.Find("GameManager").GetComponent<GameManager>());
             }
         }
 

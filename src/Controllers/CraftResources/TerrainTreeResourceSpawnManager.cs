@@ -11,7 +11,7 @@ namespace Assets.Scripts.Controllers.CraftResources
         private CraftResourceSpawner _treeResSpawner;
 
         private TreeInstance[] _terrainTrees;
-        private float _refreshTimer;
+        private float _refreshInterval;
         /// <summary>
         /// Starts at 5, so the first search runs five seconds after Init.
         /// </summary>
@@ -29,14 +29,14 @@ namespace Assets.Scripts.Controllers.CraftResources
             _gameManager = gameManager;
 
             var treeBaseRes = Resources.Load<GameObject>("TreeBaseResSpawner");
-            _treeResSpawner = (Instantiate(treeBaseRes, Vector3.zero, Quaternion.identity) as GameObject).GetComponent<CraftResourceSpawner>();
+            _treeResSpawner = Instantiate(treeBaseRes, Vector3.zero, Quaternion.identity).GetComponent<CraftResourceSpawner>();
             _defaultResSpawnerScale = _treeResSpawner.transform.localScale;
 
             _terrainTrees = Terrain.activeTerrain.terrainData.treeInstances;
             _terrainPosition = Terrain.activeTerrain.transform.position;
             _terrainSize = Terrain.activeTerrain.terrainData.size;
 
-            _refreshTimer = 5;
+            _refreshInterval = 5;
             // With no trees the nearest index also stays -1, so it matches this value and the
             // array lookup below is never reached.
             _lastTreeId = -1;
@@ -59,9 +59,9 @@ namespace Assets.Scripts.Controllers.CraftResources
 
         private void UpdateTrees()
         {
-            _refreshTimerCurrent = _refreshTimer;
+            _refreshTimerCurrent = _refreshInterval;
             var minTreeId = -1;
-            var minTreeDist = 100000000f;
+            var minTreeSqrDist = 100000000f;
 
             for (var i = 0; i < _terrainTrees.Length; i++)
             {
@@ -70,9 +70,9 @@ namespace Assets.Scripts.Controllers.CraftResources
                 // 1000) at the origin turns (0.25, 0.1, 0.5) into (250, 60, 500).
                 var treePos = Vector3.Scale(_terrainSize, tree.position) + _terrainPosition;
                 var sqrLength = (treePos - _gameManager.Player.CachedTransform.position).sqrMagnitude;
-                if (sqrLength < minTreeDist)
+                if (sqrLength < minTreeSqrDist)
                 {
-                    minTreeDist = sqrLength;
+                    minTreeSqrDist = sqrLength;
                     minTreeId = i;
                 }
             }

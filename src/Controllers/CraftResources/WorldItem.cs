@@ -34,13 +34,13 @@ namespace Assets.Scripts.Controllers.CraftResources
 
         public ItemHolder Get()
         {
-            var item = FactoryManager.ItemHolderFactory.GetItem(ItemType, Amount);
-            item.AmmoAmount = AmmoAmount;
-            item.Item.CurrentDurability = CurrentDurability;
-            if (item.Item is FluidCanItem)
-                (item.Item as FluidCanItem).FluidAmount = FluidAmount;
+            var holder = FactoryManager.ItemHolderFactory.GetItem(ItemType, Amount);
+            holder.AmmoAmount = AmmoAmount;
+            holder.Item.CurrentDurability = CurrentDurability;
+            if (holder.Item is FluidCanItem)
+                (holder.Item as FluidCanItem).FluidAmount = FluidAmount;
 
-            return item;
+            return holder;
         }
 
         public void DestroyItem()

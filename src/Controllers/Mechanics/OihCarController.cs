@@ -79,7 +79,7 @@ namespace Assets.Scripts.Controllers.Mechanics
 
         private GameManager _gameManager;
 
-        private Vector3 _sterWheelRot;
+        private Vector3 _steeringWheelRotation;
 
         private float _currentAccel;
 
@@ -107,7 +107,7 @@ namespace Assets.Scripts.Controllers.Mechanics
             VehicleContr = gameObject.GetComponent<EVP.VehicleController>();
             VehicleAudio = gameObject.GetComponent<EVP.VehicleAudio>();
             MaxGasLevel = 60f;
-            _sterWheelRot = SteeringWheelObject.transform.localEulerAngles;
+            _steeringWheelRotation = SteeringWheelObject.transform.localEulerAngles;
             CarName = "Pickup";
 
             TrunkInventory = TrunkObject.AddComponent<Assets.Scripts.Models.InventoryBox>();
@@ -273,8 +273,8 @@ namespace Assets.Scripts.Controllers.Mechanics
             {
                 // The wheel is centred on exit because Update stops turning it while nobody is
                 // inside.
-                _sterWheelRot.z = 0f;
-                SteeringWheelObject.localEulerAngles = _sterWheelRot;
+                _steeringWheelRotation.z = 0f;
+                SteeringWheelObject.localEulerAngles = _steeringWheelRotation;
                 _isInside = false;
                 if (_handsWithMeleeHide)
                 {
@@ -317,8 +317,8 @@ namespace Assets.Scripts.Controllers.Mechanics
                 // its free space. For example, with max 60, level 45 and a can holding 20, the
                 // tank ends at 60 and the can keeps 5. With a can holding 10, the tank ends at 55
                 // and the can at 0.
-                int gasolineCan = _gameManager.Player.Inventory.GetAmountResource(new Assets.Scripts.Models.Items.Common.GasolineCanMedium());
-                if (gasolineCan > 0)
+                int gasolineCanAmount = _gameManager.Player.Inventory.GetAmountResource(new Assets.Scripts.Models.Items.Common.GasolineCanMedium());
+                if (gasolineCanAmount > 0)
                 {
                     Assets.Scripts.Models.Items.Common.FluidCanItem gasCan = _gameManager.Player.Inventory.GetItemHolderByItemName("GasolineCanMedium", 1).Item as Assets.Scripts.Models.Items.Common.FluidCanItem;
                     float freeSpace = MaxGasLevel - GasLevel;
@@ -337,21 +337,21 @@ namespace Assets.Scripts.Controllers.Mechanics
             }
             else if (partType == CarPartType.Body)
             {
-                int metalFragment = _gameManager.Player.Inventory.GetAmountResource(new Assets.Scripts.Models.Items.Resource.MetalFragment());
+                int metalFragmentAmount = _gameManager.Player.Inventory.GetAmountResource(new Assets.Scripts.Models.Items.Resource.MetalFragment());
                 // One metal fragment repairs one body point. For example, condition 72.4 floors to
                 // 72 and needs 28 fragments. With 30 fragments, 28 are taken and the body is set
                 // to 100, as with exactly 28. With 20 fragments, all 20 are taken and the body ends
                 // at 92.4. With 0 fragments, nothing changes.
-                int neededMetalFragment = 100 - Mathf.FloorToInt(CarPartsConditions[CarPartType.Body]);
-                if (neededMetalFragment <= metalFragment)
+                int neededMetalFragments = 100 - Mathf.FloorToInt(CarPartsConditions[CarPartType.Body]);
+                if (neededMetalFragments <= metalFragmentAmount)
                 {
-                    _gameManager.Player.Inventory.RemoveAmountResource(new Assets.Scripts.Models.Items.Resource.MetalFragment(), neededMetalFragment);
+                    _gameManager.Player.Inventory.RemoveAmountResource(new Assets.Scripts.Models.Items.Resource.MetalFragment(), neededMetalFragments);
                     CarPartsConditions[CarPartType.Body] = 100f;
                 }
                 else
                 {
-                    _gameManager.Player.Inventory.RemoveAmountResource(new Assets.Scripts.Models.Items.Resource.MetalFragment(), metalFragment);
-                    CarPartsConditions[CarPartType.Body] += metalFragment;
+                    _gameManager.Player.Inventory.RemoveAmountResource(new Assets.Scripts.Models.Items.Resource.MetalFragment(), metalFragmentAmount);
+                    CarPartsConditions[CarPartType.Body] += metalFragmentAmount;
                 }
             }
             else
@@ -359,15 +359,15 @@ namespace Assets.Scripts.Controllers.Mechanics
                 // Parts are swapped, not consumed. The first matching item is fitted only if its
                 // condition is higher, and the worn part's condition goes back onto that item. For
                 // example, a car wheel at 30 and a held wheel at 80 become 80 and 30.
-                int partResource = _gameManager.Player.Inventory.GetAmountResource(CarPartsTypes[partType]);
-                if (partResource > 0)
+                int partAmount = _gameManager.Player.Inventory.GetAmountResource(CarPartsTypes[partType]);
+                if (partAmount > 0)
                 {
-                    ItemHolder car = _gameManager.Player.Inventory.GetItemHolderByItemName(CarPartsTypes[partType].Name, 1);
-                    if ((car.Item as Assets.Scripts.Models.Items.MechItem).Condition > CarPartsConditions[partType])
+                    ItemHolder partHolder = _gameManager.Player.Inventory.GetItemHolderByItemName(CarPartsTypes[partType].Name, 1);
+                    if ((partHolder.Item as Assets.Scripts.Models.Items.MechItem).Condition > CarPartsConditions[partType])
                     {
-                        float carPrevCondition = (car.Item as Assets.Scripts.Models.Items.MechItem).Condition;
-                        (car.Item as Assets.Scripts.Models.Items.MechItem).Condition = CarPartsConditions[partType];
-                        CarPartsConditions[partType] = carPrevCondition;
+                        float heldPartCondition = (partHolder.Item as Assets.Scripts.Models.Items.MechItem).Condition;
+                        (partHolder.Item as Assets.Scripts.Models.Items.MechItem).Condition = CarPartsConditions[partType];
+                        CarPartsConditions[partType] = heldPartCondition;
                     }
                 }
             }
@@ -389,12 +389,12 @@ namespace Assets.Scripts.Controllers.Mechanics
                     // Roll is mapped into (-180, 180]. More than 60 degrees either way for over 3
                     // seconds flags the car. For example, z 290 becomes -70 and counts, while z
                     // 300 becomes -60 and does not.
-                    float atz = _cachedTransform.localEulerAngles.z % 360f;
-                    if (atz > 180f)
+                    float roll = _cachedTransform.localEulerAngles.z % 360f;
+                    if (roll > 180f)
                     {
-                        atz -= 360f;
+                        roll -= 360f;
                     }
-                    if (((atz < 181f) && (atz > 60f)) || ((atz < -60f) && (atz > -181f)))
+                    if (((roll < 181f) && (roll > 60f)) || ((roll < -60f) && (roll > -181f)))
                     {
                         _tornUpTime += Time.deltaTime;
                     }
@@ -467,8 +467,8 @@ namespace Assets.Scripts.Controllers.Mechanics
                 }
                 // Full steer input turns the wheel model 100 degrees. This runs even when the car
                 // cannot drive.
-                _sterWheelRot.z = -VehicleContr.steerInput * 100f;
-                SteeringWheelObject.localEulerAngles = _sterWheelRot;
+                _steeringWheelRotation.z = -VehicleContr.steerInput * 100f;
+                SteeringWheelObject.localEulerAngles = _steeringWheelRotation;
             }
         }
 
@@ -503,21 +503,21 @@ namespace Assets.Scripts.Controllers.Mechanics
         }
 
         /// <summary>
-        /// speedValue is the frame's fuel consumption, so wear follows distance driven rather than
+        /// fuelConsumption is the frame's fuel consumption, so wear follows distance driven rather than
         /// time. For example, 0.01 costs oil 0.0022 points. Every part except gasoline is floored
         /// at 0. Gasoline is re-derived from GasLevel.
         /// </summary>
-        private void RecalculateConditions(float speedValue)
+        private void RecalculateConditions(float fuelConsumption)
         {
-            CarPartsConditions[CarPartType.Body] -= 0.021f * speedValue;
-            CarPartsConditions[CarPartType.Oil] -= 0.22f * speedValue;
-            CarPartsConditions[CarPartType.Belts] -= 0.05f * speedValue;
-            CarPartsConditions[CarPartType.SparkPlugs] -= 0.075f * speedValue;
+            CarPartsConditions[CarPartType.Body] -= 0.021f * fuelConsumption;
+            CarPartsConditions[CarPartType.Oil] -= 0.22f * fuelConsumption;
+            CarPartsConditions[CarPartType.Belts] -= 0.05f * fuelConsumption;
+            CarPartsConditions[CarPartType.SparkPlugs] -= 0.075f * fuelConsumption;
             CarPartsConditions[CarPartType.Gasoline] = 100f * GasLevel / MaxGasLevel;
-            CarPartsConditions[CarPartType.FrontLeftWheel] -= 0.034f * speedValue;
-            CarPartsConditions[CarPartType.FrontRightWheel] -= 0.035f * speedValue;
-            CarPartsConditions[CarPartType.RearLeftWheel] -= 0.034f * speedValue;
-            CarPartsConditions[CarPartType.RearRightWheel] -= 0.033f * speedValue;
+            CarPartsConditions[CarPartType.FrontLeftWheel] -= 0.034f * fuelConsumption;
+            CarPartsConditions[CarPartType.FrontRightWheel] -= 0.035f * fuelConsumption;
+            CarPartsConditions[CarPartType.RearLeftWheel] -= 0.034f * fuelConsumption;
+            CarPartsConditions[CarPartType.RearRightWheel] -= 0.033f * fuelConsumption;
 
             if (CarPartsConditions[CarPartType.Body] < 0f)
                 CarPartsConditions[CarPartType.Body] = 0f;
@@ -545,9 +545,9 @@ namespace Assets.Scripts.Controllers.Mechanics
         {
             if (NeedRespawn)
             {
-                Vector3 lr = _cachedTransform.localEulerAngles;
-                lr.z = 0f;
-                _cachedTransform.localEulerAngles = lr;
+                Vector3 localAngles = _cachedTransform.localEulerAngles;
+                localAngles.z = 0f;
+                _cachedTransform.localEulerAngles = localAngles;
                 _tornUpTime = 0f;
                 NeedRespawn = false;
             }

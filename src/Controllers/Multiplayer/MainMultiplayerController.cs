@@ -425,9 +425,9 @@ namespace Assets.Scripts.Controllers.Multiplayer
             {
                 foreach (var opId in _opponentsToRemove)
                 {
-                    var gameObject = OpponentScripts[opId].gameObject;
+                    var opponentObject = OpponentScripts[opId].gameObject;
                     OpponentScripts.Remove(opId);
-                    Destroy(gameObject);
+                    Destroy(opponentObject);
                 }
                 _opponentsToRemove.Clear();
             }

@@ -35,7 +35,7 @@ namespace Assets.Scripts.Controllers.ScriptedScenes
         {
             // Alpha goes from 1 to 0 over 3.5 s while the engine loop fades in over 0.5 s.
             StartCoroutine(ChangeAlpha(3.5f, 1, 0));
-            _gameManager.SoundManager.PlayAtmoshere("airplane_engine_work", 0.5f, 1, true);
+            _gameManager.SoundManager.PlayAtmosphere("airplane_engine_work", 0.5f, 1, true);
         }
 
         public void StartFadeOut()
@@ -68,8 +68,8 @@ namespace Assets.Scripts.Controllers.ScriptedScenes
         {
             // The engine loop stops at once so it does not overlap the crash clip, which plays
             // once at full volume.
-            _gameManager.SoundManager.StopAtmoshere(0);
-            _gameManager.SoundManager.PlayAtmoshere("airplane_crash", 0, 1, false);
+            _gameManager.SoundManager.StopAtmosphere(0);
+            _gameManager.SoundManager.PlayAtmosphere("airplane_crash", 0, 1, false);
         }
 
         public void StartEngineFire()

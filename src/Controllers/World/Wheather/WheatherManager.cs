@@ -192,7 +192,7 @@ namespace Assets.Scripts.Controllers.World.Wheather
                 _rainDropsEmitter.maxEmission = _maxRainDrops * progress;
             }
 
-            _gameManager.SoundManager.PlayAtmoshere(FallStaticFxSounds.rain_looped + "", 1f, .3f, true);
+            _gameManager.SoundManager.PlayAtmosphere(FallStaticFxSounds.rain_looped + "", 1f, .3f, true);
 
             _rainTime = Random.Range(rainMinTime, rainMaxTime);
 
@@ -215,7 +215,7 @@ namespace Assets.Scripts.Controllers.World.Wheather
             float startCloudOp = _skyController.Clouds.Opacity;
             float startCloudSize = _skyController.Clouds.Size;
 
-            _gameManager.SoundManager.StopAtmoshere(5f);
+            _gameManager.SoundManager.StopAtmosphere(5f);
 
             float currentTime = 0f;
             while (currentTime < stopTime)
@@ -285,7 +285,7 @@ namespace Assets.Scripts.Controllers.World.Wheather
         /// </summary>
         private void OnDestroy()
         {
-            _gameManager.SoundManager.StopAtmoshere(0f);
+            _gameManager.SoundManager.StopAtmosphere(0f);
             Destroy(_rainObject);
             StopAllCoroutines();
         }
