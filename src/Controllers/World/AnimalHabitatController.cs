@@ -72,7 +72,7 @@ namespace Assets.Scripts.Controllers.World
         /// </summary>
         public Animal SpawnAnimal(string animalName, int animalId, bool controlledByServer=true)
         {
-            GameObject go = Instantiate(AnimalsPrefabs[animalName]) as GameObject;
+            GameObject go = Instantiate(AnimalsPrefabs[animalName]);
 
             Animal animal = go.GetComponent<Animal>();
             animal.Habitat = this;
@@ -98,7 +98,7 @@ namespace Assets.Scripts.Controllers.World
             {
                 if (Random.Range(0, 100) < chance)
                 {
-                    GameObject go = Instantiate(prefab) as GameObject;
+                    GameObject go = Instantiate(prefab);
 
                     Animal animal = go.GetComponent<Animal>();
                     animal.Habitat = this;
@@ -124,8 +124,7 @@ namespace Assets.Scripts.Controllers.World
                 if(CheckPoint(point))
                     return point;
             }
-            Vector3 newPointInside = GetPointInside();
-            return newPointInside;
+            return GetPointInside();
         }
 
         private Vector3 GetPointInside()

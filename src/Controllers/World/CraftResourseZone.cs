@@ -50,7 +50,7 @@ namespace Assets.Scripts.Controllers.World
             {
                 if (UnityEngine.Random.Range(0f, 100f) < AppearPercent)
                 {
-                    var go = Instantiate(prefab, spawnPoint.position, spawnPoint.rotation) as GameObject;
+                    var go = Instantiate(prefab, spawnPoint.position, spawnPoint.rotation);
                     var spawner = go.GetComponent<CraftResourceSpawner>();
                     spawner.PrefabName = ResourcePrefabName;
                     spawner.RockType = (RockType)UnityEngine.Random.Range(0, rockTypesCount);

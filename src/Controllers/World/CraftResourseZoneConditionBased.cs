@@ -11,14 +11,14 @@ namespace Assets.Scripts.Controllers.World
 
 		protected override void SpawnResources()
 		{
-			StartCoroutine(DelayedSpawnResouces());
+			StartCoroutine(DelayedSpawnResources());
 		}
 
 		/// <summary>
 		/// Polls once a second until saved conditions are loaded. AppearPercent is replaced only
 		/// when the condition exists and equals Value; otherwise the base percent is kept.
 		/// </summary>
-		private IEnumerator DelayedSpawnResouces()
+		private IEnumerator DelayedSpawnResources()
 		{
 			while (_gameManager.SaveLoadManager == null || _gameManager.SaveLoadManager.CurrentProgress == null || _gameManager.SaveLoadManager.CurrentProgress.Conditions == null)
 			{

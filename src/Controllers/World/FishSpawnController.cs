@@ -34,7 +34,7 @@ namespace Assets.Scripts.Controllers.World
 			// stays at three.
 			for (int i = 0; i < 3; i++)
 			{
-				var fishGo = Instantiate(FishPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+				var fishGo = Instantiate(FishPrefab, Vector3.zero, Quaternion.identity);
 				_fishPool.Add(fishGo, false);
 				var fishController = fishGo.GetComponent<FishController>();
 				fishController.Initialize(_gameManager);
@@ -94,15 +94,15 @@ namespace Assets.Scripts.Controllers.World
 		{
 			CheckFish();
 
-			var fishSpawnParams = new List<GameObject>();
-			var fishFreeParams = new List<GameObject>();
+			var fishToSpawn = new List<GameObject>();
+			var fishToFree = new List<GameObject>();
 
 			foreach (var kvp in _fishPool)
 			{
 				var fish = kvp.Key.GetComponent<FishController>();
 				if (fish.NeedToBeFree)
 				{
-					fishFreeParams.Add(kvp.Key);
+					fishToFree.Add(kvp.Key);
 					continue;
 				}
 				if (fish.IsDead)
@@ -111,36 +111,35 @@ namespace Assets.Scripts.Controllers.World
 				}
 				if (kvp.Value == false)
 				{
-					fishSpawnParams.Add(kvp.Key);
+					fishToSpawn.Add(kvp.Key);
 					continue;
 				}
 				else
 				{
-					var isFarFromPlayer = fish.IsFarFromPlayer();
-					if (isFarFromPlayer)
+					if (fish.IsFarFromPlayer())
 					{
 						// A far fish is both freed and queued to spawn, so it can be moved back
 						// near the player in the same pass.
-						fishSpawnParams.Add(kvp.Key);
-						fishFreeParams.Add(kvp.Key);
+						fishToSpawn.Add(kvp.Key);
+						fishToFree.Add(kvp.Key);
 					}
 				}
 			}
 
 			// Freeing runs before spawning so that the reset flags do not undo this pass's spawn.
-			if (fishFreeParams.Count > 0)
+			if (fishToFree.Count > 0)
 			{
-				foreach (var fishFreeParam in fishFreeParams)
+				foreach (var fishGo in fishToFree)
 				{
-					_fishPool[fishFreeParam] = false;
-					var fish = fishFreeParam.GetComponent<FishController>();
+					_fishPool[fishGo] = false;
+					var fish = fishGo.GetComponent<FishController>();
 					fish.SetBusy(false);
 				    fish.NeedToBeFree = false;
 					fish.IsDead = false;
 				}
 			}
 
-			if (fishSpawnParams.Count > 0)
+			if (fishToSpawn.Count > 0)
 			{
 				// At most one fish is placed per pass, 3 units behind the player. A ray cast 10
 				// units down from 5 above must hit a water volume, and the fish goes 0.5 below the
@@ -158,12 +157,12 @@ namespace Assets.Scripts.Controllers.World
 						var water = hitInfo.collider.GetComponent<WaterVolumeController>();
 						if (water != null)
 						{
-							var fish = fishSpawnParams[0].GetComponent<FishController>();
+							var fish = fishToSpawn[0].GetComponent<FishController>();
 							fish.SetBusy(true);
 							var calculatedPos = hitInfo.point;
 							calculatedPos.y -= 0.5f;
-							fishSpawnParams[0].transform.position = calculatedPos;
-							_fishPool[fishSpawnParams[0]] = true;
+							fishToSpawn[0].transform.position = calculatedPos;
+							_fishPool[fishToSpawn[0]] = true;
 						}
 					}
 				}
@@ -186,7 +185,7 @@ namespace Assets.Scripts.Controllers.World
 				foreach(var objToRemove in listToRemove)
 				{
 					_fishPool.Remove(objToRemove);
-					var fishGo = Instantiate(FishPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+					var fishGo = Instantiate(FishPrefab, Vector3.zero, Quaternion.identity);
 					_fishPool.Add(fishGo, false);
 					var fishController = fishGo.GetComponent<FishController>();
 					fishController.Initialize(_gameManager);

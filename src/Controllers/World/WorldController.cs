@@ -59,7 +59,7 @@ namespace Assets.Scripts.Controllers.World
             return _dailyTemperatures[Hours];
         }
 
-        public float GetCurrentLightIntencity()
+        public float GetCurrentLightIntensity()
         {
             // Blends toward the next hour, wrapping 23 to 0. For example, 6:30 gives Lerp(0.6,
             // 1.2, 0.5) = 0.9.

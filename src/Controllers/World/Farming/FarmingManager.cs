@@ -55,22 +55,20 @@ namespace Assets.Scripts.Controllers.World.Farming
 		{
 			if (_gameManager.SaveLoadManager.CurrentProgress.ScenesData.ContainsKey(_gameManager.SaveLoadManager.CurrentProgress.CurrentScene))
 			{
-				var timeDiff = _gameManager.Player.TimeDiffSinceLastLogin;
-
 				var sceneData = _gameManager.SaveLoadManager.CurrentProgress.ScenesData[_gameManager.SaveLoadManager.CurrentProgress.CurrentScene];
 				foreach (var gardenBed in sceneData.GardenBeds)
 				{
 					var position = new Vector3(gardenBed.PosX, gardenBed.PosY, gardenBed.PosZ);
-					var item = PlaceGardenBed(position, gardenBed.GardenBedName);
-					item.Init(_gameManager);
+					var gardenBedController = PlaceGardenBed(position, gardenBed.GardenBedName);
+					gardenBedController.Init(_gameManager);
 					// An empty plant name means an empty bed, matching the string.Empty written by
 					// GetItemsToSerialize.
 					if (!string.IsNullOrEmpty(gardenBed.CurrentPlant))
 					{
-						item.AddPlantByName(gardenBed.CurrentPlant, gardenBed.StartTime);
+						gardenBedController.AddPlantByName(gardenBed.CurrentPlant, gardenBed.StartTime);
 					}
-					item.GardenBedName = gardenBed.GardenBedName;
-					_gardenBeds.Add(item);
+					gardenBedController.GardenBedName = gardenBed.GardenBedName;
+					_gardenBeds.Add(gardenBedController);
 				}
 			}
 		}
@@ -81,10 +79,10 @@ namespace Assets.Scripts.Controllers.World.Farming
 		/// </summary>
 		public void ItemPlaced(Models.Items.ItemBase item, GameObject go)
 		{
-			var item1 = go.GetComponent<GardenBedController>();
-			item1.Init(_gameManager);
-			item1.GardenBedName = item.Name;
-			_gardenBeds.Add(item1);
+			var gardenBedController = go.GetComponent<GardenBedController>();
+			gardenBedController.Init(_gameManager);
+			gardenBedController.GardenBedName = item.Name;
+			_gardenBeds.Add(gardenBedController);
 			var iBase = go.GetComponent<IBaseInteractive>();
 			if (iBase != null)
 			{
@@ -99,7 +97,7 @@ namespace Assets.Scripts.Controllers.World.Farming
 		public GardenBedController PlaceGardenBed(Vector3 position, string gardenBedPrefabName)
 		{
 			var prefab = GetGardenBedByName(gardenBedPrefabName);
-			var go = (GameObject)Instantiate(prefab);
+			var go = Instantiate(prefab);
 			go.transform.position = position;
 			return go.GetComponent<GardenBedController>();
 		}
@@ -152,7 +150,7 @@ namespace Assets.Scripts.Controllers.World.Farming
 				}
 
 				var trans = gardenBedController.transform;
-				var g = new GardenBedModel()
+				var gardenBedModel = new GardenBedModel()
 				{
 					CurrentPlant = gardenBedController.CurrentPlant != null ? gardenBedController.CurrentPlant.PlantName : string.Empty,
 					StartTime = gardenBedController.PlantTime,
@@ -161,7 +159,7 @@ namespace Assets.Scripts.Controllers.World.Farming
 					PosY = trans.position.y,
 					PosZ = trans.position.z,
 				};
-				gardenBeds.Add(g);
+				gardenBeds.Add(gardenBedModel);
 			}
 			
 

@@ -83,8 +83,7 @@ namespace Assets.Scripts.Controllers.World.Farming
 		{
 			PlantTime = plantTime;
 
-			var farmingManager = _gameManager.FarmingManager;
-			var plantGameObject = farmingManager.GetPlantByName(plantName);
+			var plantGameObject = _gameManager.FarmingManager.GetPlantByName(plantName);
 			var plantController = plantGameObject.GetComponent<PlantBase>();
 
 			// set finish grow time
@@ -99,7 +98,7 @@ namespace Assets.Scripts.Controllers.World.Farming
 			if (plantController.IsSingle)
 			{
 				// create plant game object right in center
-				var plant = (GameObject)Instantiate(plantGameObject);
+				var plant = Instantiate(plantGameObject);
 				plant.transform.parent = PlantPlaceCentral.transform;
 				plant.transform.localPosition = Vector3.zero;
 				plant.transform.localScale = Vector3.one;
@@ -109,7 +108,7 @@ namespace Assets.Scripts.Controllers.World.Farming
 			{
 				foreach (var plantPlace in PlantPlaces)
 				{
-					var plant = (GameObject)Instantiate(plantGameObject);
+					var plant = Instantiate(plantGameObject);
 					plant.transform.parent = plantPlace.transform;
 					plant.transform.localPosition = Vector3.zero;
 					plant.transform.localScale = Vector3.one;

@@ -120,8 +120,7 @@ namespace Assets.Scripts.Controllers.World.Technics
         /// </summary>
         public int GetNextFreeLine(int oldLineId, bool up = true)
         {
-            var currLineId = up ? oldLineId++ : oldLineId--;
-            var testLineId = currLineId;
+            var testLineId = up ? oldLineId++ : oldLineId--;
             var i = 0;
             while (_busyLines.ContainsValue(testLineId) && i < 1000)
             {
@@ -153,12 +152,12 @@ namespace Assets.Scripts.Controllers.World.Technics
             {
                 if (electricConsumerInteractive.IsTurnedOn)
                 {
-                    int currConsd = 0;
+                    int currentConsumption = 0;
                     if (_powerConsumptionOnLines.ContainsKey(electricConsumerInteractive.CurrentLineId))
                     {
-                        currConsd = _powerConsumptionOnLines[electricConsumerInteractive.CurrentLineId];
+                        currentConsumption = _powerConsumptionOnLines[electricConsumerInteractive.CurrentLineId];
                     }
-                    _powerConsumptionOnLines[electricConsumerInteractive.CurrentLineId] = currConsd + electricConsumerInteractive.PowerConsInWatts;
+                    _powerConsumptionOnLines[electricConsumerInteractive.CurrentLineId] = currentConsumption + electricConsumerInteractive.PowerConsInWatts;
                 }
             }
             if (OnConsumptionChangeAction != null)

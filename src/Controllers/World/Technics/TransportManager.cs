@@ -38,7 +38,6 @@ namespace Assets.Scripts.Controllers.World.Technics
                 if (_gameManager.SaveLoadManager.CurrentProgress.ScenesData
                     .ContainsKey(_gameManager.SaveLoadManager.CurrentProgress.CurrentScene))
                 {
-                    var dif = _gameManager.Player.TimeDiffSinceLastLogin;
                     var sceneModel = _gameManager.SaveLoadManager.CurrentProgress.ScenesData[_gameManager.SaveLoadManager.CurrentProgress.CurrentScene];
                     if (sceneModel.Cars.Count > 0)
                     {
@@ -52,8 +51,6 @@ namespace Assets.Scripts.Controllers.World.Technics
 
                         foreach (var carSaveModel in sceneModel.Cars)
                         {
-                            Vector3 localPosition = new Vector3(carSaveModel.PosX, carSaveModel.PosY, carSaveModel.PosZ);
-                            Vector3 localEurlerAngles = new Vector3(carSaveModel.RotX, carSaveModel.RotY, carSaveModel.RotZ);
                             // The name must have a prefab path registered in FillCarPrefabPaths,
                             // or the dictionary indexer throws KeyNotFoundException.
                             OihCarController carController = PlaceCar(carSaveModel.CarName);
@@ -103,7 +100,7 @@ namespace Assets.Scripts.Controllers.World.Technics
         /// </summary>
         public List<CarSaveModel> GetItemsToSerialize()
         {
-            var carModel = new List<CarSaveModel>();
+            var carModels = new List<CarSaveModel>();
             foreach (var carController in _cars)
             {
                 // Destroyed Unity objects compare equal to null, so cars removed since loading are
@@ -113,23 +110,23 @@ namespace Assets.Scripts.Controllers.World.Technics
                     continue;
                 }
                 var tr = carController.transform;
-                var itemModel = new CarSaveModel();
-                itemModel.CarName = carController.CarName;
-                itemModel.PosX = tr.position.x;
-                itemModel.PosY = tr.position.y;
-                itemModel.PosZ = tr.position.z;
-                itemModel.RotX = tr.localEulerAngles.x;
-                itemModel.RotY = tr.localEulerAngles.y;
-                itemModel.RotZ = tr.localEulerAngles.z;
-                itemModel.BeltCondition = carController.CarPartsConditions[CarPartType.Belts];
-                itemModel.BodyCondition = carController.CarPartsConditions[CarPartType.Body];
-                itemModel.OilCondition = carController.CarPartsConditions[CarPartType.Oil];
-                itemModel.SparkPlugsCondition = carController.CarPartsConditions[CarPartType.SparkPlugs];
-                itemModel.WheelFLCondition = carController.CarPartsConditions[CarPartType.FrontLeftWheel];
-                itemModel.WheelFRCondition = carController.CarPartsConditions[CarPartType.FrontRightWheel];
-                itemModel.WheelRLCondition = carController.CarPartsConditions[CarPartType.RearLeftWheel];
-                itemModel.WheelRRCondition = carController.CarPartsConditions[CarPartType.RearRightWheel];
-                itemModel.GasLevel = carController.GasLevel;
+                var carSaveModel = new CarSaveModel();
+                carSaveModel.CarName = carController.CarName;
+                carSaveModel.PosX = tr.position.x;
+                carSaveModel.PosY = tr.position.y;
+                carSaveModel.PosZ = tr.position.z;
+                carSaveModel.RotX = tr.localEulerAngles.x;
+                carSaveModel.RotY = tr.localEulerAngles.y;
+                carSaveModel.RotZ = tr.localEulerAngles.z;
+                carSaveModel.BeltCondition = carController.CarPartsConditions[CarPartType.Belts];
+                carSaveModel.BodyCondition = carController.CarPartsConditions[CarPartType.Body];
+                carSaveModel.OilCondition = carController.CarPartsConditions[CarPartType.Oil];
+                carSaveModel.SparkPlugsCondition = carController.CarPartsConditions[CarPartType.SparkPlugs];
+                carSaveModel.WheelFLCondition = carController.CarPartsConditions[CarPartType.FrontLeftWheel];
+                carSaveModel.WheelFRCondition = carController.CarPartsConditions[CarPartType.FrontRightWheel];
+                carSaveModel.WheelRLCondition = carController.CarPartsConditions[CarPartType.RearLeftWheel];
+                carSaveModel.WheelRRCondition = carController.CarPartsConditions[CarPartType.RearRightWheel];
+                carSaveModel.GasLevel = carController.GasLevel;
                 var invListModel = new InventoryBaseListSaveModel();
                 invListModel.InventoryList = new List<InventoryBaseSaveModel>();
                 var invList = carController.TrunkInventory.GetInventoryList();
@@ -157,10 +154,10 @@ namespace Assets.Scripts.Controllers.World.Technics
                     }
                     invListModel.InventoryList.Add(invModel);
                 }
-                itemModel.InventoryList = invListModel;
-                carModel.Add(itemModel);
+                carSaveModel.InventoryList = invListModel;
+                carModels.Add(carSaveModel);
             }
-            return carModel;
+            return carModels;
         }
         private void FillCarPrefabPaths()
         {

@@ -195,10 +195,10 @@ namespace Assets.Scripts.Controllers.World.Underwater
             rot.z = 90;
             _cachedTransform.localEulerAngles = rot;
             WorldItem wi = gameObject.AddComponent<WorldItem>();
-            SeaBream seaCucumber = new SeaBream();
-            wi.ItemType = seaCucumber.Name;
+            SeaBream seaBream = new SeaBream();
+            wi.ItemType = seaBream.Name;
             wi.Amount = 1;
-            wi.LocalizationName = seaCucumber.LocalizedName;
+            wi.LocalizationName = seaBream.LocalizedName;
 
             WorldObjectsPool.AddWorldItem(wi, -1);
             IsDead = true;
