@@ -35,8 +35,7 @@ public class SaveDataBundle
 				// The binder accepts only SaveDataBundle. Any other type in the stream throws, and
 				// the catch below turns that into null.
 				bf.Binder = new SaveDataBundleBinder();
-				var saveData = (SaveDataBundle)bf.Deserialize(stream);
-				return saveData;
+				return (SaveDataBundle)bf.Deserialize(stream);
 			}
 			catch (Exception e)
 			{

@@ -29,22 +29,22 @@ public class UIViewport : MonoBehaviour
     {
         if (topLeft != null && bottomRight != null)
         {
-            var worldToScreenPoint = sourceCamera.WorldToScreenPoint(topLeft.position);
-            var worldToScreenPoint2 = sourceCamera.WorldToScreenPoint(bottomRight.position);
+            var topLeftOnScreen = sourceCamera.WorldToScreenPoint(topLeft.position);
+            var bottomRightOnScreen = sourceCamera.WorldToScreenPoint(bottomRight.position);
             // Screen y grows upward, so bottomRight gives the rect's y. Corners (100,600) and
             // (300,200) on 1000x800 give x 0.1, y 0.25, w 0.2, h 0.5.
-            var rect = new Rect(worldToScreenPoint.x/Screen.width, worldToScreenPoint2.y/Screen.height,
-                                (worldToScreenPoint2.x - worldToScreenPoint.x)/Screen.width,
-                                (worldToScreenPoint.y - worldToScreenPoint2.y)/Screen.height);
+            var rect = new Rect(topLeftOnScreen.x/Screen.width, bottomRightOnScreen.y/Screen.height,
+                                (bottomRightOnScreen.x - topLeftOnScreen.x)/Screen.width,
+                                (topLeftOnScreen.y - bottomRightOnScreen.y)/Screen.height);
             // Scales with rect height, so fullSize 1 and height 0.5 give size 0.5.
-            var num = fullSize*rect.height;
+            var size = fullSize*rect.height;
             if (rect != mCam.rect)
             {
                 mCam.rect = rect;
             }
-            if (mCam.orthographicSize != num)
+            if (mCam.orthographicSize != size)
             {
-                mCam.orthographicSize = num;
+                mCam.orthographicSize = size;
             }
         }
     }

@@ -29,8 +29,7 @@ namespace Assets.Scripts.Models
             if (!_grounded)
             {
                 // Uses localPosition, so the fall follows the parent's axes.
-                Vector3 newPos = _cachedTransform.localPosition + _fallSpeed * Time.deltaTime;
-                _cachedTransform.localPosition = newPos;
+                _cachedTransform.localPosition = _cachedTransform.localPosition + _fallSpeed * Time.deltaTime;
             }
         }
 

@@ -130,9 +130,9 @@ namespace Assets.Scripts.Models
                 var message = new JM_RemoveInteractiveItem();
 
                 message.ItemIds = new List<int>();
-                foreach (var worldItem in items)
+                foreach (var interactiveItem in items)
                 {
-                    message.ItemIds.Add(worldItem.GlobalId);
+                    message.ItemIds.Add(interactiveItem.GlobalId);
                 }
                 return message;
 
@@ -187,13 +187,13 @@ namespace Assets.Scripts.Models
 
                 foreach (var item in items)
                 {
-                    var createCommand = new ConstructionSquareDestroyCommand();
+                    var destroyCommand = new ConstructionSquareDestroyCommand();
                     // Squares are addressed by their integer grid coordinates, so position alone
                     // identifies what to destroy.
-                    createCommand.PosX = item.PosX;
-                    createCommand.PosZ = item.PosZ;
+                    destroyCommand.PosX = item.PosX;
+                    destroyCommand.PosZ = item.PosZ;
 
-                    message.Constructions.Add(createCommand);
+                    message.Constructions.Add(destroyCommand);
                 }
 
                 return message;
@@ -256,16 +256,16 @@ namespace Assets.Scripts.Models
 
                 foreach (var item in items)
                 {
-                    var createCommand = new ConstructionPartChangeCommand();
+                    var destroyCommand = new ConstructionPartChangeCommand();
 
-                    createCommand.PosX = item.PosX;
-                    createCommand.PosZ = item.PosZ;
-                    createCommand.Stage = item.StageId;
+                    destroyCommand.PosX = item.PosX;
+                    destroyCommand.PosZ = item.PosZ;
+                    destroyCommand.Stage = item.StageId;
                     // Removal does not carry ItemName. A part is identified only by square
                     // position, stage and PartId.
-                    createCommand.PartId = (int)item.ConstructionPart;
+                    destroyCommand.PartId = (int)item.ConstructionPart;
 
-                    message.ConstructionParts.Add(createCommand);
+                    message.ConstructionParts.Add(destroyCommand);
                 }
 
                 return message;
@@ -329,11 +329,11 @@ namespace Assets.Scripts.Models
                 // The data argument is ignored here. The message is a snapshot of every animal
                 // currently in the shared pool, and CurrentFreeId is read from the pool right
                 // after the loop.
-                foreach (var animalsQueue in MultiplayerWorld.WorldObjectsPool.AnimalsPool)
+                foreach (var animalEntry in MultiplayerWorld.WorldObjectsPool.AnimalsPool)
                 {
                     var createCommand = new AnimalCreateCommand();
 
-                    var animal = animalsQueue.Value;
+                    var animal = animalEntry.Value;
 
                     createCommand.GlobalAnimalId = animal.GlobalId;
                     // Throws NullReferenceException if an animal in the pool has no Habitat.
@@ -484,19 +484,19 @@ namespace Assets.Scripts.Models
                     createCommand.Height = Convert.ToSingle(dic["Height"]);
                     createCommand.FoundationItemId = Convert.ToString(dic["FoundationItemId"]);
                     createCommand.StagesList = new List<Dictionary<string, string>>();
-                    var StagesList = dic["StagesList"] as List<object>;
-                    foreach (var stageInfo in StagesList)
+                    var stagesList = dic["StagesList"] as List<object>;
+                    foreach (var stageInfo in stagesList)
                     {
-                        var sstInfo = stageInfo as Dictionary<string, object>;
-                        var stInfo = new Dictionary<string, string>();
-                        foreach (var sInfo in sstInfo)
+                        var parsedStage = stageInfo as Dictionary<string, object>;
+                        var stage = new Dictionary<string, string>();
+                        foreach (var stageEntry in parsedStage)
                         {
                             // Values are taken with "as string", so any value that is not already
                             // a string becomes null. For example {"Stage": 2} is stored as "Stage"
                             // -> null.
-                            stInfo[sInfo.Key] = sInfo.Value as string;
+                            stage[stageEntry.Key] = stageEntry.Value as string;
                         }
-                        createCommand.StagesList.Add(stInfo);
+                        createCommand.StagesList.Add(stage);
                     }
 
                     message.Constructions.Add(createCommand);
@@ -514,11 +514,11 @@ namespace Assets.Scripts.Models
                 foreach (var item in items)
                 {
                     var dic = item as Dictionary<string, object>;
-                    var createCommand = new ConstructionSquareDestroyCommand();
-                    createCommand.PosX = Convert.ToInt32(dic["PosX"]);
-                    createCommand.PosZ = Convert.ToInt32(dic["PosZ"]);
+                    var destroyCommand = new ConstructionSquareDestroyCommand();
+                    destroyCommand.PosX = Convert.ToInt32(dic["PosX"]);
+                    destroyCommand.PosZ = Convert.ToInt32(dic["PosZ"]);
 
-                    message.Constructions.Add(createCommand);
+                    message.Constructions.Add(destroyCommand);
                 }
 
                 return message;
@@ -526,14 +526,12 @@ namespace Assets.Scripts.Models
 
             if (messageType == "JM_CreateFoundation")
             {
-                var message = new JM_CreateFoundation
+                return new JM_CreateFoundation
                 {
                     PosX = Convert.ToInt32(parsedJson["PosX"]),
                     PosZ = Convert.ToInt32(parsedJson["PosZ"]),
                     Height = Convert.ToSingle(parsedJson["Height"])
                 };
-
-                return message;
             }
 
             if (messageType == "JM_CreateConstructionPart")

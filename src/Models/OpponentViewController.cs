@@ -33,7 +33,7 @@ namespace Assets.Scripts.Models
             _animationLinks["attack1"] = PlayerAnimationType.MeleeAttack;
             _animationLinks["jump"] = PlayerAnimationType.Jump;
             _animationLinks["attack2"] = PlayerAnimationType.BowAttack;
-            _currentAnimation = 0;
+            _currentAnimation = (int)PlayerAnimationType.Idle;
         }
 
         public void SetPlayerInformation(float posX, float posY, float posZ, float rotX, float rotY, float rotZ)

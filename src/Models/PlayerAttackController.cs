@@ -367,9 +367,9 @@ namespace Assets.Scripts.Models
         {
             if (_pvc.Interface.QuickslotsPanel.ActiveSlot.Item.Item.Category == ItemCategory.Weapon || _pvc.Interface.QuickslotsPanel.ActiveSlot.Item.Item.Category == ItemCategory.Tool)
             {
-                var itemHolder = _pvc.Interface.QuickslotsPanel.ActiveSlot.Item.Item;
-                itemHolder.CurrentDurability += amount;
-                if (itemHolder.CurrentDurability == 0)
+                var activeItem = _pvc.Interface.QuickslotsPanel.ActiveSlot.Item.Item;
+                activeItem.CurrentDurability += amount;
+                if (activeItem.CurrentDurability == 0)
                 {
                     _pvc.Interface.QuickslotsPanel.ActiveSlot.Item.ChangeAmount(-1);
                     Destroy(_pvc.CurrentMeleeWeapon);

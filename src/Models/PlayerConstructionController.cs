@@ -46,17 +46,17 @@ namespace Assets.Scripts.Models
                     {
                         // The slot collider must be a direct child of the object holding
                         // ConstructionStageController.
-                        ConstructionStageController constructionSquareController =
+                        ConstructionStageController stageController =
                             constrObjPlaceController.gameObject.transform.parent.gameObject.GetComponent<ConstructionStageController>();
-                        if (constructionSquareController.CanPlace(hit.collider as BoxCollider))
+                        if (stageController.CanPlace(hit.collider as BoxCollider))
                         {
                             GameObject prefab = Resources.Load<GameObject>(
                                 (_pvc.Interface.QuickslotsPanel.ActiveSlot.Item.Item as ConstructionItem).
                                     ConstructionPrefab);
-                            GameObject go = Instantiate(prefab, hit.point, Quaternion.identity) as GameObject;
+                            GameObject go = Instantiate(prefab, hit.point, Quaternion.identity);
                             var constPartMark = go.GetComponent<ConstructionPartMarker>();
                             AddAdditionalConstrItem(constPartMark, (_pvc.Interface.QuickslotsPanel.ActiveSlot.Item.Item as ConstructionItem).AdditionalItemPrefab);
-                            constructionSquareController.SetConstructionPart(go, hit.collider as BoxCollider, false);
+                            stageController.SetConstructionPart(go, hit.collider as BoxCollider, false);
                             // Position and rotation are copied from the slot, so the part snaps to
                             // it whatever point was hit.
                             go.transform.position = hit.collider.transform.position;
@@ -86,7 +86,7 @@ namespace Assets.Scripts.Models
                         GameObject prefab = Resources.Load<GameObject>(
                                 (_pvc.Interface.QuickslotsPanel.ActiveSlot.Item.Item as ConstructionItem).
                                     ConstructionPrefab);
-                        GameObject go = Instantiate(prefab, hit.point, Quaternion.identity) as GameObject;
+                        GameObject go = Instantiate(prefab, hit.point, Quaternion.identity);
                         go.transform.position = hit.point;
                         var localPos = go.transform.localPosition;
                         // This uses the same snapping as the preview in
@@ -99,13 +99,13 @@ namespace Assets.Scripts.Models
                         localPos.y += _pvc.ConstructionHeightMod;
                         go.transform.localPosition = localPos;
                         ConstructionSquare sq = _pvc.GameManager.ConstructionManager.PlaceFoundation(localPos);
-                        var contrControll = go.GetComponent<ConstructionFoundationController>();
-                        contrControll.Init(sq, _pvc.GameManager, item);
+                        var foundationController = go.GetComponent<ConstructionFoundationController>();
+                        foundationController.Init(sq, _pvc.GameManager, item);
                         // Registering here lets EnableConstructionMode reach this foundation.
-                        _pvc.GameManager.ConstructionManager.SqToContrLink[sq] = contrControll;
-                        contrControll.OnDestroyAction += _pvc.GameManager.ConstructionManager.RefreshMapConstructions;
+                        _pvc.GameManager.ConstructionManager.SqToContrLink[sq] = foundationController;
+                        foundationController.OnDestroyAction += _pvc.GameManager.ConstructionManager.RefreshMapConstructions;
 
-                        contrControll.SendCreateInMPMessage();
+                        foundationController.SendCreateInMPMessage();
 
                         _pvc.Interface.QuickslotsPanel.ActiveSlot.Item.ChangeAmount(-1);
                         _pvc.Interface.InventoryPanel.Refresh();
@@ -137,7 +137,7 @@ namespace Assets.Scripts.Models
                 !string.IsNullOrEmpty(prefabName))
             {
                 GameObject prefab = Resources.Load<GameObject>(prefabName);
-                GameObject go = Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
+                GameObject go = Instantiate(prefab, Vector3.zero, Quaternion.identity);
                 go.transform.parent = constPartMark.DoorPlacer.transform;
                 go.transform.localPosition = Vector3.zero;
                 go.transform.localRotation = Quaternion.identity;
@@ -146,7 +146,7 @@ namespace Assets.Scripts.Models
                 !string.IsNullOrEmpty(prefabName))
             {
                 GameObject prefab = Resources.Load<GameObject>(prefabName);
-                GameObject go = Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
+                GameObject go = Instantiate(prefab, Vector3.zero, Quaternion.identity);
                 go.transform.parent = constPartMark.WindowPlacer.transform;
                 go.transform.localPosition = Vector3.zero;
                 go.transform.localRotation = Quaternion.identity;
@@ -180,7 +180,7 @@ namespace Assets.Scripts.Models
                     }
                     else if (hit.collider is BoxCollider)
                     {
-                        var constrObjPlaceController = (hit.collider as BoxCollider).GetComponent<ConstructionObjectPlaceController>();
+                        var constrObjPlaceController = hit.collider.GetComponent<ConstructionObjectPlaceController>();
                         if (constrObjPlaceController != null)
                         {
                             if (prevItem.ConstructionType == constrObjPlaceController.ConstrObjType)

@@ -98,13 +98,13 @@ namespace Assets.Scripts.Models
             res.TotalSecondsPlayed = 0;
             res.LastAirDropDay = -1;
             res.ScenesData = new Dictionary<string, SceneSaveModel>();
-            var sceneSaveDict = new SceneSaveModel();
-            sceneSaveDict.SceneName = "SmallIsland";
-            sceneSaveDict.ConstructionSquares = (spCommonSave["ConstructionSquares"] as List<object>).ListObjToConstructionSquares();
-            sceneSaveDict.GroundItems =
+            var sceneSave = new SceneSaveModel();
+            sceneSave.SceneName = "SmallIsland";
+            sceneSave.ConstructionSquares = (spCommonSave["ConstructionSquares"] as List<object>).ListObjToConstructionSquares();
+            sceneSave.GroundItems =
                 (spCommonSave.ContainsKey("GroundItems") ? spCommonSave["GroundItems"] as List<object> : null)
                     .ObjToGroundItems();
-            res.ScenesData.Add("SmallIsland", sceneSaveDict);
+            res.ScenesData.Add("SmallIsland", sceneSave);
             return res;
         }
     }

@@ -261,18 +261,18 @@ namespace Assets.Scripts.Models
 
         private IEnumerator ProcessDeathAnimation()
         {
-            var handsGo = HandsAnimator.transform.parent;
-            var camGo = PlayerCamera.transform;
+            var handsTransform = HandsAnimator.transform.parent;
+            var cameraTransform = PlayerCamera.transform;
             
-            handsGo.gameObject.SetActive(false);
+            handsTransform.gameObject.SetActive(false);
             
-            var handsRotStart = handsGo.localRotation;
-            var tempRot = handsGo.localRotation.eulerAngles;
+            var handsRotStart = handsTransform.localRotation;
+            var tempRot = handsTransform.localRotation.eulerAngles;
             tempRot.x += 25f;
             var handsRotFinish = Quaternion.Euler(tempRot);
             
-            var camRotStart = camGo.localRotation;
-            tempRot = camGo.localRotation.eulerAngles;
+            var camRotStart = cameraTransform.localRotation;
+            tempRot = cameraTransform.localRotation.eulerAngles;
             // The camera pitch is set to -90 on x, with its other angles kept.
             tempRot.x = -90f;
             var camRotFinish = Quaternion.Euler(tempRot);
@@ -288,8 +288,8 @@ namespace Assets.Scripts.Models
 
                 yield return new WaitForEndOfFrame();
 
-                handsGo.localRotation = Quaternion.Lerp(handsRotStart, handsRotFinish, animTime);
-                camGo.localRotation = Quaternion.Lerp(camRotStart, camRotFinish, animTime);
+                handsTransform.localRotation = Quaternion.Lerp(handsRotStart, handsRotFinish, animTime);
+                cameraTransform.localRotation = Quaternion.Lerp(camRotStart, camRotFinish, animTime);
             }
 
             yield return new WaitForSeconds(0.5f);
@@ -734,28 +734,28 @@ namespace Assets.Scripts.Models
                 {
                     return;
                 }
-                var storagePickup = Inventory.GetAmountResource(weapon.AmmoItem);
-                if(storagePickup == 0)
+                var ammoInInventory = Inventory.GetAmountResource(weapon.AmmoItem);
+                if(ammoInInventory == 0)
                 {
                     return;
                 }
                 // When the stock equals the amount needed, the else branch loads everything and
                 // reports 0, which is the same result.
-                if(amountNeed < storagePickup)
+                if(amountNeed < ammoInInventory)
                 {
                     item.AmmoAmount += amountNeed;
                     Inventory.RemoveAmountResource(weapon.AmmoItem, amountNeed);
                     
                     if(PlayerAttackController.OnAmmoChange != null)
                     {
-                        PlayerAttackController.OnAmmoChange(weapon, item.AmmoAmount, storagePickup - amountNeed);
+                        PlayerAttackController.OnAmmoChange(weapon, item.AmmoAmount, ammoInInventory - amountNeed);
                     }
                 }
                 else
                 {
                     // Переносим все патроны в обойму
-                    item.AmmoAmount += storagePickup;
-                    Inventory.RemoveAmountResource(weapon.AmmoItem, storagePickup);
+                    item.AmmoAmount += ammoInInventory;
+                    Inventory.RemoveAmountResource(weapon.AmmoItem, ammoInInventory);
                     
                     if(PlayerAttackController.OnAmmoChange != null)
                     {

@@ -41,7 +41,7 @@ namespace Assets.Scripts.Models.Animals
 
         protected AnimalState CurrentState;
         protected float FearAmount;
-        protected float AffraidFearAmount;
+        protected float AfraidFearAmount;
         protected float MaxFearAmount;
 
         protected GameManager GameManager;
@@ -135,7 +135,7 @@ namespace Assets.Scripts.Models.Animals
             FearAmount = 0.0f;
             // Fear rises and falls by 1 per second. Starting from 0, the animal starts running
             // after a little over 1 s near a player, and near players fear is capped at 2.
-            AffraidFearAmount = 1.0f;
+            AfraidFearAmount = 1.0f;
             MaxFearAmount = 2.0f;
         }
 
@@ -384,7 +384,7 @@ namespace Assets.Scripts.Models.Animals
                 FearAmount -= Time.deltaTime;
             }
 
-            if (FearAmount > AffraidFearAmount)
+            if (FearAmount > AfraidFearAmount)
             {
                 if (CurrentState != AnimalState.Run)
                 {

@@ -39,7 +39,7 @@ namespace Assets.Scripts.Models.Animals
             CurrentState = AnimalState.Idle;
 
             FearAmount = 0.0f;
-            AffraidFearAmount = 1.0f;
+            AfraidFearAmount = 1.0f;
             MaxFearAmount = 2.0f;
 
             _currentDistanceToAttack = _defaultDistanceToAttack;
@@ -97,8 +97,8 @@ namespace Assets.Scripts.Models.Animals
                 FearAmount -= Time.deltaTime;
             }
 
-            bool isRunAway = FearAmount > AffraidFearAmount && !Player.IsDead;
-            if (isRunAway)
+            bool isAggressive = FearAmount > AfraidFearAmount && !Player.IsDead;
+            if (isAggressive)
             {
                 // Beyond 2 units, and not in the middle of an attack, the predator approaches;
                 // otherwise it attacks.

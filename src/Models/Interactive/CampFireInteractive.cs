@@ -123,7 +123,7 @@ namespace Assets.Scripts.Models.Interactive
                 {
                     if (CurrentFuel == null || CurrentFuel.Amount == 0)
                     {
-                        CurrentFuel = new ItemHolder(slot.Item as WoodResource, 1);
+                        CurrentFuel = new ItemHolder(slot.Item, 1);
 
                         slot.ChangeAmount(-1);
 
@@ -164,14 +164,14 @@ namespace Assets.Scripts.Models.Interactive
         /// </summary>
         private void RefreshCooking()
         {
-            bool isCooked = false;
+            bool hasCookable = false;
             for (int i = 0; i < SourceInventory.Slots.Count; i++)
             {
                 var slot = SourceInventory.Slots[i];
 
                 if (slot != null && slot.Amount > 0 && slot.Item.CookingResult != null && slot.Item.ItemConverterType == ItemConverterType.Campfire)
                 {
-                    isCooked = true;
+                    hasCookable = true;
 
                     if (slot.Item.EnergyToCook < _energyAccumulated)
                     {
@@ -195,7 +195,7 @@ namespace Assets.Scripts.Models.Interactive
 
             // Energy is carried over only while something cookable is present. Otherwise burning
             // stores nothing.
-            if (!isCooked)
+            if (!hasCookable)
             {
                 _energyAccumulated = 0f;
             }

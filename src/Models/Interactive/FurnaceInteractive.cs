@@ -132,7 +132,7 @@ namespace Assets.Scripts.Models.Interactive
                 {
                     if (CurrentFuel == null || CurrentFuel.Amount == 0)
                     {
-                        CurrentFuel = new ItemHolder(slot.Item as WoodResource, 1);
+                        CurrentFuel = new ItemHolder(slot.Item, 1);
 
                         slot.ChangeAmount(-1);
 
@@ -170,14 +170,14 @@ namespace Assets.Scripts.Models.Interactive
         /// </summary>
         private void RefreshCooking()
         {
-            bool isCooked = false;
+            bool hasCookable = false;
             for (int i = 0; i < SourceInventory.Slots.Count; i++)
             {
                 var slot = SourceInventory.Slots[i];
 
                 if (slot != null && slot.Amount > 0 && slot.Item.CookingResult != null && slot.Item.ItemConverterType == ItemConverterType.Furnace)
                 {
-                    isCooked = true;
+                    hasCookable = true;
 
                     if (slot.Item.EnergyToCook < _energyAccumulated)
                     {
@@ -201,7 +201,7 @@ namespace Assets.Scripts.Models.Interactive
 
             // Energy is carried over only while something convertible is present. Otherwise
             // burning stores nothing.
-            if (!isCooked)
+            if (!hasCookable)
             {
                 _energyAccumulated = 0f;
             }

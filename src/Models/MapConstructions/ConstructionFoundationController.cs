@@ -221,10 +221,10 @@ namespace Assets.Scripts.Models.MapConstructions
                 stageCon.FoundationDestroyed();
             }
 
-            foreach (var item in _baseItem.Recipe)
+            foreach (var recipeEntry in _baseItem.Recipe)
             {
-                var item2 = new ItemHolder(item.Key, Mathf.FloorToInt(item.Value * 0.8f), 0);
-                GameManager.WorldObjectsCreator.CreateWorldItem(item2, transform.position);
+                var refund = new ItemHolder(recipeEntry.Key, Mathf.FloorToInt(recipeEntry.Value * 0.8f), 0);
+                GameManager.WorldObjectsCreator.CreateWorldItem(refund, transform.position);
             }
 
             if (GameManager.MainMultiplayerController.IsOnline())

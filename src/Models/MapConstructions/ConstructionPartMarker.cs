@@ -73,11 +73,11 @@ namespace Assets.Scripts.Models.MapConstructions
 
             foreach (var itemRec in item.Recipe)
             {
-                var item2 = new ItemHolder(
+                var refund = new ItemHolder(
                     itemRec.Key,
                     Mathf.FloorToInt(itemRec.Value * 0.8f),
                     0);
-                gameManager.WorldObjectsCreator.CreateWorldItem(item2, transform.position);
+                gameManager.WorldObjectsCreator.CreateWorldItem(refund, transform.position);
             }
 
             UnityEngine.Object.Destroy(gameObject);

@@ -61,32 +61,32 @@ namespace Assets.Scripts.Models.MapConstructions
             StagesList = new List<Dictionary<string, string>>();
             foreach (var stage in foundationController.StagesControllers)
             {
-                var temlate = GetStageTemplate();
+                var template = GetStageTemplate();
                 if (stage.UWall != null)
                 {
-                    temlate[Uwall] = stage.UWall.GetComponent<ConstructionPartMarker>().ConstructionItemId;
+                    template[Uwall] = stage.UWall.GetComponent<ConstructionPartMarker>().ConstructionItemId;
                 }
                 if (stage.DWall != null)
                 {
-                    temlate[Dwall] = stage.DWall.GetComponent<ConstructionPartMarker>().ConstructionItemId;
+                    template[Dwall] = stage.DWall.GetComponent<ConstructionPartMarker>().ConstructionItemId;
                 }
                 if (stage.RWall != null)
                 {
-                    temlate[Rwall] = stage.RWall.GetComponent<ConstructionPartMarker>().ConstructionItemId;
+                    template[Rwall] = stage.RWall.GetComponent<ConstructionPartMarker>().ConstructionItemId;
                 }
                 if (stage.LWall != null)
                 {
-                    temlate[Lwall] = stage.LWall.GetComponent<ConstructionPartMarker>().ConstructionItemId;
+                    template[Lwall] = stage.LWall.GetComponent<ConstructionPartMarker>().ConstructionItemId;
                 }
                 if (stage.Ceiling != null)
                 {
-                    temlate[Ceil] = stage.Ceiling.GetComponent<ConstructionPartMarker>().ConstructionItemId;
+                    template[Ceil] = stage.Ceiling.GetComponent<ConstructionPartMarker>().ConstructionItemId;
                 }
                 if (stage.Stairs != null)
                 {
-                    temlate[Stairs] = stage.Stairs.GetComponent<ConstructionPartMarker>().ConstructionItemId;
+                    template[Stairs] = stage.Stairs.GetComponent<ConstructionPartMarker>().ConstructionItemId;
                 }
-                StagesList.Add(temlate);
+                StagesList.Add(template);
             }
 
             return true;
@@ -97,15 +97,15 @@ namespace Assets.Scripts.Models.MapConstructions
         /// </summary>
         public static Dictionary<string, string> GetStageTemplate()
         {
-            var temlate = new Dictionary<string, string>();
-            temlate[Lwall] = string.Empty;
-            temlate[Rwall] = string.Empty;
-            temlate[Dwall] = string.Empty;
-            temlate[Uwall] = string.Empty;
-            temlate[Ceil] = string.Empty;
-            temlate[Stairs] = string.Empty;
+            var template = new Dictionary<string, string>();
+            template[Lwall] = string.Empty;
+            template[Rwall] = string.Empty;
+            template[Dwall] = string.Empty;
+            template[Uwall] = string.Empty;
+            template[Ceil] = string.Empty;
+            template[Stairs] = string.Empty;
 
-            return temlate;
+            return template;
         }
 
         /// <summary>

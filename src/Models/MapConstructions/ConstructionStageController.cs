@@ -356,8 +356,7 @@ namespace Assets.Scripts.Models.MapConstructions
         {
             if (UWall != null)
             {
-                var destrObj = UWall;
-                var cpm = destrObj.GetComponent<ConstructionPartMarker>();
+                var cpm = UWall.GetComponent<ConstructionPartMarker>();
 
                 PartWasDestroyed(cpm);
                 cpm.SelfDestroy();
@@ -365,8 +364,7 @@ namespace Assets.Scripts.Models.MapConstructions
 
             if (DWall != null)
             {
-                var destrObj = DWall;
-                var cpm = destrObj.GetComponent<ConstructionPartMarker>();
+                var cpm = DWall.GetComponent<ConstructionPartMarker>();
 
                 PartWasDestroyed(cpm);
                 cpm.SelfDestroy();
@@ -374,16 +372,14 @@ namespace Assets.Scripts.Models.MapConstructions
 
             if (LWall != null)
             {
-                var destrObj = LWall;
-                var cpm = destrObj.GetComponent<ConstructionPartMarker>();
+                var cpm = LWall.GetComponent<ConstructionPartMarker>();
                 PartWasDestroyed(cpm);
                 cpm.SelfDestroy();
             }
 
             if (RWall != null)
             {
-                var destrObj = RWall;
-                var cpm = destrObj.GetComponent<ConstructionPartMarker>();
+                var cpm = RWall.GetComponent<ConstructionPartMarker>();
 
                 PartWasDestroyed(cpm);
                 cpm.SelfDestroy();
@@ -391,8 +387,7 @@ namespace Assets.Scripts.Models.MapConstructions
 
             if (Ceiling != null)
             {
-                var destrObj = Ceiling;
-                var cpm = destrObj.GetComponent<ConstructionPartMarker>();
+                var cpm = Ceiling.GetComponent<ConstructionPartMarker>();
 
                 PartWasDestroyed(cpm);
                 cpm.SelfDestroy();
@@ -400,8 +395,7 @@ namespace Assets.Scripts.Models.MapConstructions
 
             if (Stairs != null)
             {
-                var destrObj = Stairs;
-                var cpm = destrObj.GetComponent<ConstructionPartMarker>();
+                var cpm = Stairs.GetComponent<ConstructionPartMarker>();
 
                 PartWasDestroyed(cpm);
                 cpm.SelfDestroy();

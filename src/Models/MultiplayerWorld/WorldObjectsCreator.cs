@@ -24,21 +24,21 @@ namespace Assets.Scripts.Models.MultiplayerWorld
 
         public void CreateWorldItem(ItemHolder item, Vector3 position, Vector3 rotation = default(Vector3), int itemId = -1)
         {
-            GameObject prefab = null;
+            GameObject worldItemObject = null;
             WorldItem newWorldItem = null;
             if (!string.IsNullOrEmpty(item.Item.Prefab))
             {
-                prefab = _gameManager.ResourcesManager.Instantiate(item.Item.Prefab);
+                worldItemObject = _gameManager.ResourcesManager.Instantiate(item.Item.Prefab);
             }
 
-            if (prefab == null)
+            if (worldItemObject == null)
             {
-                prefab = _gameManager.ResourcesManager.Instantiate(item.Item.DefaultPrefab);
-                prefab.GetComponent<WorldItem>().ItemType = item.Item.Name;
+                worldItemObject = _gameManager.ResourcesManager.Instantiate(item.Item.DefaultPrefab);
+                worldItemObject.GetComponent<WorldItem>().ItemType = item.Item.Name;
             }
 
 
-            newWorldItem = prefab.GetComponent<WorldItem>();
+            newWorldItem = worldItemObject.GetComponent<WorldItem>();
             newWorldItem.Amount = item.Amount;
 
             newWorldItem.LocalizationName = item.Item.LocalizedName;
@@ -54,8 +54,8 @@ namespace Assets.Scripts.Models.MultiplayerWorld
             {
                 newWorldItem.GlobalId = itemId;
             }
-            prefab.transform.position = position;
-            prefab.transform.rotation = Quaternion.Euler(rotation);
+            worldItemObject.transform.position = position;
+            worldItemObject.transform.rotation = Quaternion.Euler(rotation);
             WorldObjectsPool.AddWorldItem(newWorldItem, itemId);
 
             if (itemId == -1)
@@ -66,8 +66,8 @@ namespace Assets.Scripts.Models.MultiplayerWorld
 
             if (itemId == -1 && _gameManager.MainMultiplayerController.IsOnline())
             {
-                var message1 = FactoryManager.JsonMessageFactory.BuildMessage("JM_CreateWorldItem", new List<WorldItem>() { newWorldItem });
-                var sJson = fastJSON.JSON.Instance.ToJSON(message1);
+                var jsonMsg = FactoryManager.JsonMessageFactory.BuildMessage("JM_CreateWorldItem", new List<WorldItem>() { newWorldItem });
+                var sJson = fastJSON.JSON.Instance.ToJSON(jsonMsg);
                 _gameManager.MainMultiplayerController.SendReliableJsonMessage(sJson);
             }
         }
@@ -111,8 +111,8 @@ namespace Assets.Scripts.Models.MultiplayerWorld
         {
             if (_gameManager.MainMultiplayerController.IsOnline())
             {
-                var message1 = FactoryManager.JsonMessageFactory.BuildMessage("JM_RemoveWorldItem", new List<WorldItem>() { item });
-                var sJson = fastJSON.JSON.Instance.ToJSON(message1);
+                var jsonMsg = FactoryManager.JsonMessageFactory.BuildMessage("JM_RemoveWorldItem", new List<WorldItem>() { item });
+                var sJson = fastJSON.JSON.Instance.ToJSON(jsonMsg);
                 _gameManager.MainMultiplayerController.SendReliableJsonMessage(sJson);
             }
             WorldObjectsPool.RemoveWorldItem(item.GlobalId);
@@ -132,10 +132,10 @@ namespace Assets.Scripts.Models.MultiplayerWorld
 
             if (_gameManager.MainMultiplayerController.IsOnline() && interactiveItem != null && globalId == -1)
             {
-                var message1 =
+                var jsonMsg =
                         FactoryManager.JsonMessageFactory.BuildMessage("JM_CreateInteractiveItem",
                             new Dictionary<IBaseInteractive, ItemBase>() { { interactiveItem, item } });
-                var sJson = fastJSON.JSON.Instance.ToJSON(message1);
+                var sJson = fastJSON.JSON.Instance.ToJSON(jsonMsg);
                 _gameManager.MainMultiplayerController.SendReliableJsonMessage(sJson);
             }
         }
@@ -155,10 +155,10 @@ namespace Assets.Scripts.Models.MultiplayerWorld
 
             if (_gameManager.MainMultiplayerController.IsOnline() && interactiveItem != null && globalId == -1)
             {
-                var message1 =
+                var jsonMsg =
                         FactoryManager.JsonMessageFactory.BuildMessage("JM_CreateInteractiveItem",
                             new Dictionary<IBaseInteractive, ItemBase>() { { interactiveItem, item } });
-                var sJson = fastJSON.JSON.Instance.ToJSON(message1);
+                var sJson = fastJSON.JSON.Instance.ToJSON(jsonMsg);
                 _gameManager.MainMultiplayerController.SendReliableJsonMessage(sJson);
             }
         }
@@ -218,8 +218,8 @@ namespace Assets.Scripts.Models.MultiplayerWorld
         {
             if (_gameManager.MainMultiplayerController.IsOnline())
             {
-                var message1 = FactoryManager.JsonMessageFactory.BuildMessage("JM_RemoveInteractiveItem", new List<IBaseInteractive>() { item });
-                var sJson = fastJSON.JSON.Instance.ToJSON(message1);
+                var jsonMsg = FactoryManager.JsonMessageFactory.BuildMessage("JM_RemoveInteractiveItem", new List<IBaseInteractive>() { item });
+                var sJson = fastJSON.JSON.Instance.ToJSON(jsonMsg);
                 _gameManager.MainMultiplayerController.SendReliableJsonMessage(sJson);
             }
             WorldObjectsPool.RemoveGroundPlacedItem(item.GlobalId);
@@ -229,8 +229,8 @@ namespace Assets.Scripts.Models.MultiplayerWorld
         {
             if (_gameManager.MainMultiplayerController.IsOnline())
             {
-                var message1 = FactoryManager.JsonMessageFactory.BuildMessage("JM_RemoveResourceSpawner", new List<CraftResourceSpawner>() { item });
-                var sJson = fastJSON.JSON.Instance.ToJSON(message1);
+                var jsonMsg = FactoryManager.JsonMessageFactory.BuildMessage("JM_RemoveResourceSpawner", new List<CraftResourceSpawner>() { item });
+                var sJson = fastJSON.JSON.Instance.ToJSON(jsonMsg);
                 _gameManager.MainMultiplayerController.SendReliableJsonMessage(sJson);
             }
             WorldObjectsPool.RemoveResourceSpawner(item.GlobalId);
@@ -240,35 +240,35 @@ namespace Assets.Scripts.Models.MultiplayerWorld
         {
             int maxId = 0;
 
-            foreach (var groundItem in message.Items)
+            foreach (var spawnerCommand in message.Items)
             {
-                if (!_prefabsDictionary.ContainsKey(groundItem.PrefabName))
+                if (!_prefabsDictionary.ContainsKey(spawnerCommand.PrefabName))
                 {
-                    if (!GameResourcesPaths.Paths.ContainsKey(groundItem.PrefabName))
+                    if (!GameResourcesPaths.Paths.ContainsKey(spawnerCommand.PrefabName))
                     {
                         continue;
                     }
-                    _prefabsDictionary[groundItem.PrefabName] = Resources.Load<GameObject>(GameResourcesPaths.Paths[groundItem.PrefabName]);
+                    _prefabsDictionary[spawnerCommand.PrefabName] = Resources.Load<GameObject>(GameResourcesPaths.Paths[spawnerCommand.PrefabName]);
                 }
-                var newObject = Instantiate(_prefabsDictionary[groundItem.PrefabName],
-                    new Vector3(groundItem.PosX, groundItem.PosY, groundItem.PosZ),
-                    Quaternion.Euler(new Vector3(groundItem.RotX, groundItem.RotY, groundItem.RotZ))) as GameObject;
+                var newObject = Instantiate(_prefabsDictionary[spawnerCommand.PrefabName],
+                    new Vector3(spawnerCommand.PosX, spawnerCommand.PosY, spawnerCommand.PosZ),
+                    Quaternion.Euler(new Vector3(spawnerCommand.RotX, spawnerCommand.RotY, spawnerCommand.RotZ)));
 
                 var resourceSpawner = newObject.GetComponent<CraftResourceSpawner>();
-                resourceSpawner.Amount = groundItem.Amount;
-                resourceSpawner.MaxMinedAmount = groundItem.MaxMinedAmount;
-                resourceSpawner.MinMinedAmount = groundItem.MinMinedAmount;
-                resourceSpawner.PrefabName = groundItem.PrefabName;
-                resourceSpawner.StepMining = groundItem.StepMining;
-                resourceSpawner.GlobalId = groundItem.GlobalItemId;
-                resourceSpawner.SelfDestroyWhenEmpty = groundItem.SelfDestroyWhenEmpty;
-                resourceSpawner.ResourceType = (CraftResourceType)groundItem.ResourceType;
+                resourceSpawner.Amount = spawnerCommand.Amount;
+                resourceSpawner.MaxMinedAmount = spawnerCommand.MaxMinedAmount;
+                resourceSpawner.MinMinedAmount = spawnerCommand.MinMinedAmount;
+                resourceSpawner.PrefabName = spawnerCommand.PrefabName;
+                resourceSpawner.StepMining = spawnerCommand.StepMining;
+                resourceSpawner.GlobalId = spawnerCommand.GlobalItemId;
+                resourceSpawner.SelfDestroyWhenEmpty = spawnerCommand.SelfDestroyWhenEmpty;
+                resourceSpawner.ResourceType = (CraftResourceType)spawnerCommand.ResourceType;
 
                 WorldObjectsPool.AddResourceSpawner(resourceSpawner, resourceSpawner.GlobalId);
                 resourceSpawner.InitGM(_gameManager);
-                if (groundItem.GlobalItemId > maxId)
+                if (spawnerCommand.GlobalItemId > maxId)
                 {
-                    maxId = groundItem.GlobalItemId;
+                    maxId = spawnerCommand.GlobalItemId;
                 }
                 ConsoleLogger.Instance.ShowLogText("CreateResSpawner");
             }
@@ -295,14 +295,14 @@ namespace Assets.Scripts.Models.MultiplayerWorld
         {
             int maxId = 0;
 
-            foreach (var groundItem in message.Animals)
+            foreach (var animalCommand in message.Animals)
             {
-                _gameManager.AnimalsHabitatsAggregator.AddAnimal(groundItem.PrefabName, groundItem.GlobalAnimalId, groundItem.HabitatId);
+                _gameManager.AnimalsHabitatsAggregator.AddAnimal(animalCommand.PrefabName, animalCommand.GlobalAnimalId, animalCommand.HabitatId);
                 ConsoleLogger.Instance.ShowLogText("CreateAnimal");
 
-                if (groundItem.GlobalAnimalId > maxId)
+                if (animalCommand.GlobalAnimalId > maxId)
                 {
-                    maxId = groundItem.GlobalAnimalId;
+                    maxId = animalCommand.GlobalAnimalId;
                 }
             }
 

@@ -40,20 +40,20 @@ namespace Assets.Scripts.Models.MultiplayerWorld
             }
         }
 
-        public static void RemoveWorldItem(int item)
+        public static void RemoveWorldItem(int globalId)
         {
             if (WorldItemsPool == null)
             {
                 WorldItemsPool = new Dictionary<int, WorldItem>();
             }
-            if (WorldItemsPool.ContainsKey(item))
+            if (WorldItemsPool.ContainsKey(globalId))
             {
-                WorldItemsPool[item].DestroyItem();
-                WorldItemsPool.Remove(item);
+                WorldItemsPool[globalId].DestroyItem();
+                WorldItemsPool.Remove(globalId);
             }
             else
             {
-                Debug.LogError("World item with ID " + item + " not found");
+                Debug.LogError("World item with ID " + globalId + " not found");
             }
         }
 
@@ -77,23 +77,23 @@ namespace Assets.Scripts.Models.MultiplayerWorld
             }
         }
 
-        public static void RemoveResourceSpawner(int item)
+        public static void RemoveResourceSpawner(int globalId)
         {
             if (ResourceSpawnersPool == null)
             {
                 ResourceSpawnersPool = new Dictionary<int, CraftResourceSpawner>();
             }
-            if (ResourceSpawnersPool.ContainsKey(item))
+            if (ResourceSpawnersPool.ContainsKey(globalId))
             {
-                if (!ResourceSpawnersPool[item].OnDestroyState)
+                if (!ResourceSpawnersPool[globalId].OnDestroyState)
                 {
-                    ResourceSpawnersPool[item].DestroyObject();
+                    ResourceSpawnersPool[globalId].DestroyObject();
                 }
-                ResourceSpawnersPool.Remove(item);
+                ResourceSpawnersPool.Remove(globalId);
             }
             else
             {
-                Debug.LogError("World item with ID " + item + " not found");
+                Debug.LogError("World item with ID " + globalId + " not found");
             }
         }
 
@@ -117,21 +117,21 @@ namespace Assets.Scripts.Models.MultiplayerWorld
             }
         }
 
-        public static void RemoveGroundPlacedItem(int item)
+        public static void RemoveGroundPlacedItem(int globalId)
         {
             if (InteractiveObjectsPool == null)
             {
                 InteractiveObjectsPool = new Dictionary<int, IBaseInteractive>();
             }
-            if (InteractiveObjectsPool.ContainsKey(item))
+            if (InteractiveObjectsPool.ContainsKey(globalId))
             {
-                var mainObject = InteractiveObjectsPool[item].MainGameObject;
-                InteractiveObjectsPool.Remove(item);
+                var mainObject = InteractiveObjectsPool[globalId].MainGameObject;
+                InteractiveObjectsPool.Remove(globalId);
                 GameObject.Destroy(mainObject);
             }
             else
             {
-                Debug.LogError("Interactive item with ID " + item + " not found");
+                Debug.LogError("Interactive item with ID " + globalId + " not found");
             }
         }
 

@@ -202,27 +202,27 @@ namespace Assets.Scripts.Models.PlayerStats
             else O2Level.CurrentValue = 100;
 
             
-            bool damageWillBeDone = false;
+            bool tookDamage = false;
 
             // The hunger, thirst and oxygen damages add together. With MaxValue 100, hunger costs
             // 10 HP per minute and thirst 5 HP per minute. Empty oxygen costs about 6.7 HP per
             // second, emptying full health in 15 s.
             if (Hunger.CurrentValue <= 0)
             {
-                Health.CurrentValue -= (deltaTime * (float)Health.MaxValue * 0.1f / 60f);
-                damageWillBeDone = true;
+                Health.CurrentValue -= (deltaTime * Health.MaxValue * 0.1f / 60f);
+                tookDamage = true;
             }
 
             if (Thirst.CurrentValue <= 0)
             {
-                Health.CurrentValue -= (deltaTime * (float)Health.MaxValue * 0.05f / 60f);
-                damageWillBeDone = true;
+                Health.CurrentValue -= (deltaTime * Health.MaxValue * 0.05f / 60f);
+                tookDamage = true;
             }
 
             if (O2Level.CurrentValue <= 0)
             {
-                Health.CurrentValue -= (deltaTime * (float)Health.MaxValue * 4f / 60f);
-                damageWillBeDone = true;
+                Health.CurrentValue -= (deltaTime * Health.MaxValue * 4f / 60f);
+                tookDamage = true;
             }
 
             // Returns early so regeneration never runs on the frame of death.
@@ -235,15 +235,15 @@ namespace Assets.Scripts.Models.PlayerStats
 
 
             // Health regenerates only on a frame that took no damage, and only below 50.
-            if (!damageWillBeDone && Health.CurrentValue < 50 && !_character.IsDead)
+            if (!tookDamage && Health.CurrentValue < 50 && !_character.IsDead)
             {
                 // This is the regeneration cap. With both progress values at 1 it reaches 10 + 40
                 // = 50, matching the gate above. With no progress it is 0, so no regeneration
                 // happens.
-                float maxHealth = (Strength.GetProgressToMax() * 10f +
+                float regenerationCap = (Strength.GetProgressToMax() * 10f +
                     Medical.GetProgressToMax() * 40f);
 
-                if (Health.CurrentValue < maxHealth)
+                if (Health.CurrentValue < regenerationCap)
                 {
                     // Regeneration runs at 2 HP per second plus up to 8 more from Medical. At
                     // progress 0.5 it is 6 HP per second.
