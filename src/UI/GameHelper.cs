@@ -13,12 +13,11 @@ namespace Assets.Scripts.UI
         {
             sprite.MakePixelPerfect();
 
-            var spriteNguiBase = sprite;
-            var coef = (float) height/spriteNguiBase.height;
+            var coef = (float) height/sprite.height;
 
             sprite.height = height;
-            float mWidht = spriteNguiBase.width*coef;
-            sprite.width = (int) mWidht;
+            float width = sprite.width*coef;
+            sprite.width = (int) width;
         }
 
         /// <summary>

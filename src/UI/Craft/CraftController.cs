@@ -55,14 +55,14 @@ namespace Assets.Scripts.UI.Craft
             _gameManager.Player.StartCraftTime = DateTime.Now;
             _gameManager.Player.currentCraftItemAmount = amountItems;
 
-            foreach (var receipeResource in item.Recipe)
+            foreach (var recipeResource in item.Recipe)
             {
                 // Cost is rounded up per resource. Example: 3 per item, 2 items and price coeff
                 // 0.75 give 4.5, charged as 5.
-                var amountNeeded = Mathf.CeilToInt(receipeResource.Value*amountItems*_craftPriceCoeff);
+                var amountNeeded = Mathf.CeilToInt(recipeResource.Value*amountItems*_craftPriceCoeff);
                 foreach (var holder in _gameManager.Player.Inventory.Slots)
                 {
-                    if (holder != null && holder.Item.Name == receipeResource.Key.Name)
+                    if (holder != null && holder.Item.Name == recipeResource.Key.Name)
                     {
                         var amountTaken = Mathf.Min(holder.Amount, amountNeeded);
                         holder.ChangeAmount(-amountTaken);
@@ -75,7 +75,7 @@ namespace Assets.Scripts.UI.Craft
                 {
                     foreach (var holder in _gameManager.Player.Inventory.QuickSlots)
                     {
-                        if (holder != null && holder.Item.Name == receipeResource.Key.Name)
+                        if (holder != null && holder.Item.Name == recipeResource.Key.Name)
                         {
                             var amountTaken = Mathf.Min(holder.Amount, amountNeeded);
                             holder.ChangeAmount(-amountTaken);
@@ -95,9 +95,8 @@ namespace Assets.Scripts.UI.Craft
                 StartCraftAction(item, amountItems);
             }
 
-            var craftTime = item.CraftTime;
             // Example: CraftTime 10, 3 items and time coeff 0.5 wait 15 seconds.
-            yield return new WaitForSeconds(craftTime * amountItems * _craftTimeCoeff);
+            yield return new WaitForSeconds(item.CraftTime * amountItems * _craftTimeCoeff);
 
             item.CurrentDurability = item.Durability;
             _gameManager.Player.CurrentCraftItem = string.Empty;
@@ -171,10 +170,10 @@ namespace Assets.Scripts.UI.Craft
             var count = 0;
             if (item.Recipe != null && item.Recipe.Count > 0)
             {
-                foreach (var receipeResource in item.Recipe)
+                foreach (var recipeResource in item.Recipe)
                 {
-                    var amountResource = _gameManager.Player.Inventory.GetAmountResourceByType(receipeResource.Key.GetType());
-                    if (amountResource >= Mathf.CeilToInt(receipeResource.Value * amountItems * _craftPriceCoeff))
+                    var amountResource = _gameManager.Player.Inventory.GetAmountResourceByType(recipeResource.Key.GetType());
+                    if (amountResource >= Mathf.CeilToInt(recipeResource.Value * amountItems * _craftPriceCoeff))
                     {
                         count++;
                     }
@@ -204,20 +203,19 @@ namespace Assets.Scripts.UI.Craft
             if (CurrentCraftItem != null)
             {
                 var timeElapsed = DateTime.Now - _gameManager.Player.StartCraftTime;
-                double t = timeElapsed.TotalMilliseconds;
                 // Fraction from the wall clock. Example: CraftTime 10, 2 items, time coeff 0.5 and
                 // 5000 ms elapsed give 0.5. Clamped so a changed clock or an overrun stays within 0..1.
-                var i = (float)t/(CurrentCraftItem.CraftTime*_gameManager.Player.currentCraftItemAmount*_craftTimeCoeff*1000);
-                if (i > 1)
+                var progress = (float)timeElapsed.TotalMilliseconds/(CurrentCraftItem.CraftTime*_gameManager.Player.currentCraftItemAmount*_craftTimeCoeff*1000);
+                if (progress > 1)
                 {
-                    i = 1;
+                    progress = 1;
                 }
-                else if (i < 0)
+                else if (progress < 0)
                 {
-                    i = 0;
+                    progress = 0;
                 }
 
-                CraftingProgressItem.fillAmount = i;
+                CraftingProgressItem.fillAmount = progress;
             }
         }
     }

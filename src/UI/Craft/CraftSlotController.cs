@@ -107,10 +107,9 @@ namespace Assets.Scripts.UI.Craft
             if (!string.IsNullOrEmpty(_gameManager.Player.CurrentCraftItem) && _gameManager.Player.CurrentCraftItem == _item.Name)
             {
                 var timeElapsed = DateTime.Now - _gameManager.Player.StartCraftTime;
-                double t = timeElapsed.TotalMilliseconds;
                 // Same fraction as CraftController.Update, but here the fill runs from 1 down to 0
                 // as a countdown.
-                var percent = (float)t / (_item.CraftTime * _gameManager.Player.currentCraftItemAmount * 1000);
+                var percent = (float)timeElapsed.TotalMilliseconds / (_item.CraftTime * _gameManager.Player.currentCraftItemAmount * 1000);
                 if (percent > 1)
                 {
                     percent = 1;
@@ -142,17 +141,17 @@ namespace Assets.Scripts.UI.Craft
             if (_item.Recipe != null && _item.Recipe.Count > 0)
             {
                 var count = 0;
-                foreach (var receipeResource in _item.Recipe)
+                foreach (var recipeResource in _item.Recipe)
                 {
-                    var requiredAmount = _gameManager.Player.Inventory.GetAmountResourceByType(receipeResource.Key.GetType());
+                    var ownedAmount = _gameManager.Player.Inventory.GetAmountResourceByType(recipeResource.Key.GetType());
                     // Needs at least as many RecipeLabels as recipe entries, or indexing fails.
                     // The shown cost is the base recipe times the amount, without the price coeff.
-                    RecipeLabels[count].text = Localization.Get(receipeResource.Key.LocalizedName) + " " + receipeResource.Value * _amount +
-                                               " (" + (requiredAmount) + ")";
-                    RecipeLabels[count].color = (requiredAmount) < receipeResource.Value * _amount
+                    RecipeLabels[count].text = Localization.Get(recipeResource.Key.LocalizedName) + " " + recipeResource.Value * _amount +
+                                               " (" + (ownedAmount) + ")";
+                    RecipeLabels[count].color = (ownedAmount) < recipeResource.Value * _amount
                         ? NegativeColor
                         : PositiveColor;
-                    RecipeLabels[count].effectColor = (requiredAmount) < receipeResource.Value * _amount
+                    RecipeLabels[count].effectColor = (ownedAmount) < recipeResource.Value * _amount
                         ? NegativeEffectColor
                         : PositiveEffectColor;
 

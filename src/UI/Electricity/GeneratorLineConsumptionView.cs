@@ -25,7 +25,7 @@ namespace Assets.Scripts.UI.Electricity
             Refresh();
         }
 
-        void OnLineChange(GasGeneratorInteractive obj)
+        void OnLineChange(GasGeneratorInteractive gasGenerator)
         {
             Refresh();
         }

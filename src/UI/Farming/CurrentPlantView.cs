@@ -49,10 +49,10 @@ namespace Assets.Scripts.UI.Farming
             {
                 if(!_gardenBed.IsGrowUpFinished)
                 {
-                    var timePassSinceGarden = DateTime.Now.Subtract(_gardenBed.PlantTime);
+                    var timeSincePlanting = DateTime.Now.Subtract(_gardenBed.PlantTime);
                     // Grow fraction is elapsed seconds over grow time, e.g. 1800 s of a 2-hour
                     // plant gives 0.25.
-                    var currentGrowState = (float)(timePassSinceGarden.TotalSeconds/(_gardenBed.CurrentPlant.HoursToGrow*3600f));
+                    var currentGrowState = (float)(timeSincePlanting.TotalSeconds/(_gardenBed.CurrentPlant.HoursToGrow*3600f));
                     // Past 1 and not yet finished, the bar and label keep their last values.
                     if(currentGrowState > 1)
                         currentGrowState = 1;

@@ -102,10 +102,10 @@ namespace Assets.Scripts.UI.Farming
             {
                 return;
             }
-            var seedSlots = go.GetComponent<SeedSlotView>();
+            var seedSlot = go.GetComponent<SeedSlotView>();
             // The seed is taken from a real inventory holder, because the slot holds a merged
             // copy.
-            var itemHolder = GameManager.Player.Inventory.GetItemHolderByItemName(seedSlots.SeedItemHolder.Item.Name, 1);
+            var itemHolder = GameManager.Player.Inventory.GetItemHolderByItemName(seedSlot.SeedItemHolder.Item.Name, 1);
             _gardenBed.AddPlantByName(((SeedItemBase)itemHolder.Item).BasePlant, DateTime.Now);
             itemHolder.ChangeAmount(-1);
             GameManager.Player.Inventory.NeedsRefresh = true;

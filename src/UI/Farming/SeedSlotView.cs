@@ -14,10 +14,10 @@ namespace Assets.Scripts.UI.Farming
 
         public ItemHolder SeedItemHolder;
 
-        public void Init(ItemHolder iHolder)
+        public void Init(ItemHolder itemHolder)
         {
             // Keeps a copy so merged amounts never change the inventory's holder.
-            SeedItemHolder = new ItemHolder(iHolder.Item, iHolder.Amount);
+            SeedItemHolder = new ItemHolder(itemHolder.Item, itemHolder.Amount);
             Refresh();
         }
 

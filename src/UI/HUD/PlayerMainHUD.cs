@@ -304,9 +304,9 @@ namespace Assets.Scripts.UI.HUD
     /// </summary>
     void FixHeightClicked(GameObject go)
     {
-      GameObject bench = _model.CurrentFarmingObject;
+      GameObject farmingObject = _model.CurrentFarmingObject;
 
-      if (bench != null)
+      if (farmingObject != null)
       {
         _model.CurrentFarmingObject.GetComponent<FarmingPlacementController>().FixCurrentHeight();
       }

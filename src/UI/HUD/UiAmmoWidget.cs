@@ -15,7 +15,7 @@ namespace Assets.Scripts.UI.HUD
     public UISprite FilledSprite;
 
     private PlayerViewController _playerViewController;
-    private int _oldAmmoCount;
+    private int _inventoryAmmo;
 
     public void Init(PlayerViewController playerVc)
     {
@@ -32,11 +32,11 @@ namespace Assets.Scripts.UI.HUD
     void OnAmmoChange(WeaponItem weaponItem, int ammo, int fullAmmo)
     {
       if (fullAmmo >= 0)
-        _oldAmmoCount = fullAmmo;
+        _inventoryAmmo = fullAmmo;
       if (weaponItem != null)
       {
         IconSprite.spriteName = weaponItem.AmmoItem.IconSprite;
-        AmmoLabel.text = ammo.ToString() + "/" + _oldAmmoCount.ToString();
+        AmmoLabel.text = ammo.ToString() + "/" + _inventoryAmmo.ToString();
         GameHelper.SetSpriteSizeByHeight(IconSprite, 100);
         FilledSprite.fillAmount = (float)ammo / (float)weaponItem.MaxAmmo;
         RootObj.SetActive(true);

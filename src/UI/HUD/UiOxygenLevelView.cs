@@ -27,20 +27,20 @@ namespace Assets.Scripts.UI.HUD
     {
       if (_playerViewController)
       {
-        PlayerStatChanging o2l = _playerViewController.PlayerStatsManager.O2Level;
+        PlayerStatChanging o2Level = _playerViewController.PlayerStatsManager.O2Level;
         // The threshold is a fixed 100, not MaxValue. _enabled keeps SetActive from being called
         // every frame.
-        if (o2l.CurrentValue < 100)
+        if (o2Level.CurrentValue < 100)
         {
           if (!_enabled)
           {
             _enabled = true;
             RootObj.SetActive(true);
           }
-          O2LevelLabel.text = o2l.CurrentValue.ToString("0") + " / " + o2l.MaxValue.ToString("0");
+          O2LevelLabel.text = o2Level.CurrentValue.ToString("0") + " / " + o2Level.MaxValue.ToString("0");
 
           // For example, 50 of 100 shows "50 / 100" with a fill of 0.5.
-          StateSprite.fillAmount = o2l.CurrentValue / o2l.MaxValue;
+          StateSprite.fillAmount = o2Level.CurrentValue / o2Level.MaxValue;
         }
         else
         {

@@ -136,16 +136,16 @@ namespace Assets.Scripts.UI.InventoryControllers
                 }
                 else if (DurabilityObject != null && Item.Item is FluidCanItem)
                 {
-                    FluidCanItem fci = Item.Item as FluidCanItem;
+                    FluidCanItem fluidCan = Item.Item as FluidCanItem;
                     DurabilityObject.SetActive(true);
-                    DurabilityProgress.fillAmount = fci.FluidAmount / fci.MaxFluidAmount;
+                    DurabilityProgress.fillAmount = fluidCan.FluidAmount / fluidCan.MaxFluidAmount;
                 }
                 else if (DurabilityObject != null && Item.Item is MechItem)
                 {
-                    MechItem mi = Item.Item as MechItem;
+                    MechItem mech = Item.Item as MechItem;
                     DurabilityObject.SetActive(true);
                     // Condition is read as a percentage, so 75 gives a fill of 0.75.
-                    DurabilityProgress.fillAmount = mi.Condition/100f;
+                    DurabilityProgress.fillAmount = mech.Condition/100f;
                 }
                 else
                 {
@@ -187,8 +187,8 @@ namespace Assets.Scripts.UI.InventoryControllers
             _dragObject.transform.parent = transform;
             _dragObject.transform.localPosition = Vector3.zero;
             _dragObject.transform.localScale = Vector3.one;
-            InventoryDraggableItem idi = _dragObject.GetComponent<InventoryDraggableItem>();
-            idi.Init(Item);
+            InventoryDraggableItem draggableItem = _dragObject.GetComponent<InventoryDraggableItem>();
+            draggableItem.Init(Item);
         }
 
         private void OnDragStart()
@@ -205,9 +205,9 @@ namespace Assets.Scripts.UI.InventoryControllers
             Vector3 pos = _dragObject.transform.localPosition;
             // pixelSizeAdjustment turns screen-pixel drag deltas into UI units, so the copy keeps
             // pace with the finger at any resolution.
-            float pixel = _gameManager.DisplayManager.UIRoot.pixelSizeAdjustment;
-            pos.x += delta.x * pixel;
-            pos.y += delta.y * pixel;
+            float pixelSizeAdjustment = _gameManager.DisplayManager.UIRoot.pixelSizeAdjustment;
+            pos.x += delta.x * pixelSizeAdjustment;
+            pos.y += delta.y * pixelSizeAdjustment;
             _dragObject.transform.localPosition = pos;
         }
 
@@ -226,17 +226,17 @@ namespace Assets.Scripts.UI.InventoryControllers
         /// </summary>
         private void OnDrop(GameObject go)
         {
-            InventorySlotController isc = go.GetComponent<InventorySlotController>();
-            if (isc != null && isc.Item != null)
+            InventorySlotController inventorySlot = go.GetComponent<InventorySlotController>();
+            if (inventorySlot != null && inventorySlot.Item != null)
             {
-                ItemHolder ih = Item;
-                Item = isc.Item;
-                isc.Item = ih;
+                ItemHolder tempItem = Item;
+                Item = inventorySlot.Item;
+                inventorySlot.Item = tempItem;
 
                 _selected = false;
                 CheckSelectedState();
 
-                isc.UpdateView();
+                inventorySlot.UpdateView();
                 UpdateView();
 
                 if (OnDropAction != null)
@@ -245,18 +245,18 @@ namespace Assets.Scripts.UI.InventoryControllers
                 }
                 return;
             }
-            QuickSlotController qsc = go.GetComponent<QuickSlotController>();
-            if (qsc != null && qsc.Item != null)
+            QuickSlotController quickSlot = go.GetComponent<QuickSlotController>();
+            if (quickSlot != null && quickSlot.Item != null)
             {
-                ItemHolder ih = Item;
-                Item = qsc.Item;
-                qsc.Item = ih;
+                ItemHolder tempItem = Item;
+                Item = quickSlot.Item;
+                quickSlot.Item = tempItem;
 
                 _selected = false;
                 CheckSelectedState();
 
                 UpdateView();
-                qsc.UpdateView();
+                quickSlot.UpdateView();
                 
                 if (OnDropAction != null)
                 {
@@ -266,20 +266,20 @@ namespace Assets.Scripts.UI.InventoryControllers
                 return;
             }
 
-            EquipmentSlotController esc = go.GetComponent<EquipmentSlotController>();
-            if (esc != null && esc.Item != null)
+            EquipmentSlotController equipmentSlot = go.GetComponent<EquipmentSlotController>();
+            if (equipmentSlot != null && equipmentSlot.Item != null)
             {
                 if (Item != null)
                     return;
 
-                Item = esc.Item;
-                esc.Item = null;
+                Item = equipmentSlot.Item;
+                equipmentSlot.Item = null;
 
                 _selected = false;
                 CheckSelectedState();
 
                 UpdateView();
-                esc.UpdateView();
+                equipmentSlot.UpdateView();
 
                 if (OnDropAction != null)
                 {

@@ -150,8 +150,7 @@ namespace Assets.Scripts.UI.MainMenuControllers
 
             // The level is read back from the bar and applied at once, so the stored quality takes
             // effect when the panel opens.
-            var value = _videoQuality.ScrollBar.value;
-            _videoQualityValue = (int)(value*(QualitySettings.names.Length - 1));
+            _videoQualityValue = (int)(_videoQuality.ScrollBar.value*(QualitySettings.names.Length - 1));
 
             QualitySettings.SetQualityLevel(_videoQualityValue);
         }
@@ -162,8 +161,7 @@ namespace Assets.Scripts.UI.MainMenuControllers
         /// </summary>
         void WriteSettings()
         {
-            var value = _videoQuality.ScrollBar.value;
-            _videoQualityValue = (int)(value * (QualitySettings.names.Length - 1));
+            _videoQualityValue = (int)(_videoQuality.ScrollBar.value * (QualitySettings.names.Length - 1));
             QualitySettings.SetQualityLevel(_videoQualityValue);
 
             if (Terrain.activeTerrain != null)

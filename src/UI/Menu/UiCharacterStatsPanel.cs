@@ -52,7 +52,7 @@ namespace Assets.Scripts.UI.Menu
             var playerUpgradableStats = GameManager.Player.PlayerStatsManager.UpgradableStats;
             foreach (var statKvp in playerUpgradableStats)
             {
-                GameObject statItem = Instantiate(StatItemPrefab) as GameObject;
+                GameObject statItem = Instantiate(StatItemPrefab);
                 statItem.transform.parent = StatsGridPlacer.transform;
                 statItem.transform.localScale = Vector3.one;
                 var statView = statItem.GetComponent<UpgradableStatView>();

@@ -26,9 +26,9 @@ namespace Assets.Scripts.UI.Menu
             UIEventListener.Get(ClearButton).onClick += OnClearClicked;
             UIEventListener.Get(ConnectToServerButton).onClick += ConnectToServerClicked;
 
-            foreach (GameObject t in DigitButtons)
+            foreach (GameObject digitButton in DigitButtons)
             {
-                UIEventListener.Get(t).onClick += OnDigitButtonClicked;
+                UIEventListener.Get(digitButton).onClick += OnDigitButtonClicked;
             }
 
             _currentIpAdress = string.Empty;

@@ -128,13 +128,13 @@ namespace Assets.Scripts.UI.Menu
 
         private void SpawnButtons()
         {
-            foreach (string s in _categoryList)
+            foreach (string categoryKey in _categoryList)
             {
-                GameObject catItem = NGUITools.AddChild(CategoryButtonsGrid.gameObject, ButtonPrefab);
-                ButtonController bc = catItem.GetComponent<ButtonController>();
-                bc.ButtonMessage = s;
-                bc.Label.text = Localization.Get(s);
-                UIEventListener.Get(catItem).onClick += OnCategoryClicked;
+                GameObject buttonObject = NGUITools.AddChild(CategoryButtonsGrid.gameObject, ButtonPrefab);
+                ButtonController button = buttonObject.GetComponent<ButtonController>();
+                button.ButtonMessage = categoryKey;
+                button.Label.text = Localization.Get(categoryKey);
+                UIEventListener.Get(buttonObject).onClick += OnCategoryClicked;
             }
 
             // Item buttons form one shared pool, sized to the largest category and refilled on
@@ -144,22 +144,22 @@ namespace Assets.Scripts.UI.Menu
 
             _itemsButtons = new List<ButtonController>();
 
-            foreach (List<string> l in _categoryItems)
+            foreach (List<string> items in _categoryItems)
             {
-                if (l.Count > maxItemsCount)
+                if (items.Count > maxItemsCount)
                 {
-                    maxItemsCount = l.Count;
+                    maxItemsCount = items.Count;
                 }
             }
 
             for (int i = 0; i < maxItemsCount; i++)
             {
-                GameObject catItem = NGUITools.AddChild(CategoryItemsGrid.gameObject, ButtonPrefab);
+                GameObject buttonObject = NGUITools.AddChild(CategoryItemsGrid.gameObject, ButtonPrefab);
 
-                ButtonController bc = catItem.GetComponent<ButtonController>();
-                bc.ButtonMessage = string.Empty;
-                _itemsButtons.Add(bc);
-                UIEventListener.Get(catItem).onClick += OnItemClicked;
+                ButtonController button = buttonObject.GetComponent<ButtonController>();
+                button.ButtonMessage = string.Empty;
+                _itemsButtons.Add(button);
+                UIEventListener.Get(buttonObject).onClick += OnItemClicked;
             }
         }
 
@@ -167,13 +167,12 @@ namespace Assets.Scripts.UI.Menu
         {
             // ButtonMessage holds the category key. Keys must be unique for IndexOf to map back to
             // the right index.
-            string clickedObjectName = go.GetComponent<ButtonController>().ButtonMessage;
+            string categoryKey = go.GetComponent<ButtonController>().ButtonMessage;
 
             CategoryButtonsGrid.gameObject.SetActive(false);
             _screenState = HelpScreenState.Items;
 
-            int catInd = _categoryList.IndexOf(clickedObjectName);
-            _selectedCategory = catInd;
+            _selectedCategory = _categoryList.IndexOf(categoryKey);
             ShowCategoryItems(_selectedCategory);
 
             BackButton.gameObject.SetActive(true);
@@ -213,11 +212,11 @@ namespace Assets.Scripts.UI.Menu
 
         private void OnItemClicked(GameObject go)
         {
-            string clickedObjectName = go.GetComponent<ButtonController>().ButtonMessage;
+            string itemKey = go.GetComponent<ButtonController>().ButtonMessage;
 
             // The item key needs an entry in GameResourcesPaths.Paths. The spawned page is kept so
             // Back can destroy it.
-            _spawnedHelpScreen = GameManager.ResourcesManager.AddChild(ContentPlacer, GameResourcesPaths.Paths[clickedObjectName]);
+            _spawnedHelpScreen = GameManager.ResourcesManager.AddChild(ContentPlacer, GameResourcesPaths.Paths[itemKey]);
 
             CategoryItemsGrid.gameObject.SetActive(false);
             _screenState = HelpScreenState.SelectedItem;

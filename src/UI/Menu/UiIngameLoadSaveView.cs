@@ -23,8 +23,8 @@ namespace Assets.Scripts.UI.Menu {
 
             Hideable = false;
 
-		    SaveLoadManager _slManager = GameManager.SaveLoadManager;
-			int buttonsCount = _slManager.SaveSlotsAmount;
+		    SaveLoadManager slManager = GameManager.SaveLoadManager;
+			int buttonsCount = slManager.SaveSlotsAmount;
 			
 			for (int i = 0; i < buttonsCount; i++) {
 
@@ -32,8 +32,8 @@ namespace Assets.Scripts.UI.Menu {
 				// of stacking it. SlotButtonsList needs at least SaveSlotsAmount entries.
 				UIEventListener.Get(SlotButtonsList[i].gameObject).onClick = OnSlotClicked;
 				
-				if (_slManager.IsSaveSlotExists(i)) {
-					SlotButtonsList[i].Label.text = _slManager.GetSlotDateTime(i).ToString();
+				if (slManager.IsSaveSlotExists(i)) {
+					SlotButtonsList[i].Label.text = slManager.GetSlotDateTime(i).ToString();
 				} else {
 					SlotButtonsList[i].Label.text = "Free";
 				}

@@ -18,7 +18,7 @@ namespace Assets.Scripts.UI.Menu
         public UILabel MyIpAdressLabel;
 
         public GameObject ConnectToServerPanelPrefab;
-        private UiEnterServerIpPanel ConnectToServerPanel;
+        private UiEnterServerIpPanel _connectToServerPanel;
 
         public override void Init( Controllers.GameManager gameManager) {
             base.Init (gameManager);
@@ -91,13 +91,13 @@ namespace Assets.Scripts.UI.Menu
         private void ConnectToServerClicked(GameObject go)
         {
             // The connect panel is created and initialized once, then reused on later clicks.
-            if (ConnectToServerPanel == null)
+            if (_connectToServerPanel == null)
             {
-                ConnectToServerPanel = GameManager.DisplayManager.ShowView(ConnectToServerPanelPrefab) as UiEnterServerIpPanel;
-                ConnectToServerPanel.Init(GameManager);
+                _connectToServerPanel = GameManager.DisplayManager.ShowView(ConnectToServerPanelPrefab) as UiEnterServerIpPanel;
+                _connectToServerPanel.Init(GameManager);
             }
 
-            ConnectToServerPanel.Show();
+            _connectToServerPanel.Show();
             Hide();
         }
 

@@ -73,8 +73,8 @@ namespace Assets.Scripts.UI.Menu {
         {
             if (GameManager.MainMultiplayerController.IsCanSaveGame())
             {
-                GameObject saveGameView = Resources.Load("Prefabs/UI/IngameLoadGameView") as GameObject;
-                UIView uiView = GameManager.DisplayManager.ShowView(saveGameView);
+                GameObject loadGameView = Resources.Load("Prefabs/UI/IngameLoadGameView") as GameObject;
+                UIView uiView = GameManager.DisplayManager.ShowView(loadGameView);
                 uiView.Init(GameManager);
             }
             else

@@ -34,16 +34,16 @@ namespace Assets.Scripts.UI.Menu {
             // InBed is reset here and passed to SaveProgress, so a caller that needs it must set
             // it after Init.
             InBed = false;
-            SaveLoadManager _slManager = GameManager.SaveLoadManager;
-            int buttonsCount = _slManager.SaveSlotsAmount;
+            SaveLoadManager slManager = GameManager.SaveLoadManager;
+            int buttonsCount = slManager.SaveSlotsAmount;
 			
 			for (int i = 0; i < buttonsCount; i++) {
 
 				UIEventListener.Get(SlotButtonsList[i].gameObject).onClick = OnSlotClicked;
 				
-				if (_slManager.IsSaveSlotExists(i)) {
+				if (slManager.IsSaveSlotExists(i)) {
 
-				    SlotButtonsList[i].Label.text = _slManager.GetSlotDateTime(i).ToString();
+				    SlotButtonsList[i].Label.text = slManager.GetSlotDateTime(i).ToString();
 
 				    
 				} else {
