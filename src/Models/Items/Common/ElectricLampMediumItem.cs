@@ -6,7 +6,7 @@ namespace Assets.Scripts.Models.Items.Common
     public class ElectricLampMediumItem : ItemBase
     {
         public ElectricLampMediumItem() {
-            // Decor, unlike the Common category of the other shown placeables.
+            // Decor, unlike the Common category of the other placeables in Common/.
             this.Category = ItemCategory.Decor;
 
             // Must equal the factory key "ElectricLampMedium".
@@ -21,7 +21,6 @@ namespace Assets.Scripts.Models.Items.Common
 
             CraftTime = 10;
             CraftPointsToLearn = 1f;
-            // ShopPrice is set only here among the shown items.
             ShopPrice = 100;
 
             // 60 metal fragments plus 50 wood.

@@ -22,7 +22,7 @@ namespace Assets.Scripts.Models.Items.Common
             CraftPointsToLearn = 0.1f;
 
             Recipe = new Dictionary<ItemBase, int>();
-            // 80 wood, the largest wood cost among the shown recipes.
+            // 80 wood, the largest wood cost of any recipe.
             Recipe[new WoodResource()] = 80;
         }
     }

@@ -27,7 +27,7 @@ namespace Assets.Scripts.Models.Items.Construction
 				{new Brick(), 10}
 			};
 
-			// Foundations are the only items shown that add to PositionsInBuildSquare, each with
+			// Foundations are the only items that add to PositionsInBuildSquare, each with
 			// the single offset (2, 0, 2).
 			PositionsInBuildSquare.Add(new Vector3(2, 0, 2));
 		}

@@ -22,7 +22,7 @@ namespace Assets.Scripts.Models.Items.Construction
 			{
 				{new GlassFragment(), 48}
 			};
-			// The only construction item shown that sets IsStackable; it also names no
+			// The only construction item that sets IsStackable; it also names no
 			// AdditionalItemPrefab, unlike the other window walls.
 			IsStackable = true;
 		}

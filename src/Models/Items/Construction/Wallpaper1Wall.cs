@@ -8,7 +8,7 @@ namespace Assets.Scripts.Models.Items.Construction
 	{
 		public Wallpaper1Wall()
 		{
-			// Wallpaper walls are the only items shown that require a workbench.
+			// Wallpaper walls are the only construction items that require a workbench.
 			NeedWorkbench = true;
 			Name = "Wallpaper1Wall";
 			LocalizedName = "item-wallpaper_wall";

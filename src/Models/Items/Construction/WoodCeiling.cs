@@ -18,7 +18,7 @@ namespace Assets.Scripts.Models.Items.Construction
 			ShopPrice = 70;
 			ConstructionPrefab = "Prefabs/HouseCraft/WoodenFloor";
 			ConstructionPrefabTemplate = "Prefabs/HouseCraft/WoodenFloor_Template";
-			// The only Ceiling item shown; it takes 6 planks and costs 70, above the 50 of any
+			// The only Ceiling item; it takes 6 planks and costs 70, above the 50 of any
 			// wood wall.
 			ConstructionType = ConstructionObjectType.Ceiling;
 

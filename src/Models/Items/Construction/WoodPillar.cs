@@ -14,7 +14,7 @@ namespace Assets.Scripts.Models.Items.Construction
 			Description = "item_type-construction_descr";
 			IconSprite = "Wood_Pillar";
 			CraftTime = 25;
-			// The only Pillar item shown; made from 3 planks, one fewer than a wood wall.
+			// The only Pillar item; made from 3 planks, one fewer than a wood wall.
 			ConstructionType = ConstructionObjectType.Pillar;
 
 			Recipe = new Dictionary<ItemBase, int>

@@ -18,7 +18,7 @@ namespace Assets.Scripts.Models.Items.Construction
 
 			ConstructionPrefab = "Prefabs/HouseCraft/WoodenStairs";
 			ConstructionPrefabTemplate = "Prefabs/HouseCraft/WoodenStairs_Template";
-			// The only Stairs item shown; 5 planks, one more than a wood wall.
+			// The only Stairs item; 5 planks, one more than a wood wall.
 			ConstructionType = ConstructionObjectType.Stairs;
 
 			Recipe = new Dictionary<ItemBase, int>

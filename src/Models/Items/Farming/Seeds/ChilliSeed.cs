@@ -3,7 +3,7 @@ namespace Assets.Scripts.Models.Items.Farming.Seeds
     public class ChilliSeed : SeedItemBase
     {
         /// <summary>
-        /// BasePlant and IconSprite both carry the plant name; every seed shown costs 80.
+        /// BasePlant and IconSprite both carry the plant name; every seed costs 80.
         /// </summary>
         public ChilliSeed()
         {

@@ -9,7 +9,7 @@ namespace Assets.Scripts.Models.Items.Recipes.Items
         {
             Name = "Wilson Recipe";
             // Wilson comes from the Interior namespace imported above. At 30, this is the cheapest
-            // blueprint shown.
+            // blueprint.
             RecipeItem = new Wilson();
             LocalizedName = "recipe_wilson";
             Description = "recipe_wilson";

@@ -8,7 +8,7 @@ namespace Assets.Scripts.Models.Items.Recipes.Weapons
         public HammerRecipe()
         {
             Name = "Hammer Recipe";
-            // The tool blueprints shown all cost 200 and build their tool with the same -1
+            // The tool blueprints all cost 200 and build their tool with the same -1
             // argument.
             RecipeItem = new HammerItem(-1);
             LocalizedName = "recipe_hammer";
