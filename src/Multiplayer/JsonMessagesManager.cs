@@ -13,9 +13,7 @@ namespace Assets.Scripts.Multiplayer {
         }
 
         public void JsonMessageReceived(string receivedJson) {
-            object obj1 = JSON.Instance.Parse(receivedJson);
-
-            var dict = obj1 as System.Collections.Generic.Dictionary<string, object>;
+            var dict = JSON.Instance.Parse(receivedJson) as System.Collections.Generic.Dictionary<string, object>;
             var messageType = dict["MessageType"] as string;
 
             if (messageType == "JM_CreateWorldItem") {

@@ -131,7 +131,7 @@ namespace Assets.Scripts.Multiplayer.ForgeMultiplayer
 
         public void StartServer()
         {
-            Socket = Networking.Host((ushort)port, (Networking.TransportationProtocolType)this.protocolType, this.playerCount, IsWinRT, null, false, true, this.useNatHolePunching);
+            Socket = Networking.Host((ushort)port, this.protocolType, this.playerCount, IsWinRT, null, false, true, this.useNatHolePunching);
 
             this.Socket.TrackBandwidth = this.showBandwidth;
             this.Socket.AddCustomDataReadEvent("ForgeMpManagerListener", this.MessageFromNetworkReceived);
@@ -152,9 +152,7 @@ namespace Assets.Scripts.Multiplayer.ForgeMultiplayer
             {
                 Socket.connected += () =>
                 {
-                    var sceneNameToSend = this.sceneName;
-
-                    ForgeMasterServer.RegisterServer(masterServerIp, (ushort)this.port, this.playerCount, "My Awesome Game Name", "Deathmatch", "Thank you for your support!", string.Empty, sceneNameToSend);
+                    ForgeMasterServer.RegisterServer(masterServerIp, (ushort)this.port, this.playerCount, "My Awesome Game Name", "Deathmatch", "Thank you for your support!", string.Empty, this.sceneName);
                 };
             }
 
@@ -192,7 +190,7 @@ namespace Assets.Scripts.Multiplayer.ForgeMultiplayer
             }
 
             _mainMultiplayerController.ClearWorldInfo();
-            Socket = Networking.Connect(host, (ushort)this.port, (Networking.TransportationProtocolType)this.protocolType, IsWinRT, this.useNatHolePunching);
+            Socket = Networking.Connect(host, (ushort)this.port, this.protocolType, IsWinRT, this.useNatHolePunching);
             Socket.AddCustomDataReadEvent("ForgeMpManagerListener", this.MessageFromNetworkReceived);
 
             Socket.AddCustomDataReadEvent("UR", UpdateReceived);
@@ -249,26 +247,20 @@ namespace Assets.Scripts.Multiplayer.ForgeMultiplayer
 
         public void TCPLocal()
         {
-            Socket = Networking.Connect("127.0.0.1", (ushort)this.port, (Networking.TransportationProtocolType)this.protocolType, IsWinRT, this.useNatHolePunching);
+            Socket = Networking.Connect("127.0.0.1", (ushort)this.port, this.protocolType, IsWinRT, this.useNatHolePunching);
             this.Go();
         }
 
         public void StartClientLan()
         {
-            var ip = Networking.LanDiscovery((ushort)port, 5000, (Networking.TransportationProtocolType)this.protocolType, IsWinRT);
+            var ip = Networking.LanDiscovery((ushort)port, 5000, this.protocolType, IsWinRT);
             if (ip == null)
             {
                 Debug.Log("No server found on LAN");
                 return;
             }
 
-            string actualIp = string.Empty;
-            ushort actualPort = 0;
-
-            actualIp = ip.Address.ToString();
-            actualPort = (ushort)ip.Port;
-
-            Socket = Networking.Connect(actualIp, actualPort, (Networking.TransportationProtocolType)this.protocolType, IsWinRT, this.useNatHolePunching);
+            Socket = Networking.Connect(ip.Address.ToString(), (ushort)ip.Port, this.protocolType, IsWinRT, this.useNatHolePunching);
 
             this.Go();
         }
@@ -328,12 +320,12 @@ namespace Assets.Scripts.Multiplayer.ForgeMultiplayer
                 NetworkReceivers.Others);
         }
 
-        public void SendMpMessagePacked(List<string> message)
+        public void SendMpMessagePacked(List<string> messages)
         {
             // Send serialized json message
             Networking.WriteCustom("ForgeMpManagerListener",
                 Socket,
-                SerializePacked(message, ProtocolVersion, "J"),
+                SerializePacked(messages, ProtocolVersion, "J"),
                 true,
                 NetworkReceivers.Others);
         }
@@ -368,10 +360,10 @@ namespace Assets.Scripts.Multiplayer.ForgeMultiplayer
 
         private void MessageFromNetworkReceived(NetworkingPlayer sender, NetworkingStream stream)
         {
-            var ProtocolVersion = ObjectMapper.Map<int>(stream);
+            var version = ObjectMapper.Map<int>(stream);
             var messageType = ObjectMapper.Map<string>(stream);
 
-            if (ProtocolVersion != this.ProtocolVersion) return;
+            if (version != ProtocolVersion) return;
 
             if (messageType == "J")
             {
