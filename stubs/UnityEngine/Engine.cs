@@ -26,7 +26,6 @@ namespace UnityEngine
         private static int _levelToLoad = -1;
 
         internal static bool BuildingAsset;
-        internal static int SceneCounter;
         internal static int LoadedLevel;
 
         /// <summary>Seconds of game time that each frame advances.</summary>
@@ -39,11 +38,6 @@ namespace UnityEngine
         public static void AddScene(string name, Action build)
         {
             _scenes.Add(new KeyValuePair<string, Action>(name, build));
-        }
-
-        internal static int SceneCount
-        {
-            get { return _scenes.Count; }
         }
 
         internal static int SceneIndex(string name)
@@ -162,7 +156,6 @@ namespace UnityEngine
                 DestroyNow(root);
             }
             LoadedLevel = index;
-            SceneCounter++;
             BuildDeferred(_scenes[index].Value, true);
             if (sendLoaded)
             {

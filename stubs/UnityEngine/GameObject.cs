@@ -11,7 +11,6 @@ namespace UnityEngine
         internal bool _activeSelf = true;
         internal bool _isAsset;
         internal bool _dontDestroyOnLoad;
-        internal int _scene;
 
         public GameObject() : this("New Game Object")
         {
@@ -25,7 +24,6 @@ namespace UnityEngine
         {
             this.name = name;
             _isAsset = Engine.BuildingAsset;
-            _scene = Engine.SceneCounter;
             Engine.Register(this);
             Engine.Attach(this, new Transform());
             foreach (Type type in components)
