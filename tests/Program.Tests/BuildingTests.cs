@@ -19,7 +19,7 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// Jobs 25 to 27. Physics.Raycast hits nothing here, so where the player's aim would reach a
+    /// Physics.Raycast hits nothing here, so where the player's aim would reach a
     /// foundation spot, a stage slot, a door or a placed object, the tests call what that hit
     /// reaches: ConstructionManager's foundation and part handlers, IMoveable.Grab/Place and
     /// IBaseInteractive.Use.

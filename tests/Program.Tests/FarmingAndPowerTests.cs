@@ -34,7 +34,7 @@ namespace Program.Tests
     }
 
     /// <summary>
-    /// Jobs 28 to 30. Physics.Raycast hits nothing here: where the player's aim would reach a
+    /// Physics.Raycast hits nothing here: where the player's aim would reach a
     /// placed object the tests call what that hit reaches (IBaseInteractive.Use), and the garden
     /// bed template is made ready as its ground check does when the ray finds level ground.
     /// </summary>

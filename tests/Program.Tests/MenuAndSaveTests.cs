@@ -14,8 +14,7 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// Jobs 2, 3, 5, 6 and 7: settings, language, saving to a slot, loading it back and the pause
-    /// menu.
+    /// Settings, language, saving to a slot, loading it back and the pause menu.
     /// </summary>
     public class MenuAndSaveTests
     {

@@ -101,7 +101,7 @@ namespace Program.Tests
     }
 
     /// <summary>
-    /// Jobs 41 to 43: the default copy of the game joins a host that runs in a second copy
+    /// The default copy of the game joins a host that runs in a second copy
     /// (Game.OtherCopy), both on this machine at 127.0.0.1 through the Forge replacement. The
     /// public static methods below the tests run inside the host's copy.
     /// </summary>

@@ -22,7 +22,7 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// Jobs 35 to 40: the shop with coins, coin packs, rewarded ads, achievements and leaderboards,
+    /// The shop with coins, coin packs, rewarded ads, achievements and leaderboards,
     /// cloud save and load, Facebook and analytics.
     /// </summary>
     public class ShopTests
