@@ -17,8 +17,7 @@ namespace Assets.Scripts.Models.Items.Common
 			GroundPlacementPrefab = "Prefabs/Items/PlacedItems/GasGeneratorSmall";
 			GroundPlacementTemplatePrefab = "Prefabs/Items/PlacedItems/GasGeneratorSmallTemplate";
 			CraftTime = 10;
-			// At 1 this is the highest learning cost in the catalogue; the other items range from
-			// 0.1 to 0.5.
+			// At 1 this is the highest learning cost in the catalogue.
 			CraftPointsToLearn = 1;
 			ShopPrice = 1200;
 

@@ -11,7 +11,7 @@ namespace Assets.Scripts.Models.Items.Farming.Seeds
             Name = "OnionSeed";
             BasePlant = "Onion";
 
-            // All four seeds cost 80, more than twice the Onion item's price of 35.
+            // Every seed costs 80, more than twice the Onion item's price of 35.
             ShopPrice = 80;
 
             LocalizedName = "item-onion_seed";
