@@ -29,7 +29,7 @@ namespace Assets.Scripts.Models
             if (!_grounded)
             {
                 // Uses localPosition, so the fall follows the parent's axes.
-                _cachedTransform.localPosition = _cachedTransform.localPosition + _fallSpeed * Time.deltaTime;
+                _cachedTransform.localPosition += _fallSpeed * Time.deltaTime;
             }
         }
 
